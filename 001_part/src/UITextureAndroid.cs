@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Gives the texture a material using the Android GUI shader, with a separate alpha texture.
+/// </summary>
+public class UITextureAndroid : MonoBehaviour {
+    public string texturePath;
+    void Start() {
+        UITexture uiTex = GetComponent<UITexture>();
+
+        if (uiTex != null) {
+            // A material is created from the current shader only when none is set, so the shader
+            // swap below has a material to act on.
+            if (uiTex.material == null) {
+                Material m = new Material(uiTex.shader);
+                uiTex.material = m;
+            }
+
+            if (uiTex.material != null) {
+                uiTex.material.shader = Singleton<Preferences>.instance.androidGuiShader;
+
+                // By default the alpha texture has the same name as the main texture, under
+                // images/alpha in Resources. A non-empty texturePath replaces that path.
+                string texName = "images/alpha/" + uiTex.mainTexture.name;
+                if (texturePath.notNullOrEmpty()) {
+                    texName = texturePath;
+                }
+                Texture2D tex2D = Resources.Load<Texture2D>(texName);
+
+                // A missing alpha texture only logs, and the shader is left swapped.
+                if (tex2D != null) {
+                    uiTex.material.SetTexture("_Alpha", tex2D);
+                } else {
+                    Debug.Log("tex2D = null!");
+                }
+            } else {
+                Debug.Log("uiTex.material = null!");
+            }
+        }
+
+    }
+}

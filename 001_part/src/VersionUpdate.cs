@@ -1,0 +1,78 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Migrates saved flags from installs that stored no version, then always records the current
+/// version.
+/// </summary>
+public class VersionUpdate : Singleton<VersionUpdate>
+{
+	int savedVersion;
+
+    void Awake()
+    {
+        CheckVersion();
+    }
+
+    void CheckVersion()
+    {
+        Hashtable PlayerDat = gCodec.load("sval");
+        if (PlayerDat != null)
+        {
+            if (PlayerDat.ContainsKey("savedVersion"))
+            {
+                // With no stored version, savedVersion stays 0 and the install is treated as
+                // pre-update.
+                savedVersion = (int)PlayerDat["savedVersion"];
+            }
+        }
+
+        Debug.Log("savedVersion: " + savedVersion);
+        if (savedVersion == 0)
+        {
+            
+            // update shop button tutorial variables
+            Debug.Log("UpdateShopTutorial");
+            UpdateShopTutorial();
+        }
+
+        // save current Version
+        Debug.Log("save version");
+        gCodec.createNewTable();
+        gCodec.addValue("savedVersion", Singleton<Preferences>.instance.appVersion);
+        gCodec.save("sval");
+    }
+
+    /// <summary>
+    /// Players who finished the tutorial, or who have SaveMeSt of 1 or more, get the shop tutorial
+    /// and the first-round flags marked done. Either condition alone is enough.
+    /// </summary>
+    void UpdateShopTutorial()
+    {
+        Hashtable PlayerDat = gCodec.load("sval");
+        if (PlayerDat != null)
+        {
+            if (PlayerDat.ContainsKey("tutDone") && (int)PlayerDat["tutDone"] == 1)
+            {
+                SaveShopTutorVars();
+
+            }
+            if (PlayerDat.ContainsKey("SaveMeSt") && (int)PlayerDat["SaveMeSt"] >= 1)
+            {
+                SaveShopTutorVars();
+            }
+        }
+    }
+
+    void SaveShopTutorVars()
+    {
+        gCodec.createNewTable();
+        gCodec.addValue("shopTutorDone", 1);
+        gCodec.addValue("realRoundPlayed", 1);
+        gCodec.save("sval");
+        PlayerPrefs.SetInt("buttonMissionsBlink", 1);
+        PlayerPrefs.SetInt("buttonCareerBlink", 1);
+        PlayerPrefs.SetInt("careerHint", 1);
+        PlayerPrefs.Save();
+    }
+}

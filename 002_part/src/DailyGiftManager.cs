@@ -1,0 +1,189 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Grants each configured key at most once per day. A key stays in GivenDailyGifts until CheckGifts
+/// sees a different day stamp, and then it can be given again.
+/// </summary>
+public class DailyGiftManager : Singleton<DailyGiftManager> {
+
+    public static System.Action giftsCheckedAfterTimeReceivedEvent;
+
+    [System.Serializable]
+    public class DailyGiftAwards{
+        public string key;
+        public string awardId;
+    }
+
+    public DailyGiftAwards[] InsertDailyGiftAwards;
+    public bool useServerTime;
+    public Dictionary<string, string> awardKeys = new Dictionary<string,string>();
+    public Dictionary<string, givenDailyGift> GivenDailyGifts = new Dictionary<string,givenDailyGift>();
+
+    public struct givenDailyGift{
+        public string identifier;
+        public int lastTimeGiven;
+    }
+
+    void Awake() {
+        Init();
+    }
+
+    /// <summary>
+    /// In local-time mode, every scene load re-runs the day check, so a day that changes during
+    /// play frees the gifts again.
+    /// </summary>
+    void OnLevelWasLoaded() {
+        if(!useServerTime){
+            CheckGifts(new System.DateTime(Singleton<TimeManager>.instance.GetLocalTime()));
+        }
+    }
+
+    public override void Init() {
+        if (initialized)
+            return;
+        
+        DebugManager.cBug(this, "Init!!");
+        DontDestroyOnLoad(this);
+        initialized = true;
+
+        foreach(DailyGiftAwards tempData in InsertDailyGiftAwards){
+            // Dictionary.Add throws if InsertDailyGiftAwards holds the same key twice.
+            awardKeys.Add(tempData.key, tempData.awardId);
+        }
+        LoadPlayerPrefsData();
+
+        // In server-time mode, stale entries are only pruned once OnServerTimeReceived fires.
+        // Until then, IsGiftAlreadyGivenToday may still report yesterday's gifts.
+        if (useServerTime) {
+            //when time recieved over OnServerTimeReceived() check gifts
+            Singleton<TimeManager>.instance.GetServerTime();
+        } else {
+            //fallback localTime check gifts
+            CheckGifts(new System.DateTime(Singleton<TimeManager>.instance.GetLocalTime()));
+        }
+    }
+
+    void OnEnable(){
+        Singleton<TimeManager>.instance.OnServerTimeReceived += OnServerTimeReceived;
+    }
+
+    void OnDisable(){
+        Singleton<TimeManager>.instance.OnServerTimeReceived -= OnServerTimeReceived;
+    }
+
+    void LoadPlayerPrefsData(){
+        DebugManager.cBug(this, "LoadPlayerPrefsData");
+
+        System.Collections.Hashtable tempHashTable = gCodec.load("dailyGiftVal");
+        if (tempHashTable != null) {
+            foreach (string key in tempHashTable.Keys){
+                if(!GivenDailyGifts.ContainsKey(key)){
+                    DebugManager.cBug(this, "loading saved Gift: " + key);
+
+                    givenDailyGift tempDailyGift = new givenDailyGift();
+                    tempDailyGift.identifier = key;
+                    // Saved stamps must parse as int, or loading throws.
+                    tempDailyGift.lastTimeGiven = int.Parse(tempHashTable[key].ToString());
+                    GivenDailyGifts.Add(key, tempDailyGift);
+                }
+            }
+        }
+    }
+
+    void SavePlayerPrefsData(){
+        DebugManager.cBug(this, "savePlayerPrefsData");
+
+        // The table is rebuilt from scratch, so keys pruned by CheckGifts also disappear from the
+        // save.
+        gCodec.createNewTable();
+        foreach (givenDailyGift tempDailyGift in GivenDailyGifts.Values){
+            gCodec.addValue(tempDailyGift.identifier, tempDailyGift.lastTimeGiven);
+        }
+        gCodec.save("dailyGiftVal");
+    }
+
+    /// <summary>
+    /// Grants only keys present in awardKeys and not yet in GivenDailyGifts. The save runs even
+    /// when nothing was granted.
+    /// </summary>
+    public void GiveDailyGift(string _identifier) {
+        DebugManager.cBug(this, "give Gift! " + _identifier);
+        if(awardKeys.ContainsKey(_identifier)){
+            DebugManager.cBug(this, "give Gift! awardKey exist!");
+            if(!GivenDailyGifts.ContainsKey(_identifier)){
+                DebugManager.cBug(this, "give Gift! done...");
+                givenDailyGift tempDailyGift = new givenDailyGift();
+                tempDailyGift.identifier = _identifier;
+                tempDailyGift.lastTimeGiven = MakeTime(System.DateTime.Now);
+                GivenDailyGifts.Add(tempDailyGift.identifier, tempDailyGift);
+                GiveGift(_identifier);
+            }
+        }
+        SavePlayerPrefsData();
+    }
+
+
+    /// <summary>
+    /// Presence alone means "given today". This only holds after CheckGifts has removed entries
+    /// from other days.
+    /// </summary>
+    public bool IsGiftAlreadyGivenToday(string _identifier) {
+        DebugManager.cBug(this, "isGiftAlreadyGivenToday(string " + _identifier + ")");
+        if(GivenDailyGifts.ContainsKey(_identifier)){
+            return true;
+        }
+        return false;
+    }
+
+
+    /// <summary>
+    /// The day stamp joins Day, Month and Year as unpadded digits. For example, 5 March 2024 gives
+    /// "532024", which becomes 532024. Stamps are only ever compared for equality.
+    /// </summary>
+    int MakeTime(System.DateTime time){
+        string tempString = time.Day.ToString() + time.Month.ToString() + time.Year.ToString();
+        return int.Parse(tempString); 
+    }
+
+    void OnServerTimeReceived (long timeTicks) {
+        if (!useServerTime)
+            return;
+        DebugManager.cBug(this, "OnServerTimeReceived: " + MakeTime(new System.DateTime(timeTicks)));
+        CheckGifts(new System.DateTime(timeTicks));
+    }
+
+    void CheckGifts(System.DateTime time){
+        int todayTime = MakeTime(time);
+
+        // Keys are collected first because removing from the dictionary while enumerating its
+        // Values would throw.
+        List<string> removeKeys = new List<string>();
+        foreach (givenDailyGift tempDailyGift in GivenDailyGifts.Values){
+            if(tempDailyGift.lastTimeGiven != todayTime){
+                if(!removeKeys.Contains(tempDailyGift.identifier)){
+                   removeKeys.Add(tempDailyGift.identifier);
+                }
+            }
+        }
+
+        foreach (string key in removeKeys){
+            if(GivenDailyGifts.ContainsKey(key)){
+                GivenDailyGifts.Remove(key);
+            }
+        }
+        SavePlayerPrefsData();
+        if(giftsCheckedAfterTimeReceivedEvent != null){
+            giftsCheckedAfterTimeReceivedEvent();
+        }
+    }
+
+    void GiveGift(string key){
+        string awardId = string.Empty;
+        if(awardKeys.ContainsKey(key)){
+            awardId = awardKeys[key];
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class RingArray {
+	public Vector3[] elements;
+	public int elementsAdded;
+
+	public RingArray(int count){
+		 elements = new Vector3[count];
+	}
+	
+	public void clear(){
+		this.elements = new Vector3[this.elements.Length];
+		this.elementsAdded = 0;
+	}
+	
+	public void addElement(Vector3 element){
+		if(this.elementsAdded >= this.elements.Length){
+			// Copies only the reference, so the shift happens in place; ascending order reads each
+			// next slot before it is overwritten.
+			var tempElements = this.elements;
+			for(int i = 0; i < tempElements.Length-1; ++i){
+				this.elements[i] = tempElements[i+1];
+			}
+			// Once full, the oldest element is dropped and the newest is always at the end.
+			this.elements[this.elements.Length-1] = element;
+
+		}else{
+			this.elements[this.elementsAdded] = element;
+			this.elementsAdded++;
+		}
+	}
+}
