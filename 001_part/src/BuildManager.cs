@@ -289,7 +289,7 @@ public class BuildManager : Singleton<BuildManager> {
 	
 	private void Update() 
 	{ 
-		if(Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.INGAME){
+		if(Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.PlayerControl){
 			for( int i=0;i<buildpieces.Length;i++)
 			{
 				if(buildpieces[i]!=null)

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Adds thousand delimiters to a label's number text.
 /// </summary>
-public class DelimiterLabel : MonoBehaviour
+public partial class DelimiterLabel : MonoBehaviour
 {
     public UILabel label;
     public void setHostObject(object o)

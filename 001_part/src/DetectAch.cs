@@ -155,7 +155,7 @@ public class DetectAch : Singleton<DetectAch>
 
         if (Singleton<AchievementManager>.instance.isAchievementActive("getInduction"))
         {
-            if (Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.DRIVING)
+            if (Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.PlayerControl)
             {
                 TimerManager.addFixedDeltaTime("ach2MinTimer");
                 // Progress of exactly 1 means the full 120 seconds have passed while driving.

@@ -599,7 +599,7 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 
 	public void ShowCareerLaderFromMain()
 	{
-		ObjectManager.getGameObject("carrerLadderGui").SendMessage("ShowCareerLadderFromMain", checkPoints.eValue, SendMessageOptions.RequireReceiver);
+		ObjectManager.getGameObject("carrerLadderGui").SendMessage("ShowCareerLadder", SendMessageOptions.RequireReceiver);
 	}
 
 	private void CantBuyItemBecauseOfResources()

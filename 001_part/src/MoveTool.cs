@@ -38,7 +38,7 @@ public class MoveTool : MonoBehaviour
     {
         Debug.DrawLine(transform.position, gameObject.transform.parent.position, Color.red);
         
-        if (Singleton<GameGlobals>.instance.getGameStatus() != GameGlobals.GameStatus.GAMEPLAY)
+        if (Singleton<GameGlobals>.instance.getGameStatus() != GameGlobals.GameStatus.PlayerControl)
             return;
 
         // Does nothing while the parent is BuildManager or still sits at the origin.

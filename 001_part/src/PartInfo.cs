@@ -189,7 +189,7 @@ public class PartInfo : MonoBehaviour
                 if (dontTouchMe)
                     symboltouch.SendMessage("SetTouchType", 2);
                 else
-                                    symboltouch.SendMessage("SetTouchType", 0);
+                                    symboltouch.SendMessage("SetTouchType", (object)0);
                                     if (!dontTouchMe)
                                     CheckReplacementSymbol(symboltouch, i, r, "t", false);
                                 }
@@ -210,7 +210,7 @@ public class PartInfo : MonoBehaviour
                                         if (dontTouchMe)
                             symboltouch.SendMessage("SetTouchType", 2);
                         else
-                                        symboltouch.SendMessage("SetTouchType", 0);
+                                        symboltouch.SendMessage("SetTouchType", (object)0);
                         if (!dontTouchMe)
                                         CheckReplacementSymbol(symboltouch, i, r, "t", false);
                                     }

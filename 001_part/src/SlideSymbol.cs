@@ -137,11 +137,11 @@ public class SlideSymbol : MonoBehaviour
 	{
 		if (dir == -1)
 		{
-			this.slideDir = CustomDataType.tDirection.left;
+			this.slideDir = CustomDataType.tDirection.LEFT;
 		}
 		if (dir == 1)
 		{
-			this.slideDir = CustomDataType.tDirection.right;
+			this.slideDir = CustomDataType.tDirection.RIGHT;
 		}
 	}
 
@@ -171,11 +171,11 @@ public class SlideSymbol : MonoBehaviour
 
 	private void RegisterForSlide()
 	{
-		if (this.slideDir == CustomDataType.tDirection.left)
+		if (this.slideDir == CustomDataType.tDirection.LEFT)
 		{
 			GamePlayController.instance.RegisterForSlideL(this.gameObject);
 		}
-		if (this.slideDir == CustomDataType.tDirection.right)
+		if (this.slideDir == CustomDataType.tDirection.RIGHT)
 		{
 			GamePlayController.instance.RegisterForSlideR(this.gameObject);
 		}
@@ -336,11 +336,11 @@ public class SlideSymbol : MonoBehaviour
     {
         Vector3 pos = new Vector3();
         Vector3 offsetToUp = new Vector3(0, 0.2f, 0);
-        if (slideDir == CustomDataType.tDirection.left)
+        if (slideDir == CustomDataType.tDirection.LEFT)
         {
             pos = new Vector3(0.5f, 0.0f, 0.0f);
         }
-        if (slideDir == CustomDataType.tDirection.right)
+        if (slideDir == CustomDataType.tDirection.RIGHT)
         {
             pos = new Vector3(-0.5f, 0.0f, 0.0f);
         }
@@ -403,11 +403,11 @@ public class SlideSymbol : MonoBehaviour
 			else
             {   
                 Vector3 pos = this.gameObject.transform.parent.localPosition;
-                if (this.slideDir == CustomDataType.tDirection.left)
+                if (this.slideDir == CustomDataType.tDirection.LEFT)
 				{
 					pos.x -= 7.0f * Time.deltaTime;
 				}
-				if (this.slideDir == CustomDataType.tDirection.right)
+				if (this.slideDir == CustomDataType.tDirection.RIGHT)
 				{
 					pos.x += 7.0f * Time.deltaTime;
 				}
@@ -421,13 +421,13 @@ public class SlideSymbol : MonoBehaviour
         // because of godSolved.
         if (this.godMode && !this.godSolved)
         {
-            if (GameGlobals.instance.getGameStatus() == GameGlobals.GameStatus.GameRunning)
+            if (GameGlobals.instance.getGameStatus() == GameGlobals.GameStatus.PlayerControl)
             {
                 if (this.gameObject.transform.position.z <= 0.0f)
                 {
                     this.godSolved = true;
                     this.Success();
-                    Singleton<GamePlayController>.instance.ElementSuccessfullyTouched(this.gameObject, GamePlayController.actionElementType.SLIDE);
+                    GamePlayController.instance.ElementSuccessfullyTouched(this.gameObject, GamePlayController.actionElementType.SLIDE);
                 }
             }
         }

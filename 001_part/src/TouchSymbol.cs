@@ -336,7 +336,7 @@ public class TouchSymbol : MonoBehaviour {
 
         //God Mode
         if (godMode == true) {
-            if (Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.RUNNING) {
+            if (Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.PlayerControl) {
                 // God mode fakes a touch at the hit line (z 0), once per symbol, and never on a
                 // forbidden one.
                 if (gameObject.transform.position.z <= 0) {

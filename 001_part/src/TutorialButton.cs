@@ -15,7 +15,7 @@ public class TutorialButton : MonoBehaviour {
             tutorialCheckWidget.SendMessage("setAlpha", 1f);
         }
         else {
-            tutorialCheckWidget.SendMessage("setAlpha", 0f);
+            tutorialCheckWidget.SendMessage("setAlpha", (object)0f);
         }
     }
 

@@ -389,7 +389,7 @@ public class TutorialManager : Singleton<TutorialManager> {
 
         // The fourth default touch in the Double phase ends it. Error is set only briefly, because
         // StartFeverPhase sets Fever before its first yield, inside this call.
-        if (tutStatus == TutStatus.Double && type == GamePlayController.actionElementType.DEFAULT) {
+        if (tutStatus == TutStatus.Double && type == GamePlayController.actionElementType.TOUCH) {
             doubleTouches++;
             if (doubleTouches >= 4) {
                 tutStatus = TutStatus.Error;
@@ -621,7 +621,7 @@ public class TutorialManager : Singleton<TutorialManager> {
         }
 
         HideAllLabels();
-        if (type == GamePlayController.actionElementType.DEFAULT) {
+        if (type == GamePlayController.actionElementType.TOUCH) {
             Debug.Log("SymbolCumming - TOUCH");
             if (tutStatus == TutStatus.Double) {
                 Debug.Log("SymbolCumming - Double");

@@ -115,7 +115,8 @@ public class CustomDataType
 	public enum SelectMode
 	{
 		LINEAR,
-		RANDOM
+		RANDOM,
+		theRun
 	}
 
 

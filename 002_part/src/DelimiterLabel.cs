@@ -1,8 +1,7 @@
 using UnityEngine;
 
-public class DelimiterLabel : MonoBehaviour {
+public partial class DelimiterLabel : MonoBehaviour {
 	
-	private UILabel label;
 	
 	public void Delimiter() {
 		if(gameObject.GetComponent<UILabel>() != null) {

@@ -136,8 +136,8 @@ public class GUIManager : MessageDispatcher
         if (guiActionList.ContainsKey(actionName))
         {
             GUIManager.GuiAction gL = guiActionList[actionName];
-            // NOT_SET leaves the global game status unchanged.
-            if (gL.setGameStatus != GameGlobals.GameStatus.NOT_SET)
+            // NONE leaves the global game status unchanged.
+            if (gL.setGameStatus != GameGlobals.GameStatus.NONE)
             {
                 GameGlobals.instance.setGameStatus(gL.setGameStatus);
             }

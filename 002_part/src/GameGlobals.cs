@@ -6,7 +6,7 @@ using System;
 /// </summary>
 public class GameGlobals : Singleton<GameGlobals>
 {
-	public enum GameStatus {NONE, MAINMENU, RUNNING, OPTIONS, ACHIEVEMENTS, SHOP, COMPETITION, SCORESCREEN};
+	public enum GameStatus {NONE, MAINMENU, RUNNING, OPTIONS, ACHIEVEMENTS, SHOP, COMPETITION, SCORESCREEN, Intro, Pause, PlayerControl, End};
 	/// <summary>
 	/// Three independent flags. Only gamePause raises events; masterPause is set while the quit
 	/// alert is open.

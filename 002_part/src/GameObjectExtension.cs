@@ -26,6 +26,14 @@ public static class GameObjectExtension
         return null;
     }
 
+    /// <summary>
+    /// Fades the UI object out over duration seconds (GuiAction).
+    /// </summary>
+    public static void FadeOut(this GameObject uiObject, float duration)
+    {
+        GuiAction.FadeOut(uiObject, duration);
+    }
+
     public static bool RemoveComponent<T>(this GameObject val) where T : MonoBehaviour
     {
         if (val == null)

@@ -20,7 +20,7 @@ public class OnTextValue : MessageDispatcher {
 			Debug.Log("label.text "+label.text);
 			Debug.Log("compareText "+compareText);
 			// Any compareType other than EQUAL dispatches when the texts differ.
-			if(compareType == CustomDataType.CompareType.EQUAL){
+			if(compareType == CustomDataType.CompareType.Equal){
 				if(label.text == compareText){
 					Debug.Log("==");
 					dispatchMessage();

@@ -12,7 +12,8 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 	public enum privacy
 	{
 		SELF,
-		FRIENDS
+		FRIENDS,
+		everyone
 	}
 	public string fbGameName;
 	public UserOwnedObjectRegistrationAndPosting[] insertObjects;

@@ -190,7 +190,7 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 			return Random.Range(0, currentSection.currentProcPartDiffBundle.procParts.Length);
 		}
 		else
-		if( selectMode == CustomDataType.SelectMode.SEQUENCE){
+		if( selectMode == CustomDataType.SelectMode.LINEAR){
 			// Returns the current index and then advances it, wrapping when it passes the end of
 			// the bundle. A bundle of 3 gives 0, 1, 2, 0, ...
 			int result = currentProcPartIndex;
@@ -266,7 +266,7 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 				for(;step == lastPartIndex;){step = selectProcPart( );}
 			}
 			else
-			if( selectMode == CustomDataType.SelectMode.SEQUENCE){
+			if( selectMode == CustomDataType.SelectMode.LINEAR){
 				step = selectProcPart( );
 			}
 			

@@ -28,7 +28,7 @@ public class ShopListViewElement : MonoBehaviour {
 		itemData iData = hostObject as itemData;
 		int tmpStatus = 0;
 		
-		if( iData.itemBuyMode == itemData.BuyMode.TWICE){
+		if( iData.itemBuyMode == itemData.BuyMode.UPGRADABLE){
 			// Keeps the display index inside upgradeStatus. With 3 entries a status of 5 shows
 			// entry 2. Consumables always use entry 0.
 			tmpStatus = Mathf.Clamp(iData.status.eValue, 0, iData.upgradeStatus.Length-1);
@@ -48,7 +48,7 @@ public class ShopListViewElement : MonoBehaviour {
 		texture.material = new Material(texture.material);
 		texture.material.mainTexture = iData.upgradeStatus[tmpStatus].tex;
 
-		if(iData.itemBuyMode == itemData.BuyMode.TWICE){
+		if(iData.itemBuyMode == itemData.BuyMode.UPGRADABLE){
 			if(!iData.complete ){
 				costLabel.text = hlpManager.nummeric.delimiter(iData.upgradeStatus[iData.status.eValue].resourceCosts[resourceIndex].cost.ToString());
 			}else{
@@ -57,7 +57,7 @@ public class ShopListViewElement : MonoBehaviour {
 			}
 		}
 		
-		if(iData.itemBuyMode == itemData.BuyMode.TWICE){
+		if(iData.itemBuyMode == itemData.BuyMode.UPGRADABLE){
 			gameObject.BroadcastMessage("createIndicator", iData.status.eValue,SendMessageOptions.DontRequireReceiver);
 		}
 		if(iData.itemBuyMode == itemData.BuyMode.CONSUMABLE){

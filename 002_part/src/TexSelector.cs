@@ -26,7 +26,7 @@ public class TexSelector : MonoBehaviour {
         if (mat!= null && textures.Length > 0 && index < textures.Length)
         {
             switch(matType){
-                case CustomDataType.matType.MATERIAL:
+                case CustomDataType.matType.NON_SHARED:
                     // material gives this renderer its own copy; sharedMaterial below changes
                     // every renderer using that material.
                     mat.material.mainTexture = textures[index];

@@ -22,7 +22,7 @@ public class LineGrid : MonoBehaviour
     public void buildLineData()
     {
         // One line per count; each starts at pos and pos then steps by offset across the line
-        // direction. With count 3, offset 2 and lenght 5 on X_AXIS, lines start at x 0, 2 and 4
+        // direction. With count 3, offset 2 and lenght 5 on Horizontal, lines start at x 0, 2 and 4
         // and run 5 along z.
         cGlLine.lineData[] ld = new cGlLine.lineData[this.count];
 
@@ -40,7 +40,7 @@ public class LineGrid : MonoBehaviour
             // buildLineData call.
             lineDataObj.from = hlpManager.vector.getWorldToScreen(fromPos, cam);
 
-            if (axis == CustomDataType.AxisDirection.X_AXIS)
+            if (axis == CustomDataType.AxisDirection.Horizontal)
             {
                 toPos.z = fromPos.z + lenght;
                 pos.x += this.offset;

@@ -31,11 +31,11 @@ public class viewDetail : MonoBehaviour {
 		}
 		
 		if(curPos==-1){
-			gameObject.SendMessage("setAlpha",0f);	
+			gameObject.SendMessage("setAlpha",(object)0f);	
 		}
 		
 		if(curPos==1){
-			gameObject.SendMessage("setAlpha",0f);	
+			gameObject.SendMessage("setAlpha",(object)0f);	
 		}
 	}
 	

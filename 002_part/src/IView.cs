@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a view that shows a list of elements (ListView).
+/// </summary>
+public interface IView
+{
+}
