@@ -1,5 +1,6 @@
 // The player: does the engine's part. It loads the first scene, runs frames and turns typed commands into touches,
-// clicks, keys and messages; `show` prints the screen as text. Commands come from standard input or a file.
+// clicks, keys and messages; `show` prints the screen as text; `server stop|start` stops or starts the server stand-in.
+// Commands come from standard input or a file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,8 +50,9 @@ public static class Player
 			case "release": Touch(w, TouchPhase.Ended); break;
 			case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); EngineLoop.Frame(); break;
 			case "send": Send(w); break;
-			case "show": Show(w.Length > 1 ? Find(w[1]) : null); break;
+			case "show": if (w.Length > 1 && Find(w[1]) == null) Console.WriteLine("no object " + w[1]); else Show(w.Length > 1 ? Find(w[1]) : null); break;
 			case "alert": Console.WriteLine(EtceteraAndroid.answerAlert(w.Length > 1 ? string.Join(" ", w.Skip(1)) : null) ? "answered" : "no such alert or button"); EngineLoop.Frame(); break;
+			case "server": if (w[1] == "stop") GameServer.Stop(); else GameServer.Start(); break;
 			case "quit": return false;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
@@ -75,13 +77,16 @@ public static class Player
 		EngineLoop.Frame();
 	}
 
-	// touch|move|release ID (X Y | NAME): a finger at a screen point, or at the screen point of an object.
+	// touch|move|release ID (X Y | NAME): a finger at a screen point, or at the screen point of an object; without a point
+	// the finger stays where it is.
 	static void Touch(string[] w, TouchPhase phase)
 	{
 		Vector2 at;
 		float x;
 		if (w.Length > 3 && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
 			at = new Vector2(x, float.Parse(w[3], CultureInfo.InvariantCulture));
+		else if (w.Length == 2)
+			at = Input.touches.First(t => t.fingerId == int.Parse(w[1])).position;
 		else
 		{
 			GameObject go = Find(w[2]);
@@ -97,7 +102,15 @@ public static class Player
 	{
 		GameObject go = Find(w[1]);
 		if (go == null) { Console.WriteLine("no object " + w[1]); return; }
-		if (w.Length < 4) go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
+		// A method taking as many arguments as there are words after METHOD (two or more) is called directly; what it returns is printed.
+		var call = go.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == go).SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.Where(x => x.Name == w[2] && w.Length > 4 && x.GetParameters().Length == w.Length - 3).Select(x => new { c, x })).FirstOrDefault();
+		if (call != null)
+		{
+			object r = call.x.Invoke(call.c, call.x.GetParameters().Select((p, i) => Convert.ChangeType(w[3 + i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+			if (call.x.ReturnType != typeof(void)) Console.WriteLine("returned: " + (r == null ? "null" : r));
+		}
+		else if (w.Length < 4) go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
 		else
 		{
 			string arg = string.Join(" ", w.Skip(3));
@@ -118,7 +131,7 @@ public static class Player
 		foreach (GameObject go in all.Where(g => g.activeInHierarchy))
 		{
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add("label " + go.name + ": " + label.text);
+			if (label != null && label.enabled && label.alpha > 0f && !string.IsNullOrEmpty(label.text)) lines.Add("label " + go.name + ": " + label.text);
 			HUDText hud = go.GetComponent<HUDText>();
 			if (hud != null) foreach (HUDText.Entry e in hud.entries) lines.Add("hud text: " + e.text);
 		}
@@ -131,6 +144,7 @@ public static class Player
 
 	static void Show(GameObject under)
 	{
+		if (under != null) Console.WriteLine("object " + under.name + (under.activeInHierarchy ? "" : " (inactive)") + ": position " + under.transform.position + ", rotation " + under.transform.eulerAngles);
 		foreach (string l in Screen(under)) Console.WriteLine(l);
 	}
 }

@@ -47,14 +47,14 @@ public class IntroManager : MonoBehaviour
 		// button is shown at once.
 		if( PlayerPrefs.GetInt("veryFirstStart",0) == 0)
 		{
+			PlayerPrefs.SetInt("veryFirstStart",1);
+			PlayerPrefs.Save();
+			
 			showSkipButton.SetActive(true);
 			skipButton.SetActive(false);
 		}
 		else
 		{
-			PlayerPrefs.SetInt("veryFirstStart",1);
-			PlayerPrefs.Save();
-			
 			showSkipButton.SetActive(false);
 			skipButton.SetActive(true);
 		}

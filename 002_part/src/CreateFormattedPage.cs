@@ -101,7 +101,9 @@ public class CreateFormattedPage : MonoBehaviour {
 	/// </summary>
 	/// 
 	private void Create(){
-		// Every build starts at the parent's local origin and stacks parts downward from there.
+		// Every build destroys the parts of the last one, then starts at the parent's local origin and
+		// stacks parts downward from there.
+		OnDisable();
 		gameObjectList.Clear();
 		lastPos = new Vector3(0.0f, 0.0f, 0.0f);
 		

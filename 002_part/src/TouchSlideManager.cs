@@ -383,7 +383,8 @@ public class TouchSlideManager : MonoBehaviour
 
                 foreach (Touch touch in Input.touches)
                 {
-                    ScreenTouch screenTouch = new ScreenTouch();
+                    // The finger's record is kept, so its running total adds up over the frames of a slide.
+                    ScreenTouch screenTouch = screenTouches.ContainsKey(touch.fingerId) ? screenTouches[touch.fingerId] : new ScreenTouch();
                     screenTouch.fingerId = touch.fingerId;
                     screenTouch.touchDeltaPos = touch.deltaPosition;
                     screenTouch.touchDeltaPosAdd += touch.deltaPosition;

@@ -39,8 +39,8 @@ public class dBoxManager : Singleton<dBoxManager> {
 
 
 	/// <summary>
-	/// Prefab templates keyed by prefab name and filled once by loadContent. Add throws if two
-	/// prefabs under ObjectData/DialogBox share a name.
+	/// Prefab templates keyed by prefab name and filled by each instance's loadContent; a later
+	/// prefab of the same name replaces the earlier one.
 	/// </summary>
 	private static Dictionary<string, GameObject> dialogBoxTypes = new Dictionary<string, GameObject>();
 	/// <summary>
@@ -91,7 +91,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 		Object[] objArr = Resources.LoadAll("ObjectData/DialogBox");
 		foreach (Object obj in objArr) {
 			GameObject g = obj as GameObject;
-			dialogBoxTypes.Add(g.name, g);
+			dialogBoxTypes[g.name] = g;
 		}	
 	}
 

@@ -1,4 +1,5 @@
-// Stand-in for the Everyplay SDK: the recording state (recording, paused, metadata), and the replays and sharing screens asked for.
+// Stand-in for the Everyplay SDK: the recording state (recording, paused, metadata), and the replays and sharing screens asked for
+// (recorded and logged).
 using System.Collections.Generic;
 
 public static class Everyplay
@@ -10,6 +11,7 @@ public static class Everyplay
 	public static Dictionary<string, object> metadata = new Dictionary<string, object>();
 	// What was shown: "play last recording" and "show <path>" lines.
 	public static List<string> shown = new List<string>();
+	static void Record(string e) { shown.Add(e); UnityEngine.Debug.Log("Everyplay " + e); }
 	static bool recording, paused;
 
 	public static bool IsSupported() { return supported; }
@@ -53,8 +55,8 @@ public static class Everyplay
 	public static void PlayLastRecording()
 	{
 		if (hasRecording)
-			shown.Add("play last recording");
+			Record("play last recording");
 	}
 
-	public static void ShowWithPath(string path) { shown.Add("show " + path); }
+	public static void ShowWithPath(string path) { Record("show " + path); }
 }

@@ -21,6 +21,8 @@ public class EtceteraAndroid
 	// What the composers were given: "SMS: <body>" and "E-mail to <address>: <subject> / <text>".
 	public static List<string> composed = new List<string>();
 	public static bool smsAvailable = true;
+	// The app's store page, which the review dialog's rate button opens.
+	public static string storeAddress = "market://details?id=com.example.game";
 	static string[] reviewTitles = { "Remind me later", "No, thanks", "Rate it now" };
 
 	public static void showAlert(string title, string message, string positiveButton, string negativeButton)

@@ -14,7 +14,8 @@ public class EtceteraAndroidManager
 	public static event Action<string> promptFinishedWithTextEvent;
 #pragma warning restore 67
 
-	// button: index into the dialog's buttons, -1 when cancelled; a cancelled review counts as "remind me later".
+	// button: index into the dialog's buttons, -1 when cancelled; a cancelled review counts as "remind me later", rating opens
+	// the store page.
 	internal static void answered(EtceteraAndroid.Dialog d, int button)
 	{
 		if (!d.review && button >= 0)
@@ -26,5 +27,7 @@ public class EtceteraAndroidManager
 		Action a = !d.review ? alertCancelledEvent : button == 0 ? askForReviewWillOpenMarketEvent : button == 2 ? askForReviewDontAskAgainEvent : askForReviewRemindMeLaterEvent;
 		if (a != null)
 			a();
+		if (d.review && button == 0)
+			UnityEngine.Application.OpenURL(EtceteraAndroid.storeAddress);
 	}
 }

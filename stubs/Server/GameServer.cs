@@ -25,7 +25,8 @@ public static class GameServer
 			return;
 		listener = new HttpListener();
 		listener.Prefixes.Add(address);
-		listener.Start();
+		try { listener.Start(); }
+		catch (HttpListenerException) { Console.WriteLine("GameServer: " + address + " is served by another run"); listener = null; return; }
 		new Thread(Serve) { IsBackground = true }.Start();
 	}
 

@@ -24,9 +24,11 @@ namespace UnityEngine
 			internal float rate;
 		}
 
-		// Destroys everything (without callbacks) and clears the engine's state, as a fresh start of the engine.
+		// Destroys everything (OnDisable and OnDestroy run, as when a game quits) and clears the engine's state, as a fresh start.
 		public static void Reset()
 		{
+			loading = 0;
+			foreach (GameObject go in scene.ToArray()) if (!go.destroyed && !go.isAsset && go.transform.parent == null) Kill(go);
 			foreach (GameObject go in scene) MarkDead(go);
 			scene.Clear();
 			routines.Clear();
@@ -379,7 +381,9 @@ namespace UnityEngine
 		{
 			MethodInfo m = Method(target.GetType(), method, arg, hasArg);
 			if (m == null) return false;
-			Invoke(target, m, arg);
+			// A message to a coroutine method starts it, as in Unity (e.g. NGUI's OnPress/OnSelect as IEnumerator).
+			IEnumerator e = Invoke(target, m, arg) as IEnumerator;
+			if (e != null && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, e, null);
 			return true;
 		}
 	}

@@ -31,7 +31,8 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
-			if (go) go.transform.root.gameObject.keepOnLoad = true;
+			// Only a root object is kept, as Unity does; the call on a child is ignored.
+			if (go && go.transform.parent == null) go.keepOnLoad = true;
 		}
 
 		// Marks a loaded prefab (its whole tree) as an asset: it is not part of the scene, gets no lifecycle calls and is not found.

@@ -19,7 +19,8 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return task.IsCompleted; } }
+		// Frames take no real time here, so a download is waited for when the game first asks: it is done within a frame.
+		public bool isDone { get { task.Wait(); return true; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 
