@@ -83,6 +83,7 @@ public class CompetitionTests
 		Console.SetOut(log);
 		try
 		{
+			Player.Command("send GUIManager showGUI scoreScreen");
 			Player.Command("send ScoreScreen ClickParticipate");
 		}
 		finally

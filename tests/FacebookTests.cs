@@ -1,36 +1,16 @@
 using System.IO;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Prime31;
 using UnityEngine;
 using Xunit;
 
+// Each test runs in a process of its own (tests/run.sh), so the Facebook stand-in's graph starts as facebook-data.json has it.
 public class FacebookTests
 {
 	static string Root([CallerFilePath] string here = "")
 	{
 		return Path.Combine(Path.GetDirectoryName(here), "..");
-	}
-
-	// A fresh process: the Facebook stand-in's social graph as in stubs/Prime31/facebook-data.json, no session, and none
-	// of the game's statics still holding what the scenes of earlier tests left (event handlers, an open game console).
-	public FacebookTests()
-	{
-		cButton.ignoreButtonActions = false;
-		typeof(Facebook).GetField("graph", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Facebook.dataFile = Path.Combine(Root(), "stubs", "Prime31", "facebook-data.json");
-		FacebookAndroid.logout();
-		FacebookAndroid.failLogin = 0;
-		SocialNetworkingInterface.facebookSessionOpenedEvent = null;
-		SocialNetworkingInterface.facebookLogoutEvent = null;
-		SocialNetworkingInterface.meUserLoadedEvent = null;
-		SocialNetworkingInterface.StartLoginEvent = null;
-		FacebookFriends.friendsDataReadyEvent = null;
-		FacebookFriends.FriendsLoadedEvent = null;
-		FacebookFriends.scoreLoadedEvent = null;
-		AppRequestManager.newRequestsAvailableEvent = null;
-		AppRequestManager.getMeRequestsHandlerEvent = null;
 	}
 
 	// Starts the player on a fresh save past the intro and the tutorials and runs it to the main menu.
@@ -52,6 +32,7 @@ public class FacebookTests
 	static void Restart(string save)
 	{
 		Player.Start(save);
+		Facebook.dataFile = Path.Combine(Root(), "stubs", "Prime31", "facebook-data.json");
 		for (int i = 0; i < 300 && Application.loadedLevelName != "inductionGame"; i++)
 			EngineLoop.Frame();
 		Player.Command("wait 1");

@@ -47,7 +47,6 @@ public class ServicesTests
 			for (int i = 0; i < 3000 && EtceteraAndroid.dialog == null; i++)
 				EngineLoop.Frame();
 
-			Assert.True(EtceteraAndroid.dialog != null, "DBG " + string.Join(" | ", Player.Screen(null)) + " lPlayed=" + gCodec.load("sval")["lPlayed"] + " status=" + GameGlobals.instance.getGameStatus() + " level=" + Application.loadedLevelName + " fsm=" + GUIManager.instance.GetComponent<PlayMakerFSM>().ActiveStateName);
 			Assert.True(EtceteraAndroid.dialog.review);
 			Assert.Equal(new[] { "Rate now", "Later", "Never" }, EtceteraAndroid.dialog.buttons);
 			Player.Command("alert Never");

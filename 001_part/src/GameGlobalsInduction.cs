@@ -37,8 +37,7 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 
 	public int unlockedWorlds
 	{
-		// During the tutorial this reports 0 whatever is stored, so SaveGame called then would
-		// write 0 over the real unlocked count.
+		// During the tutorial this reports 0 whatever is stored; SaveGame writes the stored count.
 		get
 		{
 			if (GamePlayController.instance == null)
@@ -288,7 +287,7 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 	{
 		gCodec.createNewTable();
 		gCodec.addValue("playedGames", playedGames);
-		gCodec.addValue("unlockedWorlds", unlockedWorlds);
+		gCodec.addValue("unlockedWorlds", _unlockedWorlds.eValue);
 		gCodec.addValue("screws", screws.eValue);
 		gCodec.addValue("builds", builds.eValue);
 		gCodec.addValue("checkPoints", checkPoints.eValue);

@@ -1613,7 +1613,7 @@ public class GamePlayController : MonoBehaviour
 
 	/// <summary>
 	/// Works out this frame's belt speed and pushes it to the mover and the band texture. While the
-	/// round is ending, speed decays from endSpeed by speedLoss, which grows by 0.65 per second.
+	/// round is ending, speed decays from endSpeed by endSpeedLoss, which grows by 0.65 per second.
 	/// While tutorialPause is set and the round is not ending, newSpeed stays 0 and the belt stops.
 	/// </summary>
 	private void CalcSpeed()
@@ -1621,8 +1621,8 @@ public class GamePlayController : MonoBehaviour
 		SaveFloat newSpeed = new SaveFloat(0f);
 		if (this.end)
 		{
-			this.speedLoss += Time.deltaTime * 0.65f;
-			newSpeed.eValue = this.endSpeed - this.endSpeed * this.speedLoss;
+			this.endSpeedLoss += Time.deltaTime * 0.65f;
+			newSpeed.eValue = this.endSpeed - this.endSpeed * this.endSpeedLoss;
 			if (newSpeed.eValue <= 0f)
 			{
 				newSpeed.eValue = 0f;

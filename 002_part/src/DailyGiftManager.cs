@@ -185,5 +185,6 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
         if(awardKeys.ContainsKey(key)){
             awardId = awardKeys[key];
         }
+        Singleton<AwardManager>.instance.awardById(awardId);
     }
 }

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Scrolls content vertically by touch drag, within the content height (the union size) less
-/// viewHeight. The height comes from setUnionSize, or from the element count and size a ListView
-/// broadcasts with setScrollData.
+/// Scrolls content vertically by touch drag or by one element (step), within the content height
+/// (the union size) less viewHeight. The height comes from setUnionSize, or from the element count
+/// and size a ListView broadcasts with setScrollData.
 /// </summary>
 public class viewScroller : MonoBehaviour
 {
@@ -16,6 +16,7 @@ public class viewScroller : MonoBehaviour
 	public Transform content;
 	public float viewHeight;
 	public float dragFactor = 1f;
+	public float step;
 
 	private Vector2 unionSize;
 	private Vector3 startPos;
@@ -38,7 +39,21 @@ public class viewScroller : MonoBehaviour
 
 	public void setScrollData(scrollerData data)
 	{
+		step = data.elementSize.y;
 		setUnionSize(new Vector2(data.elementSize.x, data.elementSize.y * data.elementCount));
+	}
+
+	/// <summary>
+	/// One element back or on (ShopManager's prevItem/nextItem), wrapping at both ends as the shop's item index does.
+	/// </summary>
+	public void scrollUp()
+	{
+		scrollTo(offset <= 0f ? float.MaxValue : offset - step);
+	}
+
+	public void scrollDown()
+	{
+		scrollTo(offset >= Mathf.Max(0f, unionSize.y - viewHeight) ? 0f : offset + step);
 	}
 
 	void Update()

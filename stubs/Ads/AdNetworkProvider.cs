@@ -1,6 +1,5 @@
 // Stand-in for an ad network's plug-in (image ads, video ads, an offer wall): it registers itself with AdManager, records
 // what it is asked to cache and show, and reports the network's events on the Messenger bus once its events are added.
-#if ADS
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -118,4 +117,3 @@ public class AdNetworkProvider : MonoBehaviour, IAdProvider, IAdOfferWallProvide
 		Report(EventName.AdManager.AdClosed);
 	}
 }
-#endif

@@ -1,0 +1,189 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+public class RoundEndTests
+{
+	// A round with one finished piece (30 hits: 10 screws, 100 coins), then misses until the queue explodes: the score
+	// screen counts up to (10 + 100 x 1 piece) x 1 checkpoint = 110, the new high score.
+	[Fact]
+	public void ScoreScreenCountsUpToTheRoundsFigures()
+	{
+		string save = Save();
+		try
+		{
+			Player.Start(save);
+			PlayAPieceAndLose();
+			Assert.Contains("label label_screws_value: 10", Player.Screen(null));
+			Assert.Contains("label label_builds_value: 100", Player.Screen(null));
+			Assert.Contains("label label_builds: 1 builds", Player.Screen(null));
+			Assert.Contains("label label_checkPoints_value: 1", Player.Screen(null));
+			Assert.Contains("label label_score_value: 110", Player.Screen(null));
+			Assert.Contains("label label_coins_collected: 100", Player.Screen(null));
+			Assert.Contains("label label_highScoer_value: 110", Player.Screen(null));
+			Assert.Equal(110, (int)gCodec.load("sval")["highScore"]);
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// The round's high score and coins, and world 2 unlocked in the round (its tenth checkpoint: eight added as the
+	// gameplay console's cheat adds them, then the piece, with the game's test values of one piece per checkpoint; the
+	// score screen's career badge counts the nine new ones), are saved and read back by a new start of the engine on the
+	// same saved prefs.
+	[Fact]
+	public void ProgressSurvivesARestart()
+	{
+		string save = Save();
+		try
+		{
+			Player.Start(save);
+			Singleton<Preferences>.instance.useTestValues = true;
+			PlayAPieceAndLose(8);
+			GameGlobalsInduction progress = Singleton<GameGlobalsInduction>.instance;
+			Assert.Equal(1, progress.unlockedWorlds);
+			Assert.Equal(10, progress.checkPoints.eValue);
+			int highScore = progress.highScore.eValue, coins = Singleton<ResourceManager>.instance.getResourceValue("coin");
+			Assert.Equal(1100, highScore);
+			Assert.Contains("label countLabel: 9", Player.Screen(ObjectManager.getGameObject("careerCountSS")));
+
+			Player.Start(save);
+			Until(() => Application.loadedLevelName == "inductionGame");
+			Player.Command("wait 1");
+			progress = Singleton<GameGlobalsInduction>.instance;
+			Assert.Equal(highScore, progress.highScore.eValue);
+			Assert.Equal(1, progress.unlockedWorlds);
+			Assert.Equal(10, progress.checkPoints.eValue);
+			Assert.Equal(coins, Singleton<ResourceManager>.instance.getResourceValue("coin"));
+			Assert.Contains("label label_mainGui_highScore_value: 1.100", Player.Screen(null));
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// Reset from the options: cancelling the dialog keeps everything, accepting it wipes the saved tables and reloads the
+	// scene with the first-start values (the tutorial is on again).
+	[Fact]
+	public void ResetWipesTheProgress()
+	{
+		string save = Save();
+		gCodec.createNewTable();
+		gCodec.addValue("highScore", 5000);
+		gCodec.addValue("checkPoints", 12);
+		gCodec.addValue("unlockedWorlds", 1);
+		gCodec.addValue("coin", 3000);
+		gCodec.save("sval");
+		try
+		{
+			Player.Start(save);
+			Until(() => Application.loadedLevelName == "inductionGame");
+			Player.Command("wait 1");
+			Player.Command("click buttonOptions");
+			Player.Command("wait 1");
+			Player.Command("click buttonReset");
+			Player.Command("wait 1");
+			Assert.Contains("label Label_txt: Do you really want to delete all progress?", Player.Screen(null));
+			Player.Command("click btn_no");
+			Player.Command("wait 1");
+			Assert.DoesNotContain("label Label_txt: Do you really want to delete all progress?", Player.Screen(null));
+			Assert.Equal(5000, Singleton<GameGlobalsInduction>.instance.highScore.eValue);
+			Assert.Equal(3000, Singleton<ResourceManager>.instance.getResourceValue("coin"));
+
+			Player.Command("click buttonReset");
+			Player.Command("wait 1");
+			Player.Command("click btn_yes");
+			Player.Command("wait 1");
+			GameGlobalsInduction progress = Singleton<GameGlobalsInduction>.instance;
+			Assert.Equal(0, progress.highScore.eValue);
+			Assert.Equal(1, progress.checkPoints.eValue);
+			Assert.Equal(0, progress.unlockedWorlds);
+			Assert.Equal(0, Singleton<ResourceManager>.instance.getResourceValue("coin"));
+			Assert.True(Singleton<TutorialManager>.instance.tutorialOn);
+			Hashtable saved = gCodec.load("sval");
+			Assert.Equal(0, (int)saved["highScore"]);
+			Assert.False(saved.ContainsKey("tutDone"));
+			Assert.Contains("label label_mainGui_highScore_value: 0", Player.Screen(null));
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// A returning player (intro seen, tutorial done, as the tutorial itself marks it) in a fresh save folder.
+	static string Save()
+	{
+		Application.dataPath = Path.Combine(Path.GetDirectoryName(Here()), "..", "Assets");
+		string save = Path.Combine(Path.GetTempPath(), "roundendtests-" + Path.GetRandomFileName());
+		Directory.CreateDirectory(save);
+		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
+		PlayerPrefs.SetInt("veryFirstStart", 1);
+		gCodec.createNewTable();
+		gCodec.addValue("tutDone", 1);
+		gCodec.addValue("shopTutorDone", 1);
+		gCodec.save("sval");
+		return save;
+	}
+
+	static string Here([CallerFilePath] string here = "")
+	{
+		return here;
+	}
+
+	// From the main menu: a tap on each side, a hold, a slide each way finish world 1's first piece; then nothing more is
+	// hit until the score screen has counted up.
+	static void PlayAPieceAndLose(int cheatedCheckpoints = 0)
+	{
+		Until(() => Application.loadedLevelName == "inductionGame");
+		Player.Command("wait 1");
+		Player.Command("click buttonStart");
+		Until(() => AtRing("touch(Clone)", -1f));
+		GamePlayController.instance.checkPointsReached.eValue += cheatedCheckpoints;
+		Player.Command("touch 0 circleL");
+		Player.Command("release 0 circleL");
+		Player.Command("touch 1 circleR");
+		Player.Command("release 1 circleR");
+		Until(() => AtRing("touch(Clone)", 0f));
+		Player.Command("touch 0 circleM");
+		Player.Command("wait 2.2");
+		Player.Command("release 0 circleM");
+		Slide("circleL", -1f, 0);
+		Slide("circleR", 1f, 1);
+		Assert.Equal(1, GamePlayController.instance.piecesBuild.eValue);
+		Until(() => Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.SCORESCREEN);
+		Player.Command("wait 4");
+	}
+
+	static void Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 6000 && !condition(); i++)
+			EngineLoop.Frame();
+		Assert.True(condition());
+	}
+
+	static bool AtRing(string name, float lane)
+	{
+		return EngineLoop.AllObjects().Any(g => g.name == name && g.activeInHierarchy
+			&& Math.Abs(g.transform.position.x - lane) < 0.1f && Math.Abs(g.transform.position.z + 4.5f) < 0.3f);
+	}
+
+	// A press on the slide at the ring, then a swipe of 120 pixels over three frames.
+	static void Slide(string ring, float lane, int finger)
+	{
+		Until(() => AtRing("slideSymbol", lane));
+		Player.Command("touch " + finger + " " + ring);
+		Vector3 at = Camera.main.WorldToScreenPoint(GameObject.Find(ring).transform.position);
+		for (int i = 1; i <= 3; i++)
+			Player.Command(string.Format(CultureInfo.InvariantCulture, "move {0} {1} {2}", finger, at.x + lane * 40f * i, at.y));
+		Player.Command(string.Format(CultureInfo.InvariantCulture, "release {0} {1} {2}", finger, at.x + lane * 120f, at.y));
+	}
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	// From the main menu's shop: buying the save-me booster asks first, then takes its 1000 coins and saves step 1 under
+	// "SaveMeSt" beside the coins; the row shows the next step's cost.
+	[Fact]
+	public void APurchaseTakesTheCoinsAndSavesTheStatus()
+	{
+		OpenShop(3000);
+		try
+		{
+			Player.Command("click rowSaveMe(Clone)/buy");
+			Player.Command("wait 0.5");
+			Assert.Contains("label Label_txt: Do you really want to buy this item?", Player.Screen(null));
+			Player.Command("click btn_yes");
+			Player.Command("wait 0.5");
+
+			Assert.Equal(2000, Singleton<ResourceManager>.instance.getResourceValue("coin"));
+			Assert.Equal(1, Singleton<ShopManager>.instance.getShopItemStatus("SaveMe"));
+			Hashtable saved = gCodec.load("sval");
+			Assert.Equal(1, (int)saved["SaveMeSt"]);
+			Assert.Equal(2000, (int)saved["coin"]);
+			Assert.Contains("label coinLabelShop: 2000", Player.Screen(null));
+			Assert.Contains("label buy: 2.500", Player.Screen(GameObject.Find("rowSaveMe(Clone)")));
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// With 500 coins the 1000 coin booster is refused: no ask box, the coin label pulses, nothing is taken or saved.
+	[Fact]
+	public void TooFewCoinsBuyNothing()
+	{
+		OpenShop(500);
+		try
+		{
+			GameObject coinLabel = ObjectManager.getGameObject("coinLabelShop");
+			Player.Command("click rowSaveMe(Clone)/buy");
+			for (int i = 0; i < 20 && coinLabel.GetComponent<TweenColor>() == null; i++)
+				EngineLoop.Frame();
+			Assert.NotNull(coinLabel.GetComponent<TweenColor>());
+			Player.Command("wait 1");
+
+			Assert.DoesNotContain("label Label_txt: Do you really want to buy this item?", Player.Screen(null));
+			Assert.Equal(500, Singleton<ResourceManager>.instance.getResourceValue("coin"));
+			Assert.Equal(0, Singleton<ShopManager>.instance.getShopItemStatus("SaveMe"));
+			Assert.False(gCodec.load("sval").ContainsKey("SaveMeSt"));
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// A returning player (tutorial done, as the tutorial marks it) with the coins given, in the open shop.
+	static void OpenShop(int coins)
+	{
+		Application.dataPath = Path.Combine(Path.GetDirectoryName(Here()), "..", "Assets");
+		string save = Path.Combine(Path.GetTempPath(), "shoptests-" + Path.GetRandomFileName());
+		Directory.CreateDirectory(save);
+		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
+		PlayerPrefs.SetInt("veryFirstStart", 1);
+		gCodec.createNewTable();
+		gCodec.addValue("tutDone", 1);
+		gCodec.addValue("shopTutorDone", 1);
+		gCodec.addValue("coin", coins);
+		gCodec.save("sval");
+		Player.Start(save);
+		for (int i = 0; i < 3000 && Application.loadedLevelName != "inductionGame"; i++)
+			EngineLoop.Frame();
+		Player.Command("wait 1");
+		Player.Command("click buttonShop");
+		Player.Command("wait 1");
+	}
+
+	static string Here([CallerFilePath] string here = "")
+	{
+		return here;
+	}
+}
