@@ -1,9 +1,7 @@
 using System;
-using System.IO;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class AchievementTests
 {
@@ -15,15 +13,13 @@ public class AchievementTests
 		string save = Save();
 		try
 		{
-			Player.Start(save);
-			Until(() => Application.loadedLevelName == "inductionGame");
-			Player.Command("wait 1");
+			StartGame(save);
 			Player.Command("click buttonStart");
 			int coins = Singleton<ResourceManager>.instance.getResourceValue("coin");
 			for (int tap = 0; tap < 2; tap++)
 			{
-				Until(() => !AtRing("touch(Clone)", -1f));
-				Until(() => AtRing("touch(Clone)", -1f));
+				Until(() => AtRing("touch(Clone)", -1f) == null);
+				Until(() => AtRing("touch(Clone)", -1f) != null);
 				Player.Command("touch 0 circleL");
 				Player.Command("release 0 circleL");
 			}
@@ -31,8 +27,7 @@ public class AchievementTests
 			Assert.Equal(coins + 250, Singleton<ResourceManager>.instance.getResourceValue("coin"));
 			Assert.Equal(2, (int)gCodec.load("achval")["tapTouch1"]);
 
-			Player.Start(save);
-			Until(() => Application.loadedLevelName == "inductionGame");
+			StartGame(save, false);
 			Assert.False(Singleton<AchievementManager>.instance.isAchievementActive("tapTouch1"));
 			Assert.True(Singleton<AchievementManager>.instance.isAchievementActive("playGames1"));
 		}
@@ -52,9 +47,7 @@ public class AchievementTests
 		try
 		{
 			Zone("Etc/GMT+12");
-			Player.Start(save);
-			Until(() => Application.loadedLevelName == "inductionGame");
-			Player.Command("wait 1");
+			StartGame(save);
 			Player.Command("click buttonDailyGift");
 			Player.Command("wait 1");
 			Assert.Equal(500, Singleton<ResourceManager>.instance.getResourceValue("coin"));
@@ -65,9 +58,7 @@ public class AchievementTests
 			Assert.Contains("label coins: 500", Player.Screen(null));
 
 			Zone("Etc/GMT-14");
-			Player.Start(save);
-			Until(() => Application.loadedLevelName == "inductionGame");
-			Player.Command("wait 1");
+			StartGame(save);
 			Assert.False(Singleton<DailyGiftManager>.instance.IsGiftAlreadyGivenToday("daily"));
 			Player.Command("click buttonDailyGift");
 			Player.Command("wait 1");
@@ -80,37 +71,9 @@ public class AchievementTests
 		}
 	}
 
-	// A returning player (intro seen, tutorial done), as the game itself saves it.
-	static string Save([CallerFilePath] string here = "")
-	{
-		Application.dataPath = Path.Combine(Path.GetDirectoryName(here), "..", "Assets");
-		string save = Path.Combine(Path.GetTempPath(), "achievementtests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		gCodec.save("sval");
-		return save;
-	}
-
 	static void Zone(string tz)
 	{
 		Environment.SetEnvironmentVariable("TZ", tz);
 		TimeZoneInfo.ClearCachedData();
-	}
-
-	static void Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 3000 && !condition(); i++)
-			EngineLoop.Frame();
-		Assert.True(condition());
-	}
-
-	static bool AtRing(string name, float lane)
-	{
-		return EngineLoop.AllObjects().Any(g => g.name == name && g.activeInHierarchy
-			&& Math.Abs(g.transform.position.x - lane) < 0.1f && Math.Abs(g.transform.position.z + 4.5f) < 0.3f);
 	}
 }

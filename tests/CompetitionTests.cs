@@ -1,57 +1,23 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class CompetitionTests
 {
-	static string Assets([CallerFilePath] string here = "")
-	{
-		return Path.Combine(Path.GetDirectoryName(here), "..", "Assets");
-	}
-
-	// Starts the player on a fresh save past the intro and the tutorials and runs it to the main menu.
-	static string StartGame()
-	{
-		Application.dataPath = Assets();
-		string save = Path.Combine(Path.GetTempPath(), "competitiontests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		gCodec.save("sval");
-		Player.Start(save);
-		for (int i = 0; i < 300 && Application.loadedLevelName != "inductionGame"; i++)
-			EngineLoop.Frame();
-		return save;
-	}
-
-	// Runs frames, letting real time pass for the downloads, until done holds (at most ~5 s).
-	static void FramesUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 100 && !done(); i++)
-		{
-			EngineLoop.Frame();
-			Thread.Sleep(50);
-		}
-	}
-
 	// The server stand-in's answer (stubs/Server/www/competition/data.txt) reaches the banner and the competition screen.
 	[Fact]
 	public void BannerAndCompetitionScreenShowTheServersAnswer()
 	{
-		StartGame();
-		FramesUntil(() => CompetitionManager.instance.isCompetitionAvailable());
+		StartGame(Save(), false);
+		Served(() => CompetitionManager.instance.isCompetitionAvailable());
 		Player.Command("wait 1");
 		Assert.Contains("label labelCompetizione: Win a wireless charger!", Player.Screen(null));
 
 		Player.Command("click mainButtonComp");
-		FramesUntil(() => Player.Screen(null).Contains("label name: Clara S."));
+		Served(() => Player.Screen(null).Contains("label name: Clara S."));
 		List<string> screen = Player.Screen(ObjectManager.getGameObject("label_winner").transform.parent.gameObject);
 		Assert.Contains("label label_serverMonth_act: June 2014", screen);
 		Assert.Contains("label label_winner: Anna K.", screen);
@@ -67,14 +33,15 @@ public class CompetitionTests
 	[Fact]
 	public void ParticipationIsRefusedForANewerServerVersion()
 	{
-		string save = StartGame();
-		FramesUntil(() => CompetitionManager.instance.isCompetitionAvailable());
+		string save = Save();
+		StartGame(save, false);
+		Served(() => CompetitionManager.instance.isCompetitionAvailable());
 		string answer = Path.Combine(save, "answer.txt");
-		File.WriteAllText(answer, File.ReadAllText(Path.Combine(Assets(), "..", "stubs", "Server", "www", "competition", "data.txt")).Replace("version=100;", "version=101;"));
+		File.WriteAllText(answer, File.ReadAllText(Path.Combine(Root(), "stubs", "Server", "www", "competition", "data.txt")).Replace("version=100;", "version=101;"));
 		CompetitionManager.instance.url = new Uri(answer).AbsoluteUri;
 		CompetitionManager.instance.clearCachedData();
 		Player.Command("send Managers/CompetitionManager OnApplicationPause False");
-		FramesUntil(() => GlobalValueManager.getStringValue("version") == "101");
+		Served(() => GlobalValueManager.getStringValue("version") == "101");
 		EngineLoop.Frame();
 		Assert.Contains("label Label_headline: A new version is available. Please update the game.", Player.Screen(null));
 

@@ -1,42 +1,15 @@
-using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class DebugTests
 {
-	// Starts the player on a save past the intro and the tutorial, and runs it into the game scene.
-	static void StartGame()
-	{
-		string save = Path.Combine(Path.GetTempPath(), "debugtests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		gCodec.save("sval");
-		Player.Start(save);
-		for (int i = 0; i < 300 && Application.loadedLevelName != "inductionGame"; i++)
-			EngineLoop.Frame();
-		EngineLoop.Frames(5);
-	}
-
-	// Runs frames, letting real time pass for the server stand-in, until done holds (at most ~5 s).
-	static void FramesUntil(System.Func<bool> done)
-	{
-		for (int i = 0; i < 100 && !done(); i++)
-		{
-			EngineLoop.Frame();
-			Thread.Sleep(50);
-		}
-	}
-
 	[Fact]
 	public void ConsoleButtonsAddCoinsAndPostTheLog()
 	{
 		GameServer.Start();
-		StartGame();
+		StartGame(Save(), false);
+		EngineLoop.Frames(5);
 		int coins = Singleton<ResourceManager>.instance.getResourceValue("coin");
 		Player.Command("click Open Game Console");
 		EngineLoop.Frame();
@@ -49,7 +22,7 @@ public class DebugTests
 		int posts = GameServer.posts.Count;
 		Player.Command("click Debug Manager Data");
 		Player.Command("click Post Debug");
-		FramesUntil(() => GameServer.posts.Count > posts);
+		Served(() => GameServer.posts.Count > posts);
 		Assert.Equal("debuglog/upload", GameServer.posts[posts].Key);
 		Assert.Contains("log=", GameServer.posts[posts].Value);
 	}
@@ -59,13 +32,14 @@ public class DebugTests
 	{
 		GameServer.Start();
 		Caching.CleanCache();
-		StartGame();
+		StartGame(Save(), false);
+		EngineLoop.Frames(5);
 		AssetBundleManager bundles = AssetBundleManager.instance;
 		UISprite progress = GameObject.Find("BundleProgress").GetComponent<UISprite>();
 		Assert.Equal(0f, progress.fillAmount);
 
 		Player.Command("send AssetBundleManager downloadAssetBundles");
-		FramesUntil(() => progress.fillAmount == 1f);
+		Served(() => progress.fillAmount == 1f);
 		Assert.True(bundles.isDownloadDone("debugbundle"));
 		Assert.True(bundles.isAssetBundleCached("debugbundle"));
 

@@ -1,41 +1,16 @@
 using System.IO;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using Prime31;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Each test runs in a process of its own (tests/run.sh), so the Facebook stand-in's graph starts as facebook-data.json has it.
 public class FacebookTests
 {
-	static string Root([CallerFilePath] string here = "")
+	// The Graph stand-in's data, found from this project.
+	public FacebookTests()
 	{
-		return Path.Combine(Path.GetDirectoryName(here), "..");
-	}
-
-	// Starts the player on a fresh save past the intro and the tutorials and runs it to the main menu.
-	static string StartGame()
-	{
-		Application.dataPath = Path.Combine(Root(), "Assets");
-		string save = Path.Combine(Path.GetTempPath(), "facebooktests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		gCodec.save("sval");
-		Restart(save);
-		return save;
-	}
-
-	static void Restart(string save)
-	{
-		Player.Start(save);
 		Facebook.dataFile = Path.Combine(Root(), "stubs", "Prime31", "facebook-data.json");
-		for (int i = 0; i < 300 && Application.loadedLevelName != "inductionGame"; i++)
-			EngineLoop.Frame();
-		Player.Command("wait 1");
 	}
 
 	// The player logs in from the options; the friends' pictures come over HTTP from the server stand-in.
@@ -44,11 +19,7 @@ public class FacebookTests
 		Player.Command("click buttonOptions");
 		Player.Command("wait 0.5");
 		Player.Command("click buttonFbLogin");
-		for (int i = 0; i < 200 && !FacebookFriends.instance.isFriendsDataReady; i++)
-		{
-			EngineLoop.Frame();
-			Thread.Sleep(20);
-		}
+		Served(() => FacebookFriends.instance.isFriendsDataReady, 200, 20);
 	}
 
 	static int Coins()
@@ -61,7 +32,8 @@ public class FacebookTests
 	[Fact]
 	public void LoginRewardIsPaidOnce()
 	{
-		string save = StartGame();
+		string save = Save();
+		StartGame(save);
 		LogIn();
 		Assert.Equal(5000, Coins());
 		Assert.Equal("Thanks for logging in: coins for you!", NotificationManager.currentText);
@@ -76,7 +48,7 @@ public class FacebookTests
 		Assert.Contains("label label_fbLogout: Log out of Facebook", Player.Screen(null));
 		Assert.Equal(5000, Coins());
 
-		Restart(save);
+		StartGame(save);
 		Player.Command("wait 3");
 		Assert.True(SocialNetworkingInterface.instance.isSessionValidAndFacebookActivatedByUser());
 		Assert.Equal(5000, Coins());
@@ -87,7 +59,7 @@ public class FacebookTests
 	[Fact]
 	public void FriendsBoardIsFilledFromTheGraph()
 	{
-		StartGame();
+		StartGame(Save());
 		LogIn();
 		Player.Command("click optionsBack");
 		Player.Command("wait 1");
@@ -110,7 +82,8 @@ public class FacebookTests
 	[Fact]
 	public void LowerScoreChallengePaysOnce()
 	{
-		string save = StartGame();
+		string save = Save();
+		StartGame(save);
 		LogIn();
 		Player.Command("click optionsBack");
 		Player.Command("wait 1");
@@ -125,7 +98,7 @@ public class FacebookTests
 		Player.Command("wait 0.5");
 		Player.Command("click optionsBack");
 		Player.Command("wait 4");
-		Restart(save);
+		StartGame(save);
 		Player.Command("wait 2");
 		Player.Command("click buttonOptions");
 		Player.Command("wait 0.5");

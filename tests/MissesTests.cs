@@ -1,8 +1,7 @@
 using System;
-using System.IO;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class MissesTests
 {
@@ -11,7 +10,7 @@ public class MissesTests
 	[Fact]
 	public void MissesUntilTheQueueExplodesEndTheRound()
 	{
-		Begin("");
+		StartGame(Save());
 		try
 		{
 			int ends = 0, topQueue = 0;
@@ -39,7 +38,7 @@ public class MissesTests
 	[Fact]
 	public void ASaveMeCarriesTheRoundOnAfterTheExplosion()
 	{
-		Begin("SaveMeSt=1;coin=300");
+		StartGame(Save("SaveMeSt=1;coin=300"));
 		try
 		{
 			int saved = -1, ends = 0;
@@ -69,39 +68,8 @@ public class MissesTests
 		}
 	}
 
-	// A returning player whose tutorial is done, with the saved values given ("key=value;..."), at the main menu.
-	static void Begin(string values)
-	{
-		Application.dataPath = Path.Combine(Path.GetDirectoryName(Here()), "..", "Assets");
-		string save = Path.Combine(Path.GetTempPath(), "missestests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		foreach (string pair in values.Split(';', StringSplitOptions.RemoveEmptyEntries))
-			gCodec.addValue(pair.Split('=')[0], int.Parse(pair.Split('=')[1]));
-		gCodec.save("sval");
-		Player.Start(save);
-		Until(() => Application.loadedLevelName == "inductionGame");
-		Player.Command("wait 1");
-	}
-
-	static string Here([CallerFilePath] string here = "")
-	{
-		return here;
-	}
-
 	static GameGlobals.GameStatus Status()
 	{
 		return Singleton<GameGlobals>.instance.getGameStatus();
-	}
-
-	static void Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 3000 && !condition(); i++)
-			EngineLoop.Frame();
-		Assert.True(condition());
 	}
 }

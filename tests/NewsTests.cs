@@ -1,35 +1,14 @@
-using System;
-using System.IO;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class NewsTests
 {
-	static string Assets([CallerFilePath] string here = "")
+	// Statics start fresh as in a new process: no page string yet, and no game console left open by an earlier test.
+	public NewsTests()
 	{
-		return Path.Combine(Path.GetDirectoryName(here), "..", "Assets");
-	}
-
-	// Starts the player on a fresh save past the intro and the tutorials and runs it to the main menu.
-	static void StartGame()
-	{
-		Application.dataPath = Assets();
-		string save = Path.Combine(Path.GetTempPath(), "newstests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		gCodec.save("sval");
-		// Statics start fresh as in a new process: no page string yet, and no game console left open by an earlier test.
 		GlobalValueManager.addStringValue("news", "");
 		cButton.ignoreButtonActions = false;
-		Player.Start(save);
-		for (int i = 0; i < 300 && Application.loadedLevelName != "inductionGame"; i++)
-			EngineLoop.Frame();
 	}
 
 	// The served feed (stubs/Server/www/news/news_en.xml) becomes the page string: the live entries per language,
@@ -37,12 +16,8 @@ public class NewsTests
 	[Fact]
 	public void NewsFileBecomesThePageString()
 	{
-		StartGame();
-		for (int i = 0; i < 100 && GlobalValueManager.getStringValue("news") == ""; i++)
-		{
-			EngineLoop.Frame();
-			Thread.Sleep(50);
-		}
+		StartGame(Save(), false);
+		Served(() => GlobalValueManager.getStringValue("news") != "");
 		Player.Command("wait 1.5");
 
 		Assert.Equal("title_0=Welcome to the factory;title_small_1=01.03. new;text_2=The new season starts now.;image_3=http://127.0.0.1:8642/news/season.png;"
@@ -58,8 +33,7 @@ public class NewsTests
 	[Fact]
 	public void LanguageSwitchChangesButtonLabels()
 	{
-		StartGame();
-		Player.Command("wait 1");
+		StartGame(Save());
 		Player.Command("click buttonOptions");
 		Player.Command("wait 1");
 		Assert.Contains("label label_language: Language: English", Player.Screen(null));

@@ -1,11 +1,6 @@
-using System;
 using System.Collections;
-using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Runtime.CompilerServices;
-using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class RoundEndTests
 {
@@ -54,9 +49,7 @@ public class RoundEndTests
 			Assert.Equal(1100, highScore);
 			Assert.Contains("label countLabel: 9", Player.Screen(ObjectManager.getGameObject("careerCountSS")));
 
-			Player.Start(save);
-			Until(() => Application.loadedLevelName == "inductionGame");
-			Player.Command("wait 1");
+			StartGame(save);
 			progress = Singleton<GameGlobalsInduction>.instance;
 			Assert.Equal(highScore, progress.highScore.eValue);
 			Assert.Equal(1, progress.unlockedWorlds);
@@ -84,9 +77,7 @@ public class RoundEndTests
 		gCodec.save("sval");
 		try
 		{
-			Player.Start(save);
-			Until(() => Application.loadedLevelName == "inductionGame");
-			Player.Command("wait 1");
+			StartGame(save);
 			Player.Command("click buttonOptions");
 			Player.Command("wait 1");
 			Player.Command("click buttonReset");
@@ -119,40 +110,19 @@ public class RoundEndTests
 		}
 	}
 
-	// A returning player (intro seen, tutorial done, as the tutorial itself marks it) in a fresh save folder.
-	static string Save()
-	{
-		Application.dataPath = Path.Combine(Path.GetDirectoryName(Here()), "..", "Assets");
-		string save = Path.Combine(Path.GetTempPath(), "roundendtests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		gCodec.save("sval");
-		return save;
-	}
-
-	static string Here([CallerFilePath] string here = "")
-	{
-		return here;
-	}
-
 	// From the main menu: a tap on each side, a hold, a slide each way finish world 1's first piece; then nothing more is
 	// hit until the score screen has counted up.
 	static void PlayAPieceAndLose(int cheatedCheckpoints = 0)
 	{
-		Until(() => Application.loadedLevelName == "inductionGame");
-		Player.Command("wait 1");
+		ToMainMenu();
 		Player.Command("click buttonStart");
-		Until(() => AtRing("touch(Clone)", -1f));
+		Until(() => AtRing("touch(Clone)", -1f) != null);
 		GamePlayController.instance.checkPointsReached.eValue += cheatedCheckpoints;
 		Player.Command("touch 0 circleL");
 		Player.Command("release 0 circleL");
 		Player.Command("touch 1 circleR");
 		Player.Command("release 1 circleR");
-		Until(() => AtRing("touch(Clone)", 0f));
+		Until(() => AtRing("touch(Clone)", 0f) != null);
 		Player.Command("touch 0 circleM");
 		Player.Command("wait 2.2");
 		Player.Command("release 0 circleM");
@@ -161,29 +131,5 @@ public class RoundEndTests
 		Assert.Equal(1, GamePlayController.instance.piecesBuild.eValue);
 		Until(() => Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.SCORESCREEN);
 		Player.Command("wait 4");
-	}
-
-	static void Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 6000 && !condition(); i++)
-			EngineLoop.Frame();
-		Assert.True(condition());
-	}
-
-	static bool AtRing(string name, float lane)
-	{
-		return EngineLoop.AllObjects().Any(g => g.name == name && g.activeInHierarchy
-			&& Math.Abs(g.transform.position.x - lane) < 0.1f && Math.Abs(g.transform.position.z + 4.5f) < 0.3f);
-	}
-
-	// A press on the slide at the ring, then a swipe of 120 pixels over three frames.
-	static void Slide(string ring, float lane, int finger)
-	{
-		Until(() => AtRing("slideSymbol", lane));
-		Player.Command("touch " + finger + " " + ring);
-		Vector3 at = Camera.main.WorldToScreenPoint(GameObject.Find(ring).transform.position);
-		for (int i = 1; i <= 3; i++)
-			Player.Command(string.Format(CultureInfo.InvariantCulture, "move {0} {1} {2}", finger, at.x + lane * 40f * i, at.y));
-		Player.Command(string.Format(CultureInfo.InvariantCulture, "release {0} {1} {2}", finger, at.x + lane * 120f, at.y));
 	}
 }

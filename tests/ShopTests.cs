@@ -1,9 +1,7 @@
-using System;
 using System.Collections;
-using System.IO;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class ShopTests
 {
@@ -60,29 +58,11 @@ public class ShopTests
 		}
 	}
 
-	// A returning player (tutorial done, as the tutorial marks it) with the coins given, in the open shop.
+	// A returning player with the coins given, in the open shop.
 	static void OpenShop(int coins)
 	{
-		Application.dataPath = Path.Combine(Path.GetDirectoryName(Here()), "..", "Assets");
-		string save = Path.Combine(Path.GetTempPath(), "shoptests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(save);
-		PlayerPrefs.filePath = Path.Combine(save, "PlayerPrefs.txt");
-		PlayerPrefs.SetInt("veryFirstStart", 1);
-		gCodec.createNewTable();
-		gCodec.addValue("tutDone", 1);
-		gCodec.addValue("shopTutorDone", 1);
-		gCodec.addValue("coin", coins);
-		gCodec.save("sval");
-		Player.Start(save);
-		for (int i = 0; i < 3000 && Application.loadedLevelName != "inductionGame"; i++)
-			EngineLoop.Frame();
-		Player.Command("wait 1");
+		StartGame(Save("coin=" + coins));
 		Player.Command("click buttonShop");
 		Player.Command("wait 1");
-	}
-
-	static string Here([CallerFilePath] string here = "")
-	{
-		return here;
 	}
 }

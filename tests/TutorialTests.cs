@@ -1,11 +1,8 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class TutorialTests
 {
@@ -14,8 +11,7 @@ public class TutorialTests
 	[Fact]
 	public void FirstStartRunsTheTutorialAndACompletedOneIsNotShownAgain()
 	{
-		Application.dataPath = Assets();
-		string save = Path.Combine(Path.GetTempPath(), "tutorialtests-" + Path.GetRandomFileName());
+		string save = Folder();
 		try
 		{
 			StartGame(save);
@@ -43,7 +39,7 @@ public class TutorialTests
 			while (true)
 			{
 				GameObject next = null;
-				Until(() => GameObject.Find("tutFinished") != null || (next = AtRing(null)) != null);
+				Until(() => GameObject.Find("tutFinished") != null || (next = AtRing("touch(Clone)", null, played)) != null);
 				if (next == null)
 					break;
 				Tap(new[] { "circleL", "circleM", "circleR" }[Mathf.RoundToInt(next.transform.position.x) + 1], next.transform.position.x);
@@ -75,26 +71,12 @@ public class TutorialTests
 		}
 	}
 
-	static void StartGame(string save)
-	{
-		Player.Start(save);
-		Until(() => Application.loadedLevelName == "inductionGame");
-		Player.Command("wait 1");
-	}
-
 	static readonly HashSet<GameObject> played = new HashSet<GameObject>();
-
-	// A tap symbol not played yet at the ring of the lane (of any lane when lane is null).
-	static GameObject AtRing(float? lane)
-	{
-		return EngineLoop.AllObjects().FirstOrDefault(g => g.name == "touch(Clone)" && g.activeInHierarchy && !played.Contains(g)
-			&& (lane == null || Math.Abs(g.transform.position.x - lane.Value) < 0.1f) && Math.Abs(g.transform.position.z + 4.5f) < 0.3f);
-	}
 
 	static void NextAtRing(float lane)
 	{
 		GameObject at = null;
-		Until(() => (at = AtRing(lane)) != null);
+		Until(() => (at = AtRing("touch(Clone)", lane, played)) != null);
 		played.Add(at);
 	}
 
@@ -108,18 +90,5 @@ public class TutorialTests
 		Player.Command("release 0 " + ring);
 		if (ring2 != null)
 			Player.Command("release 1 " + ring2);
-	}
-
-	static void Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 3000 && !condition(); i++)
-			EngineLoop.Frame();
-		Assert.True(condition());
-	}
-
-	// The project's Assets folder, found from this file (a build with --artifacts-path runs outside the project).
-	static string Assets([CallerFilePath] string here = "")
-	{
-		return Path.Combine(Path.GetDirectoryName(here), "..", "Assets");
 	}
 }
