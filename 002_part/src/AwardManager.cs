@@ -87,8 +87,8 @@ GameObject resourceObject = null;
 		megaOfferReceived = 0;
 		hideAds = 0;
 
-		if (Preferences.instance.isOfferActivated) TimerManager.createTimer("offerTimer", 0f, 1800f );
-		if (Preferences.instance.isMegaOfferActivated) TimerManager.createTimer("megaOfferTimer", 0f, 3600f );
+		if (Preferences.instance.isOfferActivated) TimerManager.createTimer("offerTimer", 0f, 1800f ).addOnUpdate = true;
+		if (Preferences.instance.isMegaOfferActivated) TimerManager.createTimer("megaOfferTimer", 0f, 3600f ).addOnUpdate = true;
 
 		Debug.Log("AwardManager: gCodec.load('aval')");
 		// Loaded after the reset so that the saved values overwrite the defaults.

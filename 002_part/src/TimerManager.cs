@@ -19,6 +19,7 @@ public static class TimerManager
 		public bool activated = true;
 		public bool persistent;
 		public bool addOnUpdate;
+		float restMs;
 		public Action timerFinishedEvent;
 		// Filled by calculateFormattedTime: the time as "m:ss".
 		public string formattedTime;
@@ -41,7 +42,10 @@ public static class TimerManager
 		{
 			if (!activated || endTime == startTime || progress >= 1f)
 				return;
-			time += Math.Sign(endTime - startTime) * Mathf.RoundToInt(seconds * 1000f);
+			// Whole milliseconds are counted and the fraction carried, so a 1/30 s frame loses no time.
+			float ms = seconds * 1000f + restMs;
+			restMs = ms - (int)ms;
+			time += Math.Sign(endTime - startTime) * (int)ms;
 			if (progress >= 1f)
 			{
 				time = endTime;
