@@ -50,7 +50,7 @@ public static class Player
 			case "release": Touch(w, TouchPhase.Ended); break;
 			case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); EngineLoop.Frame(); break;
 			case "send": Send(w); break;
-			case "show": if (w.Length > 1 && Find(w[1]) == null) Console.WriteLine("no object " + w[1]); else Show(w.Length > 1 ? Find(w[1]) : null); break;
+			case "show": Show(w.Length > 1 ? w[1] : null); break;
 			case "alert": Console.WriteLine(EtceteraAndroid.answerAlert(w.Length > 1 ? string.Join(" ", w.Skip(1)) : null) ? "answered" : "no such alert or button"); EngineLoop.Frame(); break;
 			case "server": if (w[1] == "stop") GameServer.Stop(); else GameServer.Start(); break;
 			case "quit": return false;
@@ -97,30 +97,37 @@ public static class Player
 		EngineLoop.Frame();
 	}
 
-	// send NAME METHOD [ARG]: the argument is read as the type the receiving method takes.
+	// send NAME METHOD [ARGS]: one argument is read as the type the receiving method takes; a method taking as many
+	// arguments as there are words after METHOD (two or more) is called directly, and what it returns is printed.
 	static void Send(string[] w)
 	{
 		GameObject go = Find(w[1]);
 		if (go == null) { Console.WriteLine("no object " + w[1]); return; }
-		// A method taking as many arguments as there are words after METHOD (two or more) is called directly; what it returns is printed.
-		var call = go.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == go).SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			.Where(x => x.Name == w[2] && w.Length > 4 && x.GetParameters().Length == w.Length - 3).Select(x => new { c, x })).FirstOrDefault();
+		var call = w.Length > 4 ? Method(go, w[2], w.Length - 3) : null;
 		if (call != null)
 		{
-			object r = call.x.Invoke(call.c, call.x.GetParameters().Select((p, i) => Convert.ChangeType(w[3 + i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
-			if (call.x.ReturnType != typeof(void)) Console.WriteLine("returned: " + (r == null ? "null" : r));
+			object r = call.Item2.Invoke(call.Item1, call.Item2.GetParameters().Select((p, i) => Convert.ChangeType(w[3 + i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+			if (call.Item2.ReturnType != typeof(void)) Console.WriteLine("returned: " + (r == null ? "null" : r));
 		}
 		else if (w.Length < 4) go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
 		else
 		{
 			string arg = string.Join(" ", w.Skip(3));
-			MethodInfo m = go.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == go).SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				.FirstOrDefault(x => x.Name == w[2] && x.GetParameters().Length == 1);
-			Type t = m == null ? typeof(string) : m.GetParameters()[0].ParameterType;
+			var m = Method(go, w[2], 1);
+			Type t = m == null ? typeof(string) : m.Item2.GetParameters()[0].ParameterType;
 			object value = t.IsEnum ? Enum.Parse(t, arg) : t == typeof(object) ? arg : Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
 			go.SendMessage(w[2], value, SendMessageOptions.RequireReceiver);
 		}
 		EngineLoop.Frame();
+	}
+
+	// The first method of that name and parameter count on the object's own behaviours, with its behaviour.
+	static Tuple<MonoBehaviour, MethodInfo> Method(GameObject go, string name, int parameters)
+	{
+		return go.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == go)
+			.SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(x => x.Name == name && x.GetParameters().Length == parameters).Select(x => Tuple.Create(c, x)))
+			.FirstOrDefault();
 	}
 
 	/// <summary>The screen as text: labels, drawn GUI controls, HUD texts, a notification, an open alert.</summary>
@@ -142,8 +149,10 @@ public static class Player
 		return lines;
 	}
 
-	static void Show(GameObject under)
+	static void Show(string name)
 	{
+		GameObject under = name == null ? null : Find(name);
+		if (name != null && under == null) { Console.WriteLine("no object " + name); return; }
 		if (under != null) Console.WriteLine("object " + under.name + (under.activeInHierarchy ? "" : " (inactive)") + ": position " + under.transform.position + ", rotation " + under.transform.eulerAngles);
 		foreach (string l in Screen(under)) Console.WriteLine(l);
 	}

@@ -169,6 +169,13 @@ namespace UnityEngine
 			}
 		}
 
+		// A plain serialized class as Unity's serializer makes one: through its parameterless constructor, or none where it has none.
+		internal static object NewPlain(Type t)
+		{
+			return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+		}
+
 		static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
 		{
 			if (v == null || v is string || v.GetType().IsPrimitive) return v;
@@ -188,8 +195,7 @@ namespace UnityEngine
 				return r;
 			}
 			if (t.IsValueType || depth > 8 || !Serializable(t)) return v;
-			object c = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-				? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+			object c = NewPlain(t);
 			foreach (FieldInfo f in Fields(t)) f.SetValue(c, CopyValue(f.GetValue(v), map, depth + 1));
 			return c;
 		}
