@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -37,9 +38,10 @@ public class AchievementTests
 		}
 	}
 
-	// The gift adds its 500 coins once; a second tap the same day adds nothing. The day the game reads is the machine's
-	// local date (TimeManager.GetLocalTime, DateTime.Now): moving the time zone from UTC-12 to UTC+14 puts the clock 26
-	// hours on, so the next start of the game is on a later date and the gift can be taken again.
+	// The gift adds its 500 coins once; a second tap in a row the same day (with the menu shown, as showing it clears the
+	// tapped button) reaches the game's check and adds nothing. The day the game reads is the machine's local date
+	// (TimeManager.GetLocalTime, DateTime.Now): moving the time zone from UTC-12 to UTC+14 puts the clock 26 hours on, so
+	// the next start of the game is on a later date and the gift can be taken again.
 	[Fact]
 	public void DailyGiftIsGrantedOnceADay()
 	{
@@ -48,12 +50,15 @@ public class AchievementTests
 		{
 			Zone("Etc/GMT+12");
 			StartGame(save);
+			Player.Command("wait 1");
 			Player.Command("click buttonDailyGift");
 			Player.Command("wait 1");
 			Assert.Equal(500, Singleton<ResourceManager>.instance.getResourceValue("coin"));
-			Player.Command("click coins");
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
 			Player.Command("click buttonDailyGift");
 			Player.Command("wait 1");
+			Assert.Contains("give Gift! awardKey exist!", log.ToString());
 			Assert.Equal(500, Singleton<ResourceManager>.instance.getResourceValue("coin"));
 			Assert.Contains("label coins: 500", Player.Screen(null));
 

@@ -5,14 +5,17 @@ using static TestGame;
 
 public class ShopTests
 {
-	// From the main menu's shop: buying the save-me booster asks first, then takes its 1000 coins and saves step 1 under
-	// "SaveMeSt" beside the coins; the row shows the next step's cost.
+	// From the main menu's shop: three taps on Next page three rows; buying the save-me booster asks first, then takes its
+	// 1000 coins and saves step 1 under "SaveMeSt" beside the coins; the row shows the next step's cost.
 	[Fact]
 	public void APurchaseTakesTheCoinsAndSavesTheStatus()
 	{
 		OpenShop(3000);
 		try
 		{
+			for (int i = 0; i < 6; i++)
+				Player.Command(i % 2 == 0 ? "click buttonNext" : "wait 0.5");
+			Assert.Equal(300f, GameObject.Find("shop/list/rows").transform.localPosition.y);
 			Player.Command("click rowSaveMe(Clone)/buy");
 			Player.Command("wait 0.5");
 			Assert.Contains("label Label_txt: Do you really want to buy this item?", Player.Screen(null));
