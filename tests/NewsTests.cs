@@ -12,7 +12,8 @@ public class NewsTests
 	}
 
 	// The served feed (stubs/Server/www/news/news_en.xml) becomes the page string: the live entries per language,
-	// unread ones tagged "new", links and images only where given; the button counts the two unread live entries.
+	// unread ones tagged "new", links and images only where given; the button counts the two unread live entries. An
+	// answer with no live entry then throws nothing (a logged exception would post the debug log).
 	[Fact]
 	public void NewsFileBecomesThePageString()
 	{
@@ -26,10 +27,16 @@ public class NewsTests
 			+ "title_4=Neue Werkzeuge im Shop;title_small_5=15.03. new;text_6=Probier den Induktionsschrauber aus.;link_7=http://127.0.0.1:8642/news/tools.html",
 			GlobalValueManager.getStringValue("news"));
 		Assert.Contains("label countLabel: 2", Player.Screen(null));
+
+		int posts = GameServer.posts.Count;
+		GlobalValueManager.addStringValue("newsFeed", GlobalValueManager.getStringValue("newsFeed").Replace("<isLive>1", "<isLive>0"));
+		Player.Command("send NewsManager downloadReady newsFeed");
+		Served(() => GameServer.posts.Count > posts, 40);
+		Assert.Equal(posts, GameServer.posts.Count);
 	}
 
 	// The language button in the options switches to German: the button labels get their German text and font,
-	// and the choice is saved.
+	// and the choice is saved; the hidden menu's labels take it when shown.
 	[Fact]
 	public void LanguageSwitchChangesButtonLabels()
 	{
@@ -45,5 +52,8 @@ public class NewsTests
 		Assert.Contains("label label_back: Zurück", Player.Screen(null));
 		Assert.Equal("menu_de", Player.Find("label_language").GetComponent<UILabel>().font.name);
 		Assert.Equal(1, PlayerPrefs.GetInt("cl"));
+		Player.Command("click optionsBack");
+		Player.Command("wait 1");
+		Assert.Contains("label label_friends: Freunde", Player.Screen(null));
 	}
 }

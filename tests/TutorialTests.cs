@@ -46,7 +46,6 @@ public class TutorialTests
 			}
 			Player.Command("wait 25");
 			Until(() => GameObject.Find("shopArrow") != null);
-			Player.Command("alert Later");
 			Player.Command("click buttonShop");
 			Player.Command("wait 1");
 			Assert.Contains("label boosterArrow: Buy this booster!", Player.Screen(null));
@@ -57,6 +56,8 @@ public class TutorialTests
 			Hashtable sval = gCodec.load("sval");
 			Assert.Equal(1, (int)sval["tutDone"]);
 			Assert.Equal(1, (int)sval["shopTutorDone"]);
+			Assert.Equal(1, (int)sval["lPlayed"]);
+			Assert.Equal(1, (int)sval["builds"]);
 
 			StartGame(save);
 			Assert.Equal(0f, GameObject.Find("containerButtonsMove").transform.localPosition.x);

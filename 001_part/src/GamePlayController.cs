@@ -1027,7 +1027,10 @@ public class GamePlayController : MonoBehaviour
 					// of this touch are dropped and AddNewBuildPiece is skipped.
 					if (this.IsTutorialOn())
 					{
-						Singleton<TutorialManager>.instance.TutorialCheckPointReached();
+						if (!this.tutorialCheckpointReched)
+						{
+							Singleton<TutorialManager>.instance.TutorialCheckPointReached();
+						}
 						this.tutorialCheckpointReched = true;
 						this.FillCheckPointLabel(0);
 						return false;

@@ -16,7 +16,7 @@ public class InductionConsole : BaseConsole
 	{
 		GUILayout.Label("Induction: ");
 		GUILayout.Space(20);
-		GUILayout.Label("checkPoints: " + Singleton<GameGlobalsInduction>.instance.checkPoints );
+		GUILayout.Label("checkPoints: " + Singleton<GameGlobalsInduction>.instance.checkPoints.eValue );
 		GUILayout.Space(20);
 		if ( GUILayout.Button ( "add Checkpoint", GameConsole.guiStyle, GameConsole.buttonStyle ) )
 		{

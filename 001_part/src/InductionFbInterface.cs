@@ -372,11 +372,21 @@ public class InductionFbInterface : Singleton<InductionFbInterface>
 	
 	
 	/// <summary>
-	/// Shows one notification and pays 2500 coins per beaten friend, spaced 3 s apart, and only
-	/// after all of them marks their requests done.
+	/// Marks the beaten friends' requests done first, then shows one notification and pays 2500
+	/// coins per beaten friend, spaced 3 s apart.
 	/// </summary>
 	IEnumerator DoneRequestsDelayed(List<string> ids)
 	{
+		foreach(string user in ids )
+		{
+			DebugManager.cBug(this,"mark all as done from: "+user);
+
+			Singleton<AppRequestManager>.instance.MarkAllFromUserAsDone(user);
+		}	
+		
+		// Refreshes the list so that the requests already marked done are not paid out again.
+		requests = Singleton<AppRequestManager>.instance.getNewRequests();
+		
 		foreach(string user in ids )
 		{
 			
@@ -397,16 +407,6 @@ public class InductionFbInterface : Singleton<InductionFbInterface>
 			yield return new WaitForSeconds(3.0f);
 		}
 
-		foreach(string user in ids )
-		{
-			DebugManager.cBug(this,"mark all as done from: "+user);
-
-			Singleton<AppRequestManager>.instance.MarkAllFromUserAsDone(user);
-		}	
-		
-		// Refreshes the list so that the requests already marked done are not paid out again.
-		requests = Singleton<AppRequestManager>.instance.getNewRequests();
-		
 		yield return new WaitForEndOfFrame();
 	}
 	

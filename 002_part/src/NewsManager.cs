@@ -155,7 +155,7 @@ public class NewsManager : Singleton<NewsManager>
 		int c = 0;
 		string pageString = string.Empty;
 		
-		if(newsEntrys.Count == 0) return;
+		if(!newsEntrys.Values.Any(data => data.isLive)) return;
 		
 		for(int lang = 0; lang < langManager.instance.getLangCount(); lang++)
 		{	
