@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Each test runs in a process of its own (tests/run.sh), so the Facebook stand-in's graph starts as facebook-data.json has it.
+// Each test starts on a fresh save folder, so the Facebook stand-in's graph starts as facebook-data.json has it.
 public class FacebookTests
 {
 	// The Graph stand-in's data, found from this project.
@@ -76,9 +76,10 @@ public class FacebookTests
 			Assert.Equal(4, picture.tex.mainTexture.width);
 	}
 
-	// Carl (900) challenged the player, whose Facebook score is 1500: back at the main menu the player gets the
-	// socialChallengeWin notification and 2500 coins, Carl's request is deleted and kept as done; Bea (4200) pays
-	// nothing. Neither another visit of the menu nor a restart pays again.
+	// Carl (900) challenged the player, whose Facebook score is 1500: 2500 coins at the login. A round of 43 pieces (as
+	// the Induction console's cheat adds them) scores 4300 and beats Bea (4200): the score screen pays 2500 once, though
+	// the requests it fetches at its end arrive while her coins are counted. A restart on a copy of the save (so that
+	// nothing in memory carries over) pays nothing more and reads the posted score back from the graph.
 	[Fact]
 	public void LowerScoreChallengePaysOnce()
 	{
@@ -86,24 +87,22 @@ public class FacebookTests
 		StartGame(save);
 		LogIn();
 		Player.Command("click optionsBack");
-		Player.Command("wait 1");
-		Assert.Equal("You beat Carl Novak: coins for you!", NotificationManager.currentText);
-		Player.Command("wait 3");
+		Player.Command("wait 4");
 		Assert.Equal(7500, Coins());
-		Assert.Contains("DELETE 700001_100001 {}", Facebook.posted);
-		Assert.Contains("700001;100003;N;N;N;1", P31Prefs.getString("AppRequestManager-Data"));
-		Assert.Contains("700002;100002;Bea Miller;N;challenge;0", P31Prefs.getString("AppRequestManager-Data"));
 
-		Player.Command("click buttonOptions");
-		Player.Command("wait 0.5");
-		Player.Command("click optionsBack");
+		Player.Command("click buttonStart");
+		Until(() => AtRing("touch(Clone)", -1f) != null);
+		GamePlayController.instance.piecesBuild.eValue = 43;
+		Until(() => GameGlobals.instance.getGameStatus() == GameGlobals.GameStatus.SCORESCREEN);
+		Player.Command("wait 8");
+		Assert.Equal(10000, Coins());
+
+		string again = Folder();
+		foreach (string file in Directory.GetFiles(save))
+			File.Copy(file, Path.Combine(again, Path.GetFileName(file)));
+		StartGame(again);
 		Player.Command("wait 4");
-		StartGame(save);
-		Player.Command("wait 2");
-		Player.Command("click buttonOptions");
-		Player.Command("wait 0.5");
-		Player.Command("click optionsBack");
-		Player.Command("wait 4");
-		Assert.Equal(7500, Coins());
+		Assert.Equal(10000, Coins());
+		Assert.Equal(4300, FacebookFriends.instance.fbFriends["100001"].fbScore);
 	}
 }

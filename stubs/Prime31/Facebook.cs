@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Facebook Graph client: answers the Graph paths the game uses from a small social graph read from
 // stubs/Prime31/facebook-data.json (the local user, friends with pictures and scores, app requests, user-owned objects),
-// keeps what the game posts for later reads in the same run, and answers on the next frame with (error, null) or (null, result).
+// keeps what the game posts and deletes, as a server does, in facebook-data.json in the save folder (read back from there at
+// the next start), and answers on the next frame with (error, null) or (null, result).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,17 +25,24 @@ namespace Prime31
 		// Every write: "POST path {params}", "DELETE path" and "dialog type {options}", in order.
 		public static List<string> posted = new List<string>();
 		static JsonObject graph;
-		static int nextId = 900001;
+		// The graph as the game changed it, in the save folder of the running game.
+		static string savedFile;
 
 		static JsonObject data
 		{
 			get
 			{
-				if (graph == null)
-					graph = (JsonObject)Json.read(File.ReadAllText(dataFile ?? findDataFile()));
+				string saved = Path.Combine(UnityEngine.Application.persistentDataPath, "facebook-data.json");
+				if (graph == null || savedFile != saved)
+				{
+					savedFile = saved;
+					graph = (JsonObject)Json.read(File.ReadAllText(File.Exists(saved) ? saved : dataFile ?? findDataFile()));
+				}
 				return graph;
 			}
 		}
+
+		static void save() { File.WriteAllText(savedFile, Json.write(graph)); }
 
 		static string findDataFile()
 		{
@@ -68,6 +76,8 @@ namespace Prime31
 				error = "An active access token must be used to query information.";
 			else if ((result = answer(path, verb, parameters)) == null)
 				error = "Unsupported " + verb.ToString().ToLowerInvariant() + " request: " + path;
+			else if (verb != HTTPVerb.GET)
+				save();
 			FacebookManager.later(() => { if (completionHandler != null) completionHandler(error, result); });
 		}
 
@@ -193,6 +203,7 @@ namespace Prime31
 					{ "data", requestData ?? string.Empty }, { "created_time", now() } });
 				url += "&to%5B" + n++ + "%5D=" + r["id"];
 			}
+			save();
 			return url;
 		}
 
@@ -289,7 +300,12 @@ namespace Prime31
 
 		static JsonObject success() { return new JsonObject { { "success", true } }; }
 
-		static string newId() { return (nextId++).ToString(CultureInfo.InvariantCulture); }
+		static string newId()
+		{
+			int id = data.ContainsKey("next_id") ? (int)data["next_id"] : 900001;
+			data["next_id"] = id + 1;
+			return id.ToString(CultureInfo.InvariantCulture);
+		}
 
 		static string now() { return DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'+0000'", CultureInfo.InvariantCulture); }
 	}
