@@ -1,6 +1,6 @@
 // The player: does the engine's part. It loads the first scene, runs frames and turns typed commands into touches,
-// clicks, keys and messages; `show` prints the screen as text; `server stop|start` stops or starts the server stand-in.
-// Commands come from standard input or a file.
+// clicks, typing, keys and messages; `show` prints the screen as text; `server stop|start` stops or starts the server
+// stand-in. Commands come from standard input or a file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,6 +45,7 @@ public static class Player
 			case "frames": EngineLoop.Frames(int.Parse(w[1])); break;
 			case "wait": EngineLoop.Frames((int)Math.Ceiling(float.Parse(w[1], CultureInfo.InvariantCulture) / Time.frameStep)); break;
 			case "click": Click(string.Join(" ", w.Skip(1))); break;
+			case "type": GUILayout.Type(int.Parse(w[1]), string.Join(" ", w.Skip(2))); EngineLoop.Frame(); break;
 			case "touch": Touch(w, TouchPhase.Began); break;
 			case "move": Touch(w, TouchPhase.Moved); break;
 			case "release": Touch(w, TouchPhase.Ended); break;
@@ -70,9 +71,9 @@ public static class Player
 
 	static void Click(string name)
 	{
-		GameObject go = Find(name);
-		if (go != null) UICamera.Tap(go);
-		else if (GUILayout.lastDrawn.Contains("Button: " + name)) GUILayout.Press(name);
+		GameObject go;
+		if (GUILayout.lastDrawn.Contains("Button: " + name)) GUILayout.Press(name);
+		else if ((go = Find(name)) != null) UICamera.Tap(go);
 		else Console.WriteLine("nothing to click: " + name);
 		EngineLoop.Frame();
 	}
@@ -130,7 +131,7 @@ public static class Player
 			.FirstOrDefault();
 	}
 
-	/// <summary>The screen as text: labels, drawn GUI controls, HUD texts, a notification, an open alert.</summary>
+	/// <summary>The screen as text: labels, drawn GUI controls, HUD texts, a notification, an open alert, composed shares.</summary>
 	public static List<string> Screen(GameObject under)
 	{
 		List<string> lines = new List<string> { "scene " + Application.loadedLevelName + ", " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s" };
@@ -146,6 +147,7 @@ public static class Player
 		if (NotificationManager.currentText != null) lines.Add("notification (" + NotificationManager.currentIcon + "): " + NotificationManager.currentText);
 		if (EtceteraAndroid.dialog != null) lines.Add("alert " + EtceteraAndroid.dialog);
 		if (cGlobals.activityViewShown) lines.Add("activity spinner");
+		foreach (string m in EtceteraAndroid.composed) lines.Add("composed " + m.Replace("\n", "\\n"));
 		return lines;
 	}
 
@@ -153,7 +155,7 @@ public static class Player
 	{
 		GameObject under = name == null ? null : Find(name);
 		if (name != null && under == null) { Console.WriteLine("no object " + name); return; }
-		if (under != null) Console.WriteLine("object " + under.name + (under.activeInHierarchy ? "" : " (inactive)") + ": position " + under.transform.position + ", rotation " + under.transform.eulerAngles);
+		if (under != null) Console.WriteLine("object " + under.name + (under.activeInHierarchy ? "" : " (inactive)") + ": position " + under.transform.position + ", screen point " + Camera.main.WorldToScreenPoint(under.transform.position) + ", rotation " + under.transform.eulerAngles);
 		foreach (string l in Screen(under)) Console.WriteLine(l);
 	}
 }

@@ -19,6 +19,13 @@ public class DebugTests
 		Assert.Equal(coins + 5000, Singleton<ResourceManager>.instance.getResourceValue("coin"));
 		Assert.Equal(coins + 5000, (int)gCodec.load("sval")["coin"]);
 
+		Player.Command("click Saved Values");
+		Player.Command("type 0 dbg");
+		Player.Command("type 1 coin");
+		Player.Command("type 2 777");
+		Player.Command("click Save");
+		Assert.Equal(777, (int)gCodec.load("dbg")["coin"]);
+
 		int posts = GameServer.posts.Count;
 		Player.Command("click Debug Manager Data");
 		Player.Command("click Post Debug");

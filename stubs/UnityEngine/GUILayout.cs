@@ -1,4 +1,5 @@
-// Stand-in for Unity's immediate-mode GUILayout: records the controls each OnGUI pass draws; the player presses buttons by text.
+// Stand-in for Unity's immediate-mode GUILayout: records the controls each OnGUI pass draws; the player presses buttons by text
+// and types into text fields by their index.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,22 +23,29 @@ namespace UnityEngine
 		static List<string> drawn = new List<string>();
 		static int frame = -1;
 		static readonly HashSet<string> pressed = new HashSet<string>();
+		static readonly Dictionary<int, string> typed = new Dictionary<int, string>();
 
-		// The controls ("Button: text", "Label: text", "TextField: text") drawn by the latest frame's OnGUI passes.
+		// The controls ("Button: text", "Label: text", "TextField INDEX: text") drawn by the latest frame's OnGUI passes.
 		public static IReadOnlyList<string> lastDrawn { get { return frame >= Time.frameCount - 1 ? drawn : new List<string>(); } }
 
 		// Marks a button as pressed: the next Button with this text returns true, once.
 		public static void Press(string text) { pressed.Add(text); }
 
-		static void Record(string kind, string text)
+		// Types a text into a text field: the next TextField drawn at this index (0 = a frame's first) returns it, once.
+		public static void Type(int index, string text) { typed[index] = text; }
+
+		// The latest frame's controls, started afresh on a frame's first control.
+		static List<string> Drawn()
 		{
 			if (frame != Time.frameCount)
 			{
 				frame = Time.frameCount;
 				drawn = new List<string>();
 			}
-			drawn.Add(kind + ": " + text);
+			return drawn;
 		}
+
+		static void Record(string kind, string text) { Drawn().Add(kind + ": " + text); }
 
 		public static bool Button(string text, params GUILayoutOption[] options) { return Button(text, null, options); }
 
@@ -52,7 +60,11 @@ namespace UnityEngine
 
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			Record("TextField", text);
+			int index = Drawn().FindAll(c => c.StartsWith("TextField")).Count;
+			string t;
+			if (typed.Remove(index, out t))
+				text = t;
+			Record("TextField " + index, text);
 			return text;
 		}
 
