@@ -1,4 +1,5 @@
 using System.Collections;
+using UnityEngine;
 using Xunit;
 using static TestGame;
 
@@ -41,7 +42,7 @@ public class RoundEndTests
 		{
 			Player.Start(save);
 			Singleton<Preferences>.instance.useTestValues = true;
-			PlayAPieceAndLose(8);
+			PlayAPieceAndLose(step => GamePlayController.instance.checkPointsReached.eValue += step == 0 ? 8 : 0);
 			GameGlobalsInduction progress = Singleton<GameGlobalsInduction>.instance;
 			Assert.Equal(1, progress.unlockedWorlds);
 			Assert.Equal(10, progress.checkPoints.eValue);
@@ -110,26 +111,29 @@ public class RoundEndTests
 		}
 	}
 
-	// From the main menu: a tap on each side, a hold, a slide each way finish world 1's first piece; then nothing more is
-	// hit until the score screen has counted up.
-	static void PlayAPieceAndLose(int cheatedCheckpoints = 0)
+	// The pause button stops the round: the pause menu shows and the belt holds; resume moves it on.
+	[Fact]
+	public void PauseHoldsTheBeltUntilResume()
 	{
-		ToMainMenu();
-		Player.Command("click buttonStart");
-		Until(() => AtRing("touch(Clone)", -1f) != null);
-		GamePlayController.instance.checkPointsReached.eValue += cheatedCheckpoints;
-		Player.Command("touch 0 circleL");
-		Player.Command("release 0 circleL");
-		Player.Command("touch 1 circleR");
-		Player.Command("release 1 circleR");
-		Until(() => AtRing("touch(Clone)", 0f) != null);
-		Player.Command("touch 0 circleM");
-		Player.Command("wait 2.2");
-		Player.Command("release 0 circleM");
-		Slide("circleL", -1f, 0);
-		Slide("circleR", 1f, 1);
-		Assert.Equal(1, GamePlayController.instance.piecesBuild.eValue);
-		Until(() => Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.SCORESCREEN);
-		Player.Command("wait 4");
+		try
+		{
+			StartGame(Save());
+			Player.Command("click buttonStart");
+			Until(() => AtRing("touch(Clone)", -1f) != null);
+			Transform belt = ObjectManager.getGameObject("procLevelManager").transform;
+			Player.Command("click buttonPause");
+			Player.Command("wait 1");
+			float z = belt.position.z;
+			Assert.Contains("label label_paused: Paused", Player.Screen(null));
+			Player.Command("wait 1");
+			Assert.Equal(z, belt.position.z);
+			Player.Command("click buttonResume");
+			Player.Command("wait 1");
+			Assert.NotEqual(z, belt.position.z);
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
 	}
 }

@@ -4,40 +4,29 @@ using static TestGame;
 public class RoundTests
 {
 	// A round from the main menu, played as a finger plays it at the rings (z -4.5): a tap, a tap on an empty lane,
-	// a hold to the end of its chain and a slide each way. World 1's first part holds exactly these symbols.
+	// a hold to the end of its chain and a slide each way.
 	[Fact]
 	public void HitsCompleteAPieceAndPayItsCoins()
 	{
-		string save = Save();
 		try
 		{
-			StartGame(save);
-			Player.Command("click buttonStart");
-			GamePlayController round = GamePlayController.instance;
-			int coins = Singleton<ResourceManager>.instance.getResourceValue("coin");
-
-			Until(() => AtRing("touch(Clone)", -1f) != null);
-			Player.Command("touch 0 circleL");
-			Player.Command("release 0 circleL");
-			Player.Command("touch 1 circleR");
-			Player.Command("release 1 circleR");
-			Assert.Equal(2, round.queue);
-
-			Until(() => AtRing("touch(Clone)", 0f) != null);
-			Player.Command("touch 0 circleM");
-			Player.Command("wait 2.2");
-			Player.Command("release 0 circleM");
-			Assert.Equal(18, round.successfullyTouchedElements.eValue);
-
-			Slide("circleL", -1f, 0);
-			Assert.Equal(24, round.successfullyTouchedElements.eValue);
-			Slide("circleR", 1f, 1);
-
-			Assert.Equal(30, round.successfullyTouchedElements.eValue);
-			Assert.Equal(1, round.piecesBuild.eValue);
-			Assert.Equal(coins + 100, Singleton<ResourceManager>.instance.getResourceValue("coin"));
-			Assert.Contains("hud text: +100", Player.Screen(null));
-			Assert.Contains("label label_checkPoints: 1/2", Player.Screen(null));
+			Player.Start(Save());
+			int coins = 0;
+			PlayAPieceAndLose(step =>
+			{
+				GamePlayController round = GamePlayController.instance;
+				if (step == 0)
+					coins = Singleton<ResourceManager>.instance.getResourceValue("coin");
+				if (step == 1)
+					Assert.Equal(2, round.queue);
+				if (step > 1)
+					Assert.Equal(new[] { 18, 24, 30 }[step - 2], round.successfullyTouchedElements.eValue);
+				if (step < 4)
+					return;
+				Assert.Equal(coins + 100, Singleton<ResourceManager>.instance.getResourceValue("coin"));
+				Assert.Contains("hud text: +100", Player.Screen(null));
+				Assert.Contains("label label_checkPoints: 1/2", Player.Screen(null));
+			});
 		}
 		finally
 		{

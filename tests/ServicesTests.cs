@@ -55,4 +55,52 @@ public class ServicesTests
 			GameServer.Stop();
 		}
 	}
+
+	// A round is logged to both analytics trackers from its start to its end, and recorded: the score screen's replay
+	// button plays it.
+	[Fact]
+	public void ARoundIsTrackedAndRecorded()
+	{
+		try
+		{
+			string save = Save();
+			PlayerPrefs.SetInt("everyPlayActivatedByUser", 1);
+			StartGame(save);
+			Player.Command("click buttonStart");
+			Player.Command("wait 1");
+			Assert.True(Everyplay.IsRecording());
+			Until(() => GameGlobals.instance.getGameStatus() == GameGlobals.GameStatus.SCORESCREEN);
+			Player.Command("wait 4");
+			string end = " {checkPoint=1, checkPointsReached=0, screws=0, builds=0, score=0, coinsCollected=0, coinsTotal=0, world=0, timePlayed=17}";
+			Assert.Equal(new[] { "session FLURRYKEY0000001", "logEvent GameStarted", "logEvent GameEnd" + end }, FlurryAndroid.events);
+			Assert.Equal(new[] { "gamsta", "gamend" + end }, AdjustSdk.Adjust.events);
+			Assert.False(Everyplay.IsRecording());
+			Player.Command("click replayButton");
+			Player.Command("wait 1");
+			Assert.Equal(new[] { "play last recording" }, Everyplay.shown);
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// With the ad info from the server, the main network netB has no ad to give: AdManager's ad goes to its fallback.
+	[Fact]
+	public void AnAdWithoutFillGoesToTheFallback()
+	{
+		try
+		{
+			StartGame(Save());
+			Player.Command("send AdManager LoadOnlineData");
+			Served(() => AdNetworkProvider.record.Contains("netB: fallbacks image netA, video netA"));
+			AdNetworkProvider.record.Clear();
+			Player.Command("send AdManager ShowAd menu");
+			Assert.Equal(new[] { "netB: no fill for image ad menu, fallback netA", "netA: show image ad menu" }, AdNetworkProvider.record);
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -8,12 +7,6 @@ using UnityEngine;
 /// </summary>
 public class TimeManager : Singleton<TimeManager>
 {
-	/// <summary>
-	/// Address that answers with the current unix time in seconds. Without one, the local clock
-	/// answers GetServerTime.
-	/// </summary>
-	public string serverTimeUrl;
-
 	public event Action<long> OnServerTimeReceived;
 
 	/// <summary>
@@ -68,30 +61,13 @@ public class TimeManager : Singleton<TimeManager>
 	}
 
 	/// <summary>
-	/// Asks for the server time; OnServerTimeReceived gets it in ticks of local time.
+	/// Asks for the server time; OnServerTimeReceived gets it in ticks. There is no time server: the
+	/// local clock answers.
 	/// </summary>
 	public void GetServerTime()
 	{
-		StartCoroutine(requestServerTime());
-	}
-
-	IEnumerator requestServerTime()
-	{
-		long ticks = GetLocalTime();
-		if (!string.IsNullOrEmpty(serverTimeUrl))
-		{
-			WWW www = new WWW(serverTimeUrl);
-			yield return www;
-			long seconds;
-			if (www.error != null || !long.TryParse(www.text.Trim(), out seconds))
-			{
-				DebugManager.cBugError(this, "No server time from " + serverTimeUrl + ": " + www.error);
-				yield break;
-			}
-			ticks = DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime.Ticks;
-		}
 		if (OnServerTimeReceived != null)
-			OnServerTimeReceived(ticks);
+			OnServerTimeReceived(GetLocalTime());
 	}
 
 	void storeLeaveTime()

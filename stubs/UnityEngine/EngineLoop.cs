@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: lifecycle messages, coroutines, delayed calls, destruction and level loads, one fixed-step frame at a time.
+// Stand-in for Unity's player loop: lifecycle messages, coroutines, destruction and level loads, one fixed-step frame at a time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,19 +10,10 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
-		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
 		static readonly List<GameObject> deferred = new List<GameObject>();
 		static int loading;
 		internal static string pendingLevel;
-
-		sealed class Invocation
-		{
-			internal MonoBehaviour owner;
-			internal string method;
-			internal double at;
-			internal float rate;
-		}
 
 		// Destroys everything (OnDisable and OnDestroy run, as when a game quits) and clears the engine's state, as a fresh start.
 		public static void Reset()
@@ -32,7 +23,6 @@ namespace UnityEngine
 			foreach (GameObject go in scene) MarkDead(go);
 			scene.Clear();
 			routines.Clear();
-			invokes.Clear();
 			doomed.Clear();
 			deferred.Clear();
 			loading = 0;
@@ -90,16 +80,6 @@ namespace UnityEngine
 			Physics.UpdateTriggers();
 			Run("Update");
 			Resume(false);
-			foreach (Invocation i in invokes.ToArray())
-			{
-				if (!i.owner) invokes.Remove(i);
-				else if (Time.t >= i.at - 1e-6)
-				{
-					if (i.rate > 0f) i.at += i.rate;
-					else invokes.Remove(i);
-					Call(i.owner, i.method, null, false);
-				}
-			}
 			Run("LateUpdate");
 			Run("OnGUI");
 			Resume(true);
@@ -257,7 +237,6 @@ namespace UnityEngine
 		{
 			Application.loadedLevelName = name;
 			Application.loadedLevel = Application.levelNames.IndexOf(name);
-			Time.levelStart = Time.t;
 			if (Application.sceneLoader != null) Application.sceneLoader(name);
 		}
 
@@ -311,19 +290,6 @@ namespace UnityEngine
 			if (y is WaitForSeconds) c.until = Time.t + ((WaitForSeconds)y).seconds;
 			else if (y is IEnumerator) y = StartCoroutine(c.owner, (IEnumerator)y, null);
 			c.wait = y;
-		}
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
-		{
-			invokes.Add(new Invocation { owner = owner, method = method, at = Time.t + time, rate = rate });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(i => ReferenceEquals(i.owner, owner) && i.method == method);
 		}
 
 		// Messages by name, to methods of any visibility, with no or one argument.

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	public enum PrimitiveType { Sphere = 0, Cube = 3 }
+	public enum PrimitiveType { Sphere = 0 }
 
 	public sealed class GameObject : Object
 	{
@@ -100,7 +100,6 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName) { Message(2, methodName, null, false, 0); }
 		public void SendMessageUpwards(string methodName, object value) { Message(2, methodName, value, true, 0); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Message(2, methodName, value, true, options); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Message(2, methodName, null, false, options); }
 
 		// mode 0: this object, 1: this object and its children, 2: this object and its parents. Inactive objects get nothing.
 		void Message(int mode, string method, object arg, bool hasArg, SendMessageOptions options)
@@ -142,8 +141,7 @@ namespace UnityEngine
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
 			GameObject go = new GameObject(type.ToString());
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-			else go.AddComponent<BoxCollider>();
+			go.AddComponent<SphereCollider>();
 			go.AddComponent(typeof(Renderer));
 			return go;
 		}

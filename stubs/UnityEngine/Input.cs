@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
@@ -20,16 +20,14 @@ namespace UnityEngine
 		static readonly List<Touch> fingers = new List<Touch>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static Vector3 mouse;
-		static bool button0;
 
 		public static Touch[] touches { get { return fingers.ToArray(); } }
 		public static int touchCount { get { return fingers.Count; } }
-		public static Touch GetTouch(int index) { return fingers[index]; }
 		// Touches also act as the mouse (left button), as on a device.
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int button)
 		{
-			return button == 0 && (button0 || fingers.Exists(f => f.phase != TouchPhase.Ended && f.phase != TouchPhase.Canceled));
+			return button == 0 && fingers.Exists(f => f.phase != TouchPhase.Ended && f.phase != TouchPhase.Canceled);
 		}
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
@@ -42,18 +40,6 @@ namespace UnityEngine
 			if (i < 0) fingers.Add(t);
 			else fingers[i] = t;
 			if (fingers[0].fingerId == fingerId) mouse = position;
-		}
-		// Replaces all touches.
-		public static void SetTouches(params Touch[] touches)
-		{
-			fingers.Clear();
-			fingers.AddRange(touches);
-			if (touches.Length > 0) mouse = touches[0].position;
-		}
-		public static void SetMouse(Vector3 position, bool leftButton)
-		{
-			mouse = position;
-			button0 = leftButton;
 		}
 		// Down for the next frame only.
 		public static void SetKeyDown(KeyCode key) { keysDown.Add(key); }
@@ -71,7 +57,6 @@ namespace UnityEngine
 			fingers.Clear();
 			keysDown.Clear();
 			mouse = Vector3.zero;
-			button0 = false;
 		}
 	}
 }

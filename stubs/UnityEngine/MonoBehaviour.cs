@@ -1,4 +1,4 @@
-// Stand-in for Unity's MonoBehaviour and its coroutine types: coroutines and delayed calls run by EngineLoop.
+// Stand-in for Unity's MonoBehaviour and its coroutine types: coroutines run by EngineLoop.
 using System.Collections;
 
 namespace UnityEngine
@@ -16,14 +16,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, methodName); }
 		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, null); }
-
-		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -51,6 +43,5 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 	}
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
 				if (c.Hit(ray, out d) && d <= best)
 				{
 					best = d;
-					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+					hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(d) };
 				}
 			return hitInfo.collider != null;
 		}

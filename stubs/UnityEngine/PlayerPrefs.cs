@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: ints, floats and strings kept in a plain text file, one "key<TAB>type<TAB>value" a line.
+// Stand-in for Unity's PlayerPrefs: ints and strings kept in a plain text file, one "key<TAB>type<TAB>value" a line.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -29,7 +29,7 @@ namespace UnityEngine
 						string[] p = line.Split('\t');
 						if (p.Length < 3) continue;
 						string v = Unescape(p[2]);
-						prefs[Unescape(p[0])] = p[1] == "i" ? int.Parse(v) : p[1] == "f" ? (object)float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : v;
+						prefs[Unescape(p[0])] = p[1] == "i" ? int.Parse(v) : (object)v;
 					}
 				return prefs;
 			}
@@ -37,17 +37,13 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 
 		static void Set(string key, object value)
 		{
@@ -59,8 +55,7 @@ namespace UnityEngine
 		{
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> p in Prefs)
-				sb.Append(Escape(p.Key)).Append('\t').Append(p.Value is int ? "i" : p.Value is float ? "f" : "s").Append('\t')
-					.Append(Escape(p.Value is float ? ((float)p.Value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) : p.Value.ToString())).Append('\n');
+				sb.Append(Escape(p.Key)).Append('\t').Append(p.Value is int ? "i" : "s").Append('\t').Append(Escape(p.Value.ToString())).Append('\n');
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filePath)));
 			File.WriteAllText(filePath, sb.ToString());
 		}

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 		public TextAsset(byte[] bytes) { data = bytes; }
-		public byte[] bytes { get { return data; } }
 		// UTF-8, without a byte order mark.
 		public string text { get { return new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd(); } }
 		public override string ToString() { return text; }

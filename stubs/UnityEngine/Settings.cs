@@ -20,9 +20,6 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		// How often the device was told to vibrate.
-		public static int vibrations { get; private set; }
-
-		public static void Vibrate() { vibrations++; }
+		public static void Vibrate() { }
 	}
 }

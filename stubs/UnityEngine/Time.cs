@@ -4,7 +4,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public const float frameStep = 1f / 30f;
-		internal static double t, real, levelStart;
+		internal static double t, real;
 		static float scale = 1f;
 
 		public static float time { get { return (float)t; } }
@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get { return deltaTime; } }
 		public static float timeScale { get { return scale; } set { scale = value; } }
 		public static float realtimeSinceStartup { get { return (float)real; } }
-		public static float timeSinceLevelLoad { get { return (float)(t - levelStart); } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()
@@ -25,7 +24,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			t = real = levelStart = 0;
+			t = real = 0;
 			scale = 1f;
 			deltaTime = frameStep;
 			frameCount = 0;

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return par; } set { SetParent(value, true); } }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == par) return;
@@ -35,9 +34,6 @@ namespace UnityEngine
 			if (was != gameObject.activeInHierarchy) EngineLoop.ActiveChanged(gameObject, !was);
 		}
 
-		public Transform root { get { return par == null ? this : par.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		// A direct child by name, or a path "a/b" of names down the hierarchy.
@@ -86,7 +82,6 @@ namespace UnityEngine
 			Vector3 l = Quaternion.Inverse(lrot) * (p - lpos);
 			return new Vector3(lscale.x != 0f ? l.x / lscale.x : 0f, lscale.y != 0f ? l.y / lscale.y : 0f, lscale.z != 0f ? l.z / lscale.z : 0f);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		// In the object's own space.
 		public void Rotate(Vector3 eulerAngles) { lrot = lrot * Quaternion.Euler(eulerAngles); }
@@ -96,6 +91,5 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 }
