@@ -42,7 +42,7 @@ public class RoundEndTests
 		{
 			Player.Start(save);
 			Singleton<Preferences>.instance.useTestValues = true;
-			PlayAPieceAndLose(step => GamePlayController.instance.checkPointsReached.eValue += step == 0 ? 8 : 0);
+			PlayAPieceAndLose(8);
 			GameGlobalsInduction progress = Singleton<GameGlobalsInduction>.instance;
 			Assert.Equal(1, progress.unlockedWorlds);
 			Assert.Equal(10, progress.checkPoints.eValue);
@@ -117,9 +117,8 @@ public class RoundEndTests
 	{
 		try
 		{
-			StartGame(Save());
-			Player.Command("click buttonStart");
-			Until(() => AtRing("touch(Clone)", -1f) != null);
+			Player.Start(Save());
+			StartRound();
 			Transform belt = ObjectManager.getGameObject("procLevelManager").transform;
 			Player.Command("click buttonPause");
 			Player.Command("wait 1");

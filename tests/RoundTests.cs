@@ -11,22 +11,21 @@ public class RoundTests
 		try
 		{
 			Player.Start(Save());
-			int coins = 0;
-			PlayAPieceAndLose(step =>
-			{
-				GamePlayController round = GamePlayController.instance;
-				if (step == 0)
-					coins = Singleton<ResourceManager>.instance.getResourceValue("coin");
-				if (step == 1)
-					Assert.Equal(2, round.queue);
-				if (step > 1)
-					Assert.Equal(new[] { 18, 24, 30 }[step - 2], round.successfullyTouchedElements.eValue);
-				if (step < 4)
-					return;
-				Assert.Equal(coins + 100, Singleton<ResourceManager>.instance.getResourceValue("coin"));
-				Assert.Contains("hud text: +100", Player.Screen(null));
-				Assert.Contains("label label_checkPoints: 1/2", Player.Screen(null));
-			});
+			StartRound();
+			GamePlayController round = GamePlayController.instance;
+			int coins = Singleton<ResourceManager>.instance.getResourceValue("coin");
+			TapBothSides();
+			Assert.Equal(2, round.queue);
+			HoldTheMiddle();
+			Assert.Equal(18, round.successfullyTouchedElements.eValue);
+			Slide("circleL", -1f, 0);
+			Assert.Equal(24, round.successfullyTouchedElements.eValue);
+			Slide("circleR", 1f, 1);
+			Assert.Equal(30, round.successfullyTouchedElements.eValue);
+			Assert.Equal(1, round.piecesBuild.eValue);
+			Assert.Equal(coins + 100, Singleton<ResourceManager>.instance.getResourceValue("coin"));
+			Assert.Contains("hud text: +100", Player.Screen(null));
+			Assert.Contains("label label_checkPoints: 1/2", Player.Screen(null));
 		}
 		finally
 		{

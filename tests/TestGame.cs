@@ -87,30 +87,43 @@ public static class TestGame
 
 	// From the main menu: a tap on each side, a hold to the end of its chain and a slide each way finish world 1's first
 	// piece (its first part holds exactly these symbols); then nothing more is hit until the score screen has counted up.
-	// after runs at the round's first symbol (0) and after each of the four moves (1-4).
-	public static void PlayAPieceAndLose(Action<int> after = null)
+	public static void PlayAPieceAndLose(int cheatedCheckpoints = 0)
+	{
+		StartRound();
+		GamePlayController.instance.checkPointsReached.eValue += cheatedCheckpoints;
+		TapBothSides();
+		HoldTheMiddle();
+		Slide("circleL", -1f, 0);
+		Slide("circleR", 1f, 1);
+		Assert.Equal(1, GamePlayController.instance.piecesBuild.eValue);
+		Until(() => Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.SCORESCREEN);
+		Player.Command("wait 4");
+	}
+
+	// From the main menu to the round's first symbol at the rings.
+	public static void StartRound()
 	{
 		ToMainMenu();
 		Player.Command("click buttonStart");
 		Until(() => AtRing("touch(Clone)", -1f) != null);
-		after?.Invoke(0);
+	}
+
+	// A tap on the left symbol, and one on the right lane, which is empty.
+	public static void TapBothSides()
+	{
 		Player.Command("touch 0 circleL");
 		Player.Command("release 0 circleL");
 		Player.Command("touch 1 circleR");
 		Player.Command("release 1 circleR");
-		after?.Invoke(1);
+	}
+
+	// A hold on the middle symbol to the end of its chain.
+	public static void HoldTheMiddle()
+	{
 		Until(() => AtRing("touch(Clone)", 0f) != null);
 		Player.Command("touch 0 circleM");
 		Player.Command("wait 2.2");
 		Player.Command("release 0 circleM");
-		after?.Invoke(2);
-		Slide("circleL", -1f, 0);
-		after?.Invoke(3);
-		Slide("circleR", 1f, 1);
-		after?.Invoke(4);
-		Assert.Equal(1, GamePlayController.instance.piecesBuild.eValue);
-		Until(() => Singleton<GameGlobals>.instance.getGameStatus() == GameGlobals.GameStatus.SCORESCREEN);
-		Player.Command("wait 4");
 	}
 
 	// A press on the slide at the ring, then a swipe of 120 pixels over three frames.
