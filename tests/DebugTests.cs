@@ -32,6 +32,11 @@ public class DebugTests
 		Served(() => GameServer.posts.Count > posts);
 		Assert.Equal("debuglog/upload", GameServer.posts[posts].Key);
 		Assert.Contains("log=", GameServer.posts[posts].Value);
+
+		Player.Command("send DebugManager UploadHardCrashLog boom");
+		Served(() => GameServer.posts.Count > posts + 1);
+		Assert.Equal("weblog/crashlog/upLog.php", GameServer.posts[posts + 1].Key);
+		Assert.Contains("lg=boom", GameServer.posts[posts + 1].Value);
 	}
 
 	[Fact]

@@ -15,6 +15,7 @@ public class DebugManager : Singleton<DebugManager>
 	public string seperationLine;
 	public debugClass[] debugLayer;
 	public string htmlDebugLink;
+	public string crashLogLink = "http://crashlog.example/weblog/crashlog/upLog.php";
 	public string debugName;
 	public string htmlPrefix;
 	public string htmlSuffix;
@@ -571,7 +572,7 @@ public class DebugManager : Singleton<DebugManager>
 		CrashLogForm.AddField("os", "ANDROID");
 		CrashLogForm.AddField("lg", log);
 
-		WWW writeScore = new WWW("http://crashlog.example/weblog/crashlog/upLog.php", CrashLogForm);
+		WWW writeScore = new WWW(crashLogLink, CrashLogForm);
 		
 		yield return writeScore; 
 		if (writeScore.error == null)
