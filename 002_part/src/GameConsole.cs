@@ -60,7 +60,7 @@ public class GameConsole : MonoBehaviour
 		buttonStyle[1] = GUILayout.MinWidth(125);
 		
 		guiStyle = enterGuiStyle;
-		labelGuiStyle = enterGuiStyle;
+		labelGuiStyle = enterLabelGuiStyle;
 
 		DiagnosticManager.StartEnd(this);
 	}

@@ -13,7 +13,7 @@ public class GetParameter : MonoBehaviour {
 	void Start() {
 		if(label == null) {
 			label = gameObject.GetComponent<UILabel>();
-			if(label != null)
+			if(label == null)
 				return;
 		}
 		doSet();

@@ -32,9 +32,8 @@ public class Gizmo3D : MonoBehaviour {
 	public static void drawSphere(float radius, Vector3 position, Color color)
 	{
 		GameObject gizmoObj = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-		// Scale equals the radius, while the primitive sphere has a diameter of 1, so the drawn
-		// radius is half the value given.
-		gizmoObj.transform.localScale = new Vector3(radius, radius, radius);
+		// The primitive sphere has a diameter of 1, so the scale is twice the radius.
+		gizmoObj.transform.localScale = new Vector3(radius*2, radius*2, radius*2);
 		gizmoObj.transform.position = position;
 		gizmoObj.layer = hostObject.layer;
 		gizmoObj.renderer.material.color = color;

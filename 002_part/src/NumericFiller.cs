@@ -77,17 +77,18 @@ public class NumericFiller : MonoBehaviour {
 		// -1 keeps the current end value.
 		if (countTo != -1) { nummericObjects[id].endValue = countTo; }
 		
-		// Adaptive mode reads steps as a count and overwrites it with the per-frame increment.
-		// Example: start 0, end 100, steps 20 gives 5 per frame.
+		// Adaptive mode reads the inspector's steps as a count and sets steps to the per-frame
+		// increment. Example: start 0, end 100, steps 20 gives 5 per frame.
 		if(nummericObjects[id].adaptiveStepsize)
 		{
-			if(nummericObjects[id].steps >= countTo)
+			float count = Array.Find(enterObjects, n => n.label.gameObject.name == id).steps;
+			if(count >= nummericObjects[id].endValue - nummericObjects[id].startValue)
 			{
 				nummericObjects[id].act = false;
 				nummericObjects[id].nowValue = nummericObjects[id].endValue;
 			}
 			
-			nummericObjects[id].steps = Mathf.Round((nummericObjects[id].endValue - nummericObjects[id].startValue) / nummericObjects[id].steps);
+			nummericObjects[id].steps = Mathf.Round((nummericObjects[id].endValue - nummericObjects[id].startValue) / count);
 		}
 	}
 

@@ -52,6 +52,18 @@ public class OnTextLenght : MessageDispatcher {
 		}
 	}
 	
+	void LateUpdate(){
+		if(execution == CustomDataType.execution.LATEUPDATE){
+			check();
+		}
+	}
+	
+	void FixedUpdate(){
+		if(execution == CustomDataType.execution.FIXEDUPDATE){
+			check();
+		}
+	}
+	
 	void check(){
 		if(logic == CustomDataType.logical.EQUALS){
 			if(label.text.Length == value){

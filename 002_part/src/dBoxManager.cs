@@ -394,7 +394,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 		float bgHeight = bg.localScale.y/2;
 		float newx = (posValue.x/0.5f-1)*bgWidth;
 		float newy  =(posValue.y/0.5f-1)*bgHeight;
-		widgetToPos.localPosition = new Vector3(newx*winSize.x,newy*winSize.x,-0.01f);
+		widgetToPos.localPosition = new Vector3(newx*winSize.x,newy*winSize.y,-0.01f);
 	}
 
 	/// <summary>

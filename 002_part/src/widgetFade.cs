@@ -177,7 +177,7 @@ public class widgetFade : MonoBehaviour {
 			// a full fade takes 0.5 s.
 			alphaFade += Time.deltaTime * fadeDirection * (1.0f / duration);
 		} else {
-			alphaFade = 1.0f;
+			alphaFade = fadeDirection > 0 ? 1.0f : 0.0f;
 		}
 			
 		// Reaching maxAlpha ends the fade, enables colliders and sends widgetFadeFinIn to scripts
