@@ -21,6 +21,7 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
     public bool useServerTime;
     public Dictionary<string, string> awardKeys = new Dictionary<string,string>();
     public Dictionary<string, givenDailyGift> GivenDailyGifts = new Dictionary<string,givenDailyGift>();
+    long serverTimeOffset; // server time minus local time in ticks, once the server time came, so gifts are stamped with the server's day
 
     public struct givenDailyGift{
         public string identifier;
@@ -117,7 +118,7 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
                 DebugManager.cBug(this, "give Gift! done...");
                 givenDailyGift tempDailyGift = new givenDailyGift();
                 tempDailyGift.identifier = _identifier;
-                tempDailyGift.lastTimeGiven = MakeTime(System.DateTime.Now);
+                tempDailyGift.lastTimeGiven = MakeTime(System.DateTime.Now.AddTicks(serverTimeOffset));
                 GivenDailyGifts.Add(tempDailyGift.identifier, tempDailyGift);
                 GiveGift(_identifier);
             }
@@ -140,11 +141,11 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
 
 
     /// <summary>
-    /// The day stamp joins Day, Month and Year as unpadded digits. For example, 5 March 2024 gives
-    /// "532024", which becomes 532024. Stamps are only ever compared for equality.
+    /// The day stamp joins Day and Month as two digits each, and Year. For example, 5 March 2024
+    /// gives "05032024", which becomes 5032024. Stamps are only ever compared for equality.
     /// </summary>
     int MakeTime(System.DateTime time){
-        string tempString = time.Day.ToString() + time.Month.ToString() + time.Year.ToString();
+        string tempString = time.Day.ToString("00") + time.Month.ToString("00") + time.Year.ToString();
         return int.Parse(tempString); 
     }
 
@@ -152,6 +153,7 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
         if (!useServerTime)
             return;
         DebugManager.cBug(this, "OnServerTimeReceived: " + MakeTime(new System.DateTime(timeTicks)));
+        serverTimeOffset = timeTicks - System.DateTime.Now.Ticks;
         CheckGifts(new System.DateTime(timeTicks));
     }
 

@@ -200,7 +200,7 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
             if ( result >= currentSection.currentProcPartDiffBundle.procParts.Length){
                 DebugManager.cBug(this, " 0 !!!!!!");
                 result = 0;
-				currentProcPartIndex = 0;
+				currentProcPartIndex = 1;
 			}
 			return result;
 		}
@@ -263,7 +263,7 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 			if( selectMode == CustomDataType.SelectMode.RANDOM){
 				// Random mode draws again until the index differs from the last one, so the same
 				// piece never comes twice in a row. With a single piece, step stays 0.
-				for(;step == lastPartIndex;){step = selectProcPart( );}
+				do{step = selectProcPart( );}while(step == lastPartIndex);
 			}
 			else
 			if( selectMode == CustomDataType.SelectMode.LINEAR){
@@ -314,9 +314,13 @@ public class ProcSection : MonoBehaviour{
 			_diffLevel = value;
 			if(loopDiffLevel){
 				// In loop mode, reaching the end jumps back to loopStart. With 4 types and
-				// loopStart 2, setting 4 gives 2. Otherwise the level is clamped to 0..Length-1.
+				// loopStart 2, setting 4 gives 2; below 0 gives 0. Otherwise the level is clamped
+				// to 0..Length-1.
 				if(_diffLevel >= pPartTypes.Length){
 					_diffLevel = loopStart;
+				}
+				else if(_diffLevel < 0){
+					_diffLevel = 0;
 				}
 			}
 			else{

@@ -338,7 +338,7 @@ public class ShopManager : Singleton<ShopManager>
 			else if(iEntry[currentItem].itemBuyMode == itemData.BuyMode.CONSUMABLE)
 			{
 				int value = 0;
-				if(iStatus.Contains(iEntry[currentItem].name))
+				if(iStatus != null && iStatus.Contains(iEntry[currentItem].name))
 				{
 					value = (int)iStatus[iEntry[currentItem].name];
 				}

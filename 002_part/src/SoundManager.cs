@@ -142,8 +142,8 @@ public class SoundManager : MonoBehaviour{
 
 					if (cTmpClass.periodic == false){
 
-						// The random pick moves up by one and steps back by two past the end. For
-						// example, with 3 clips a pick of 2 becomes 1.
+						// The random pick moves up by one and wraps to the first clip past the end.
+						// For example, with 3 clips a pick of 2 becomes 0.
 						if (cTmpClass.sounds.Length > 1){
 
 							string soundToPlay = soundManagerId.ToString() + sName;
@@ -153,7 +153,7 @@ public class SoundManager : MonoBehaviour{
 
 							if (iSoundSize >= cTmpClass.sounds.Length){
 
-								iSoundSize -= 2;
+								iSoundSize = 0;
 
 							}
 

@@ -109,6 +109,9 @@ public class TouchSlideManager : MonoBehaviour
 
         Vector2 rotVectorDelta = rotVector - lastRotVector;
         float rotDiffDelta = rotDiff - lastRotDiff;
+        // Atan2 jumps by 2π where the vector crosses the negative x axis; the change is taken the short way round.
+        if (rotDiffDelta > Mathf.PI) rotDiffDelta -= 2 * Mathf.PI;
+        else if (rotDiffDelta < -Mathf.PI) rotDiffDelta += 2 * Mathf.PI;
         if (rotDiffDelta != 0)
         {
             rotDiffDelta = Mathf.Sign(rotDiffDelta);
