@@ -56,6 +56,7 @@ public class FacebookTests
 
 	// The board lists the app-using friends and the player as the Graph stand-in answers them: names, scores (best
 	// first) and the pictures downloaded from stubs/Server/www/pictures (4x4 placeholders, not the default picture).
+	// Given another row prefab, the board's next build uses it.
 	[Fact]
 	public void FriendsBoardIsFilledFromTheGraph()
 	{
@@ -74,6 +75,15 @@ public class FacebookTests
 		Assert.Equal(4, pictures.Length);
 		foreach (GridViewFbUserPic picture in pictures)
 			Assert.Equal(4, picture.tex.mainTexture.width);
+
+		// A board given another row prefab builds its next rows from it: the competition's rows carry no picture.
+		Player.Command("send gridViewFriendsList setElementPath competition/participantRow");
+		Player.Command("click friendsBack");
+		Player.Command("wait 1");
+		Player.Command("click buttonFriends");
+		Player.Command("wait 1");
+		Assert.Empty(content.GetComponentsInChildren<GridViewFbUserPic>());
+		Assert.Equal(4, Player.Screen(content).FindAll(l => l.StartsWith("label name")).Count);
 	}
 
 	// Carl (900) challenged the player, whose Facebook score is 1500: 2500 coins at the login. A round of 43 pieces (as

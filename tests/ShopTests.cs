@@ -61,10 +61,57 @@ public class ShopTests
 		}
 	}
 
-	// A returning player with the coins given, in the open shop.
-	static void OpenShop(int coins)
+	// Buying the save-me booster's last step turns its buy button off; the item's description, which turns the shop's
+	// buttons off and on again, leaves it off: a tap on it gives no press feedback (the button does not shrink).
+	[Fact]
+	public void ACompletedItemsBuyButtonStaysOff()
 	{
-		StartGame(Save("coin=" + coins));
+		OpenShop(5000, ";SaveMeSt=2");
+		try
+		{
+			Player.Command("click rowSaveMe(Clone)/buy");
+			Player.Command("wait 0.5");
+			Player.Command("click btn_yes");
+			Player.Command("wait 0.5");
+			Assert.Equal(3, Singleton<ShopManager>.instance.getShopItemStatus("SaveMe"));
+			Player.Command("click rowSaveMe(Clone)/headline");
+			Player.Command("wait 1");
+			Player.Command("click btn_ok");
+			Player.Command("wait 1");
+
+			Player.Command("click rowSaveMe(Clone)/buy");
+			Assert.Equal(1f, GameObject.Find("rowSaveMe(Clone)/buy").transform.localScale.x);
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// The shop's back request with only the main menu shown so far keeps the main menu and throws nothing (a logged
+	// exception would post the debug log).
+	[Fact]
+	public void BackWithNoEarlierScreenKeepsTheMainMenu()
+	{
+		StartGame(Save());
+		try
+		{
+			int posts = GameServer.posts.Count;
+			Player.Command("send GUIManager showGUI [historyBack]");
+			Served(() => GameServer.posts.Count > posts, 40);
+			Assert.Equal(posts, GameServer.posts.Count);
+			Assert.Contains("label label_start: Start", Player.Screen(null));
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	// A returning player with the coins (and the saved values) given, in the open shop.
+	static void OpenShop(int coins, string values = "")
+	{
+		StartGame(Save("coin=" + coins + values));
 		Player.Command("click buttonShop");
 		Player.Command("wait 1");
 	}

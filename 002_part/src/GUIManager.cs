@@ -110,7 +110,8 @@ public class GUIManager : MessageDispatcher
         DebugManager.cBug(this, "ShowGUI: " + actionName);
         if (actionName == "[historyBack]")
         {
-            actionName = historyBack[1];
+            // With only one screen shown so far there is no earlier one, so that screen stays.
+            actionName = historyBack[1] ?? historyBack[0];
         }
         List<GameObject> excludeList = new List<GameObject>();
         // The dictionary is indexed directly here, so actionName and every excludeFromDeactivation
@@ -153,7 +154,7 @@ public class GUIManager : MessageDispatcher
                     panel.Refresh();
                 }
 
-                UIPanel[] panels = g.GetComponentsInChildren(typeof(UIPanel)) as UIPanel[];
+                UIPanel[] panels = g.GetComponentsInChildren<UIPanel>();
                 if (panels != null)
                 {
                     foreach (UIPanel p in panels)

@@ -120,8 +120,8 @@ public class GridView : MonoBehaviour
 
 	
 	/// <summary>
-	/// Loads only on the first call, because loadet stays true afterwards. The exception prefabs
-	/// are loaded only when elementExeptions.use is set.
+	/// Loads only while loadet is false: on the first call, and again after a path setter cleared
+	/// it. The exception prefabs are loaded only when elementExeptions.use is set.
 	/// </summary>
 	void getElementsFromResource()
 	{
@@ -148,18 +148,21 @@ public class GridView : MonoBehaviour
 	public void setGridElementPath(string path)
 	{
 		gridPath = path;
+		loadet = false;
 		getElementsFromResource();
 	}
 	
 	public void setElementPath(string path)
 	{
 		elementPath = path;
+		loadet = false;
 		getElementsFromResource();
 	}
 	
 	public void setSeperatorPath(string path)
 	{
 		seperatorPath = path;
+		loadet = false;
 		getElementsFromResource();
 	}
 	
@@ -653,8 +656,8 @@ public class GridView : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Destroy takes effect at the end of the frame. Separator keys are cleared together with the
-	/// elements.
+	/// Destroy takes effect at the end of the frame. Separator keys and the selection markers are
+	/// cleared together with the elements.
 	/// </summary>
 	public void destroy()
 	{
@@ -667,6 +670,7 @@ public class GridView : MonoBehaviour
 		}
 		elements.Clear();
 		seperators.Clear();
+		lastSelection.Clear();
 		
 		if(noResult != null)
 		noResult.SetActive(false);

@@ -193,9 +193,12 @@ public class ListView : MonoBehaviour, IView {
     
 	public void addElement(object obj)
 	{
-		// Appends at addStartPos, using the current count as index. With static elements, that
-		// index must exist in staticViewElements.
-		createElement(elements.Count, addStartPos, obj);
+		// Appends at addStartPos, using the lowest index no element holds as its id: the current
+		// count unless an element was skipped or removed. With static elements, that index must
+		// exist in staticViewElements.
+		int i = 0;
+		while(elements.ContainsKey(i.ToString())) i++;
+		createElement(i, addStartPos, obj);
 		
 		updateContent();
 	}

@@ -12,6 +12,7 @@ public class ShopListViewElement : MonoBehaviour {
 	public int resourceIndex = 0;
 	
 	object hostObject;
+	Material ownMaterial;
 	
 	// Use this for initialization
 	void Start () {
@@ -43,9 +44,11 @@ public class ShopListViewElement : MonoBehaviour {
 			headline.text = langManager.instance.getText("shop", iData.itemHeadline);
 		}
 		
-		// The material is copied so that changing the texture affects only this entry, not other
-		// widgets sharing the material.
-		texture.material = new Material(texture.material);
+		// The material is copied once, so that changing the texture affects only this entry, not
+		// other widgets sharing the material.
+		if(ownMaterial == null){
+			texture.material = ownMaterial = new Material(texture.material);
+		}
 		texture.material.mainTexture = iData.upgradeStatus[tmpStatus].tex;
 
 		if(iData.itemBuyMode == itemData.BuyMode.UPGRADABLE){

@@ -262,13 +262,15 @@ public class cButton : MessageDispatcher
     }
 
     /// <summary>
-    /// act comes back only if the button was active when a MasterDeactivate ran.
+    /// act comes back only if the button was active when a MasterDeactivate since the last
+    /// MasterActivate ran.
     /// </summary>
     public void MasterActivate()
     {
         DebugManager.cBug(this, "MasterActivate() " + gameObject.name); 
         if (this.wasAct)
             this.act = true;
+        this.wasAct = false;
         this.masterAct = true;
         activateCollider();
     }
@@ -431,8 +433,12 @@ public class cButton : MessageDispatcher
                         this.action(actionOnRelease);
                 }
 
-                // This returns early, so the drag reset below runs only for other action types or
-                // an inactive button.
+                // The release ends the press, so its drag total is reset here as below.
+                if (!isDown)
+                {
+                    this.dragDeact = false;
+                    this.lastDragDelta = Vector2.zero;
+                }
                 yield break;
             }
             else
