@@ -136,7 +136,7 @@ public class BuildManager : Singleton<BuildManager> {
 				buildpieces[i]=null;
 			}
 		}
-		exitObject=null;
+		DestroyExitObject();
 		
 		if(Singleton<GameGlobalsInduction>.instance.chargerLeft != null)
 			Singleton<GameGlobalsInduction>.instance.chargerLeft.SendMessage("Deactivate");
@@ -151,7 +151,13 @@ public class BuildManager : Singleton<BuildManager> {
 		if(toolRight != null )Destroy(toolRight);
 		toolRight = null;
 		
-		// This only sets a flag. The save-me pieces are destroyed on the next Update while INGAME.
+		// The save-me pieces still leaving go now, as GameStart clears their list before the next
+		// Update could destroy them through the flag that DestroySaveOut sets.
+		foreach(Build v in exitSaveMeObject)
+		{
+			Destroy(v.gO);
+			Destroy(v.crane.transform.gameObject);
+		}
 		DestroySaveOut();
 		
 		UpdatePresentationTool();
@@ -386,13 +392,14 @@ public class BuildManager : Singleton<BuildManager> {
 	public void BuildPieceArrivedOnBuildingPosition()
 	{
 		// The deferred exit runs first, so NewToolParent uses whatever piece is in slot 0
-		// afterwards.
+		// afterwards; with none left the tools stay on their points.
 		if(waitForFront == true)
 		{
 			waitForFront=false;
 			ExitFirstAndResort();
 		}
-		NewToolParent();
+		if(buildpieces[0] != null)
+			NewToolParent();
 		toolLeft.BroadcastMessage("Activate",SendMessageOptions.DontRequireReceiver);
 		toolRight.BroadcastMessage("Activate",SendMessageOptions.DontRequireReceiver);
 		

@@ -12,8 +12,9 @@ public class CollScaler : MonoBehaviour {
 			DebugManager.cBug(this,"zMult: " + zMult);
 			Vector3 size = bCollider.size;
 			float zLength = size.z;
-			zLength = (1*zLength) - zLength;
+			zLength = (zMult*zLength) - zLength;
 			size.z += zLength;
+			bCollider.size = size;
 			Vector3 center = bCollider.center;
 			center.z += zLength / 2.0f;
 			bCollider.center = center;

@@ -41,6 +41,8 @@ public class PartInfo : MonoBehaviour
     }
     IEnumerator spawnElements( float delay )
     {
+        int filter = lineFilter;
+        lineFilter = -1;
         zMult = GameGlobalsInduction.zMult;
         if (name.notNullOrEmpty())
         {
@@ -86,9 +88,13 @@ public class PartInfo : MonoBehaviour
                 for (int i = 0; i < 10; i++)
                 {
                     // When lineFilter is set, only that line is spawned; z is still stepped so
-                    // positions stay right.
-                    if (lineFilter != -1 && i != lineFilter)
+                    // positions stay right, and the standing holds of skipped lines are kept in
+                    // holds for the symbols below them.
+                    if (filter != -1 && i != filter)
                     {
+                        for (int r = 0; r < 3; r++)
+                            if (elements.ContainsKey(i + "" + r) && elements[i + "" + r].type == "h")
+                                holds.Add(i + "" + r, elements[i + "" + r].element);
                         z -= 1;
                         continue;
                     }
@@ -246,7 +252,6 @@ public class PartInfo : MonoBehaviour
     /// </summary>
     public void RespawnElements()
     {
-        StartCoroutine(spawnElements(0.05f));
         List<string> holds = new List<string>();
         foreach (string key in elements.Keys)
         {
@@ -258,6 +263,7 @@ public class PartInfo : MonoBehaviour
             Destroy(elements[h].element);
             elements.Remove(h);
         }
+        StartCoroutine(spawnElements(0.05f));
     }
 
     public void RemoveAllElementsAndRebuild()
@@ -387,9 +393,11 @@ public class PartInfo : MonoBehaviour
                 }
             }
             
-            // An empty hold dictionary is passed, so a tap below a hold here would throw; the hold
-            // case is cleared above first.
-            SpawnTouchElement(i, r, pos.z, 1f, partInfoDataReplace, new Dictionary<string, GameObject>(), true, pos, false);
+            // The hold standing above is passed on, so a tap below it ends that hold.
+            Dictionary<string, GameObject> holds = new Dictionary<string, GameObject>();
+            if (i != 0 && elements.ContainsKey((i - 1) + "" + r) && elements[(i - 1) + "" + r].type == "h")
+                holds.Add((i - 1) + "" + r, elements[(i - 1) + "" + r].element);
+            SpawnTouchElement(i, r, pos.z, 1f, partInfoDataReplace, holds, true, pos, false);
         }
         else
         {
