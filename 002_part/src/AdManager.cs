@@ -333,7 +333,7 @@ public class AdManager : Singleton<AdManager> {
 		}
 		catch (System.Exception e)
 		{
-			
+			DebugManager.cBugError(this, "ParseData failed: " + e.Message);
 		} 
 	}
 }

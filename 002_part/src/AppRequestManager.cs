@@ -81,7 +81,7 @@ public class AppRequestManager : Singleton<AppRequestManager>
 			}
 			
 			// Records are separated by '|' and fields by ';': id;fromUid;fromName;msg;data;done.
-			// Fields must not contain either character, and each record needs all six fields.
+			// Name, message and data are saved escaped, so they may hold either character.
 			string[] data = P31Prefs.getString("AppRequestManager-Data").Split('|');
 			
 			
@@ -98,17 +98,17 @@ public class AppRequestManager : Singleton<AppRequestManager>
 				string fromName = string.Empty;
 				if(dataArray[2] != "N")
 				{
-					fromName = dataArray[2];
+					fromName = System.Uri.UnescapeDataString(dataArray[2]);
 				}
 				string msg = string.Empty;
 				if(dataArray[3] != "N")
 				{
-					msg = dataArray[3];
+					msg = System.Uri.UnescapeDataString(dataArray[3]);
 				}
 				string dataString = string.Empty;
 				if(dataArray[4] != "N")
 				{
-					dataString = dataArray[4];
+					dataString = System.Uri.UnescapeDataString(dataArray[4]);
 				}
 				bool done = false;
 				if(dataArray[5] == "1")
@@ -178,7 +178,7 @@ public class AppRequestManager : Singleton<AppRequestManager>
 			}
 			else
 			{
-				saveString += request.fromName;
+				saveString += System.Uri.EscapeDataString(request.fromName);
 			}
 			saveString += ";";
 			if(request.msg.isNullOrEmpty() || request.done)
@@ -187,7 +187,7 @@ public class AppRequestManager : Singleton<AppRequestManager>
 			}
 			else
 			{
-				saveString += request.msg;
+				saveString += System.Uri.EscapeDataString(request.msg);
 			}
 			saveString += ";";
 			if(request.data.isNullOrEmpty() || request.done)
@@ -196,7 +196,7 @@ public class AppRequestManager : Singleton<AppRequestManager>
 			}
 			else
 			{
-				saveString += request.data;
+				saveString += System.Uri.EscapeDataString(request.data);
 			}			
 			saveString += ";";
 			if(request.done)
@@ -425,7 +425,7 @@ public class AppRequestManager : Singleton<AppRequestManager>
 		DebugManager.cBug (this, "getMeRequestsHandler()"); 
 		Dictionary<string, object> responseObject = resultObject as Dictionary<string, object>;
 
-		if(responseObject.ContainsKey("apprequests"))
+		if(responseObject != null && responseObject.ContainsKey("apprequests"))
 		{
 			Dictionary<string, object> apprequests = responseObject["apprequests"] as Dictionary<string, object>;	
 			if(apprequests.ContainsKey("data"))

@@ -410,13 +410,11 @@ public class FacebookFriends : Singleton<FacebookFriends> {
     public void addDataToMe(Dictionary<string, object> data) {
 		string meUid = getMeUid();
 		if ( meUid.notNullOrEmpty() && this.fbFriends.ContainsKey(meUid) ){
-			// The event is raised before addData, so listeners run while the me entry still holds
-			// the old data.
+			this.fbFriends[meUid].addData(data);
 			if(DataAddetToMeEvent != null)
 			{
 				DataAddetToMeEvent();
 			}
-			this.fbFriends[meUid].addData(data);
 		}
 	}
 	

@@ -37,6 +37,8 @@ public class FriendsInviteManager : Singleton<FriendsInviteManager> {
 	}
 
 	void OnGameReset(){
+		invitedFriends.Clear();
+		successfullyInvitedFriends.Clear();
 		P31Prefs.removeObjectForKey(invitedFriendsKey);
 		P31Prefs.removeObjectForKey(successfullyInvitedFriendsKey);
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Prime31;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -105,12 +106,7 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 				dataString	+= ",";
 			}
 			dataString	+=	"\"" + entry.Key + "\":";
-			if(entry.Value.GetType() == typeof(string)){
-				dataString	+=	"\"" + entry.Value + "\"";
-			}
-			else{
-				dataString	+=	entry.Value.ToString();
-			}
+			dataString	+=	JsonMapper.ToJson(entry.Value);
 		}
 
 		if(dataEntrys.Count	!= 0){
@@ -118,7 +114,7 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 		}
 		
 		Dictionary<string,object> dict = new Dictionary<string, object>();
-		dict.Add("object","{\"title\":\"" + titel + "\",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
+		dict.Add("object","{\"title\":" + JsonMapper.ToJson(titel) + ",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
 		postParameters = dict;
 		// The path uses the entry's own object type, e.g. "me/objects/<fbGameName>:<fbObject>".
 		Facebook.instance.graphRequest("me/objects/" + fbGameName + ":" + fbObject, HTTPVerb.POST, postParameters, handler);

@@ -140,8 +140,8 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 	/// <summary>
 	/// Returns true when a publish reauthorization was started, and false when every
 	/// writePermissions entry is already in the session. Duplicates are skipped.
-	/// writePermissionsGranted becomes true in both branches before any reply arrives, so a failed
-	/// reauthorization leaves it true.
+	/// writePermissionsGranted becomes true in both branches before any reply arrives; a failed
+	/// reauthorization clears it again.
 	/// </summary>
 	bool getWritePermissions()
 	{
@@ -191,9 +191,17 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 	}
 	
 	
+	/// <summary>
+	/// A declined read or publish request is a failed login: both permission steps are asked again
+	/// at the next session open, and the listeners get the error code.
+	/// </summary>
 	private void reauthorizationFailed(P31Error error)
      {
 		DebugManager.cBug(this, "reauthorizationFailed error: " + error.message);
+		readPermissionsGranted = false;
+		writePermissionsGranted = false;
+		if(facebookLoginFailedEvent != null)
+			facebookLoginFailedEvent(error.code);
 	}
 	
 	/// <summary>
@@ -243,8 +251,8 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
      }
 	
 	/// <summary>
-	/// Fires at most once per instance. sessionOpenedEventFired is set only here and never cleared,
-	/// so a logout followed by a new login does not fire it again.
+	/// Fires at most once per session. sessionOpenedEventFired is set here and cleared by logout,
+	/// so a new login fires it again.
 	/// </summary>
 	void FireSessionOpenedEvent() {
 		if (!sessionOpenedEventFired) 
@@ -323,6 +331,11 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 	{
 		DebugManager.cBug(this, "logout");
         FacebookAndroid.logout();
+		// The next login asks for the permissions, loads the profile and signals ready again.
+		readPermissionsGranted = false;
+		writePermissionsGranted = false;
+		sessionOpenedEventFired = false;
+		gotMe = false;
 		if(facebookLogoutEvent != null)
 		{
 			facebookLogoutEvent();
@@ -386,8 +399,8 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 	/// </summary>
 	public void getMe()
 	{
-		// gotMe is set before the request is sent, so the profile is requested at most once, even
-		// if that request fails.
+		// gotMe is set before the request is sent, so the profile is requested at most once per
+		// login, even if that request fails.
 		if(!isFacebookUseable())
 			return;
 		
@@ -475,9 +488,9 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 			DebugManager.cBug(this, "object: "+resultObject.GetType());
 			string fbTime = string.Empty;
 			var dic = resultObject as Dictionary<string, object>; 
-			DebugManager.cBug(this, "type2: "+dic["data"].GetType());
-			if(dic.ContainsKey("data"))
+			if(dic != null && dic.ContainsKey("data"))
 			{
+				DebugManager.cBug(this, "type2: "+dic["data"].GetType());
 				var dataList = dic["data"] as List<object>;
 				if(dataList.Count != 0 && dataList[0] != null)
 				{
@@ -511,7 +524,7 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 	{
 		// Collects readPermissions entries missing from the session and returns true if a
 		// reauthorization was started. readPermissionsGranted becomes true either way, so read
-		// permissions are asked for at most once per instance.
+		// permissions are asked for at most once per login, unless the request fails.
 		List<string> allFBReadOpenPermissons = new List<string>();
 	
 		foreach(string fbPerm in readPermissions)

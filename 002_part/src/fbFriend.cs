@@ -204,9 +204,8 @@ public class fbFriend{
 	}
 	
 	/// <summary>
-	/// Parses the raw text instead of the dictionary: it takes what follows the first `"score": `
-	/// up to the next comma. For example, `"score": 343, "user"` gives 343. Without that text,
-	/// fbScore is left unchanged.
+	/// Takes the score of the first entry of "data", a number or a numeric string. Without a
+	/// score, fbScore is left unchanged.
 	/// </summary>
 	private void GetScoresHandler(string resultString, object resultObject)
 	{
@@ -223,13 +222,12 @@ public class fbFriend{
 		//   ]
 		//}
 		
-		string response = resultObject.ToString();
-		if(response.Contains("\"score\"")){
+		var dic = resultObject as Dictionary<string, object>;
+		var dataList = dic != null && dic.ContainsKey("data") ? dic["data"] as List<object> : null;
+		var entry = dataList != null && dataList.Count > 0 ? dataList[0] as Dictionary<string, object> : null;
+		if(entry != null && entry.ContainsKey("score")){
 			
-			string[] rawPartResult = response.Split(new string[] { "\"score\": "}, StringSplitOptions.None);
-			string score = rawPartResult[1];
-			score = score.Split(new char[]{','})[0];
-			fbScore = int.Parse(score);
+			fbScore = int.Parse(entry["score"].ToString());
 			
 			if(FacebookFriends.scoreLoadedEvent != null)
 				FacebookFriends.scoreLoadedEvent(isMe, fbScore); 

@@ -80,15 +80,17 @@ public class fbRequest{
 	}
 	
 	/// <summary>
-	/// Only the first reply is processed. A request without a "data" payload is marked done at
-	/// once. AppRequestManager then saves its list and is notified.
+	/// Only the first reply with a result is processed; a failed one leaves the request unloaded.
+	/// A request without a "data" payload is marked done at once. AppRequestManager then saves its
+	/// list and is notified.
 	/// </summary>
 	void downloadHandler(string resultString, object resultObject)
 	{
-		DebugManager.cBug(this, "resultString: "+resultString+" resultObject: "+resultObject.GetType()+ "" );
-		if(dataLoadet)
+		DebugManager.cBug(this, "resultString: "+resultString+" resultObject: "+(resultObject == null ? "null" : resultObject.GetType().ToString())+ "" );
+		if(dataLoadet || resultObject == null)
 			return;
 		dataLoadet = true;
+		FacebookManager.sessionOpenedEvent -= sessionOpened;
 		
 		var dic = resultObject as Dictionary<string, object>;
 		
