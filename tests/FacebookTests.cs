@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -104,5 +105,56 @@ public class FacebookTests
 		Player.Command("wait 4");
 		Assert.Equal(10000, Coins());
 		Assert.Equal(4300, FacebookFriends.instance.fbFriends["100001"].fbScore);
+	}
+
+	// The Graph's /scores answer gives the score as a numeric string: the friends' scores are read as numbers.
+	[Fact]
+	public void ScoresGivenAsStringsAreRead()
+	{
+		string data = Path.Combine(Folder(), "facebook-data.json");
+		File.WriteAllText(data, Regex.Replace(File.ReadAllText(Facebook.dataFile), "\"score\": (\\d+)", "\"score\": \"$1\""));
+		Facebook.dataFile = data;
+		StartGame(Save());
+		LogIn();
+		Assert.Equal(4200, FacebookFriends.instance.fbFriends["100002"].fbScore);
+	}
+
+	// The game opens from Bea's challenge, whose message holds a semicolon; after a restart on a copy of the save it is
+	// still her pending challenge, message and all.
+	[Fact]
+	public void ALaunchRequestIsRestoredWhole()
+	{
+		string data = Path.Combine(Folder(), "facebook-data.json");
+		File.WriteAllText(data, File.ReadAllText(Facebook.dataFile).Replace("Beat my score!", "Beat my score; if you can!"));
+		Facebook.dataFile = data;
+		FacebookAndroid.launchUrl = "fbconnect://authorize?request_ids=700002&ref=notif";
+		string save = Save();
+		StartGame(save);
+		LogIn();
+		Player.Command("wait 4");
+		FacebookAndroid.launchUrl = string.Empty;
+
+		string again = Folder();
+		foreach (string file in Directory.GetFiles(save))
+			File.Copy(file, Path.Combine(again, Path.GetFileName(file)));
+		StartGame(again);
+		Player.Command("wait 4");
+		fbRequest request = AppRequestManager.instance.getRequestById("700002");
+		Assert.NotNull(request);
+		Assert.Equal("challenge", request.data);
+		Assert.Equal("Beat my score; if you can!", request.msg);
+	}
+
+	// After the invites are reset, the next friends reload saves no invited friend back.
+	[Fact]
+	public void ResetInvitesStayEmpty()
+	{
+		string save = Save();
+		PlayerPrefs.SetString("FriendsInviteManager-invitedFriends", "100005");
+		PlayerPrefs.Save();
+		StartGame(save);
+		Player.Command("send Facebook OnGameReset");
+		LogIn();
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("FriendsInviteManager-invitedFriends"));
 	}
 }
