@@ -50,6 +50,16 @@ public class DebugTests
 		UISprite progress = GameObject.Find("BundleProgress").GetComponent<UISprite>();
 		Assert.Equal(0f, progress.fillAmount);
 
+		// With the server away the download fails: nothing is done and nothing is completed.
+		bool completed = false;
+		Messenger.AddListener(EventName.AssetBundleManager.AssetBundlesDownloadCompleted, () => completed = true);
+		Player.Command("server stop");
+		Player.Command("send AssetBundleManager downloadAssetBundles");
+		Player.Command("wait 1");
+		Assert.False(completed);
+		Assert.Equal(0f, progress.fillAmount);
+		Player.Command("server start");
+
 		Player.Command("send AssetBundleManager downloadAssetBundles");
 		Served(() => progress.fillAmount == 1f);
 		Assert.True(bundles.isDownloadDone("debugbundle"));
@@ -60,5 +70,43 @@ public class DebugTests
 		Object crate = bundles.loadResource("debug/", "crate", "debugbundle");
 		Assert.Equal("crate", crate.name);
 		Assert.Null(bundles.loadResource("debug/", "missing", "debugbundle"));
+
+		// A reload unloads the bundle loaded before and gives its asset from the new one.
+		AssetBundle first = bundles.assetBundlesDict["debugbundle"].assetBundle;
+		Player.Command("send AssetBundleManager ReloadAssetBundles");
+		Player.Command("wait 1");
+		Assert.True(first == null);
+		Assert.Equal("crate", bundles.loadResource("debug/", "crate", "debugbundle").name);
+	}
+
+	// A Unity error whose text holds the last debug line is an entry of its own in the log it posts.
+	[Fact]
+	public void AUnityErrorAfterADebugLineIsPostedWithIt()
+	{
+		GameServer.Start();
+		StartGame(Save(), false);
+		EngineLoop.Frames(5);
+		int posts = GameServer.posts.Count;
+		DebugManager.cBug(AssetBundleManager.instance, "Init");
+		Debug.LogError("Init of the level failed");
+		Served(() => GameServer.posts.Count > posts);
+		Assert.Equal("debuglog/upload", GameServer.posts[posts].Key);
+		Assert.Contains("??Unity??Init of the level failed??Error??", WWW.UnEscapeURL(GameServer.posts[posts].Value));
+	}
+
+	// Seven seconds away with a whole interval (5 s) left give one life, and the next one 3 s later.
+	[Fact]
+	public void TimeAwayGivesLivesAndKeepsTheRestOfTheInterval()
+	{
+		StartGame(Save());
+		int lives = LifeManager.instance.GetLifeCount();
+		TimerManager.setTime("lifeTimeLeft", 5);
+		PlayerPrefs.SetString("timeLeftApp", (System.DateTime.Now.Ticks - System.TimeSpan.FromSeconds(7).Ticks).ToString());
+		Player.Command("send TimeManager OnApplicationPause False");
+		Assert.Equal(lives + 1, LifeManager.instance.GetLifeCount());
+		Player.Command("wait 2.5");
+		Assert.Equal(lives + 1, LifeManager.instance.GetLifeCount());
+		Player.Command("wait 1");
+		Assert.Equal(lives + 2, LifeManager.instance.GetLifeCount());
 	}
 }

@@ -36,6 +36,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 			string assetBundlePath = AssetBundleManager.instance.serverBundlePath + name + ".unity3d";
 			AssetBundleManager.assetBundleIdsToDownload.Add(name);
 
+			unload();
 			download = WWW.LoadFromCacheOrDownload(assetBundlePath, version);
 			yield return download;
 			
@@ -73,6 +74,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 			// Download
 			string assetBundlePath = AssetBundleManager.instance.serverBundlePath + name + ".unity3d";
 
+			unload();
 			download = WWW.LoadFromCacheOrDownload(assetBundlePath, version);
 			yield return download;
 			
@@ -88,6 +90,15 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 			// assign
 			assetBundle = download.assetBundle;
 		} 
+
+		// A bundle still loaded blocks loading it again, so the previous one is unloaded and its download freed.
+		public void unload()
+		{
+			if(assetBundle != null)
+				assetBundle.Unload(false);
+			if(download != null)
+				download.Dispose();
+		}
 		
 	}
 
@@ -168,6 +179,8 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 
 	public void clearAssetBundleEntries()
 	{
+		foreach (cAssetBundle oldBundle in assetBundlesDict.Values)
+			oldBundle.unload();
 		assetBundlesDict.Clear();
 	}
 
@@ -177,6 +190,8 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 		newBundle.name = name;
 		newBundle.version = version; 
 
+		if(assetBundlesDict.ContainsKey(name))
+			assetBundlesDict[name].unload();
 		assetBundlesDict.AddOrUpdate(name, newBundle);
 	}
 
@@ -421,6 +436,9 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 		yield return new WaitForSeconds(0.1f);
 
 		downloadProgress = 0;
+		// Failed downloads leave the list, so with none left nothing was downloaded.
+		if(assetBundleIdsToDownload.Count == 0)
+			yield break;
 		foreach (string assetBundleName in assetBundleIdsToDownload)
 		{
 			downloadProgress += getDownloadProgress(assetBundleName);

@@ -352,6 +352,8 @@ public class DebugManager : Singleton<DebugManager>
 				// Updated only after logging, because the checks above compare against the
 				// previous caller.
 				lastCaller = caller.GetType().ToString();
+				// The echo has been handled, so later Unity logs are not taken for it.
+				lastMsg = null;
 			}
 		}
 	}
@@ -450,6 +452,7 @@ public class DebugManager : Singleton<DebugManager>
 		if(data == null)
 		{
 			strBuilder.Append("collection is null");
+			padding += collectionDebugPadding;
 			return;
 		}
 
@@ -549,6 +552,7 @@ public class DebugManager : Singleton<DebugManager>
 		if(Input.touchCount == 0)
 		{
 			lockTouch = false;
+			touchTime = 0.0f;
 		}
 	}
 	

@@ -117,14 +117,16 @@ public class EveryPlayManager : Singleton<EveryPlayManager>
 	}
 	
 	/// <summary>
-	/// Not gated on activated(), so playback is flagged available after every normal game end.
+	/// Stops a running or paused recording at a normal game end and offers its playback.
 	/// </summary>
 	void gameEnd ()
 	{
 		DebugManager.cBug(this, "gameEnd() " + Everyplay.IsRecording());
-		VariablesConsole.instance.AddVariable("StopRecording: ", "true");
-		Everyplay.StopRecording();
-		lastVidAv = true;
+		if (Everyplay.IsRecording() || Everyplay.IsPaused()) {
+			VariablesConsole.instance.AddVariable("StopRecording: ", "true");
+			Everyplay.StopRecording();
+			lastVidAv = true;
+		}
 		DebugManager.cBug(this, "gameEnd() end");
 	} 
 	

@@ -105,7 +105,7 @@ public class LifeManager : Singleton<LifeManager>
 			
 			AddLife(lifeCountToBeAdded);
 			
-			TimerManager.setTime("lifeTimeLeft", Mathf.RoundToInt(rest));
+			TimerManager.setTime("lifeTimeLeft", Mathf.RoundToInt(timeUntilLifeAdd - rest));
 			TimerManager.saveTimers();
 		}
 	}

@@ -25,18 +25,20 @@ public class SerializeManager : MonoBehaviour {
 				//--- check if script is marked ---
 				if(mScript.gameObject.name.IndexOf(":") != -1){
 					
-					// Only the first two pieces are used. The name is then rewritten to the part
-					// after the colon, so the mark is consumed by the first call and later calls
-					// read the standard source.
-					string[] s = mScript.gameObject.name.Split(':');
+					// Only the first two pieces are used. The name is rewritten to the part after
+					// the colon while serializeGUI reads it, then the mark is put back for later
+					// calls and other components of the object.
+					string markedName = mScript.gameObject.name;
+					string[] s = markedName.Split(':');
 					
 					//--- reset name
 					mScript.gameObject.name = s[1];
 					
-					//--- use other source
-					System.Reflection.FieldInfo fieldInfo = source.GetType().GetField(s[0]);
+					//--- use other source, a field or a property as serializeGUI reads them
+					System.Reflection.FieldInfo fieldInfo = source.GetType().GetFieldInfoFast(s[0]);
 					
-					serializeGUI(target, fieldInfo.GetValue(source));
+					serializeGUI(target, fieldInfo != null ? fieldInfo.GetValueFast(source) : source.GetPropertyValueFast(s[0]));
+					mScript.gameObject.name = markedName;
 
 				}else{
 					//--- use standard source ---
@@ -152,7 +154,7 @@ public class SerializeManager : MonoBehaviour {
 	/// <param name="targets">Targets.</param>
 	public static void serialize(object source, object[] targets){
 		
-		// Uses the same name marks as the other overload, which are consumed here as well.
+		// Uses the same name marks as the other overload, which are kept here as well.
 		foreach(object target in targets){
 			
 			MonoBehaviour mScript = target as MonoBehaviour;
@@ -161,15 +163,17 @@ public class SerializeManager : MonoBehaviour {
 				//--- check if script is marked ---
 				if(mScript.gameObject.name.IndexOf(":") != -1){
 					
-					string[] s = mScript.gameObject.name.Split(':');
+					string markedName = mScript.gameObject.name;
+					string[] s = markedName.Split(':');
 					
 					//--- reset name
 					mScript.gameObject.name = s[1];
 					
 					//--- use other source
-					System.Reflection.FieldInfo fieldInfo = source.GetType().GetField(s[0]);
+					System.Reflection.FieldInfo fieldInfo = source.GetType().GetFieldInfoFast(s[0]);
 					
-					serializeSource(target, fieldInfo.GetValue(source));
+					serializeSource(target, fieldInfo != null ? fieldInfo.GetValueFast(source) : source.GetPropertyValueFast(s[0]));
+					mScript.gameObject.name = markedName;
 
 				}else{
 					//--- use standard source ---

@@ -18,6 +18,9 @@ namespace UnityEngine
 
 		public Object Load(string name) { return Load(name, typeof(Object)); }
 
+		// Frees the bundle: the object is destroyed (assets already loaded from it are not tracked here).
+		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
+
 		// A listed asset comes from Assets/Resources; else it is a placeholder: a blank texture, an empty text or an empty prefab.
 		public Object Load(string name, Type type)
 		{

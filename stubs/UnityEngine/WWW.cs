@@ -97,6 +97,9 @@ namespace UnityEngine
 			}
 		}
 
+		// Frees the downloaded data.
+		public void Dispose() { bytes = null; }
+
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 
