@@ -99,15 +99,16 @@ public class CareerLadder : MonoBehaviour {
 		}
 		if ( checkPoints + newCheckPoints >= 30 ) {
 			Singleton<AchievementManager>.instance.addCount("reachCheckPoint30");
-			// The flag is saved before the coins are added, so the 25000 reward is granted at most
-			// once.
+			// The flag and the coins are saved together before the coin rain, so the 25000 reward
+			// is granted exactly once, even if the screen closes during the rain.
 			if(Singleton<GameGlobalsInduction>.instance.careerParticels == 0) {
 				Singleton<GameGlobalsInduction>.instance.careerParticels = 1;
+				Singleton<ResourceManager>.instance.addResourceValue("coin",25000);
+				Singleton<ResourceManager>.instance.saveResources();
 				Singleton<GameGlobalsInduction>.instance.SaveGame();
 				particleSystem.SetActive(true);
 				GlobalSoundManager.instance.playSound("coinRain");
 				yield return new WaitForSeconds(4.5f);
-				Singleton<ResourceManager>.instance.addResourceValue("coin",25000);
 				GlobalSoundManager.instance.playSound("cashRegister");
 				GlobalSoundManager.instance.playSound("cash");
 				particleSystem.SetActive(false);

@@ -7,11 +7,17 @@ using UnityEngine;
 public class FacebookErrorHandler : MonoBehaviour
 {
     /// <summary>
-    /// The handler is added here but never removed when disabled, so each enable adds another.
+    /// The handler is added here and removed again in OnDisable, so it is registered once while
+    /// enabled.
     /// </summary>
     void OnEnable()
     {
         SocialNetworkingInterface.facebookLoginFailedEvent += facebookLoginFailed;
+    }
+
+    void OnDisable()
+    {
+        SocialNetworkingInterface.facebookLoginFailedEvent -= facebookLoginFailed;
     }
 
     void facebookLoginFailed(int errorCode)

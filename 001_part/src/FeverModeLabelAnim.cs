@@ -20,11 +20,12 @@ public class FeverModeLabelAnim : MonoBehaviour
         labelScale.PlayForward();
         bgScale.ResetToBeginning();
         bgScale.PlayForward();
+        StopAllCoroutines();
         StartCoroutine(Hide());
     }
 
     /// <summary>
-    /// The label hides after 2.25 s no matter when the tweens end.
+    /// The label hides 2.25 s after the latest Execute, no matter when the tweens end.
     /// </summary>
     IEnumerator Hide() {
         yield return new WaitForSeconds(2.25f);

@@ -363,7 +363,7 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 			}
 			Singleton<dBoxManager>.instance.createDialogBox("toolBox", base.gameObject, "closeToolBox", text);
 			ObjectManager.getGameObject("toolPresentation").SetActive(true);
-			StartCoroutine(SpawnToolRotation());
+			StartCoroutine("SpawnToolRotation");
 			Singleton<ShopManager>.instance.deActivateNavigation();
 		}
 	}
@@ -371,8 +371,7 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 	private IEnumerator SpawnToolRotation()
 	{
 		// The half-second wait lets the dialog box and the presentation object activate before the
-		// tool appears; closeToolBox during this wait finds no tool yet, and the tool is still
-		// created afterwards.
+		// tool appears; closeToolBox during this wait stops this routine, so no tool is created.
 		yield return new WaitForSeconds(0.5f);
 		// The prefab folder comes from the already incremented counter, so the first presentation
 		// (counter now 1) loads "world2/tool", the second loads "world3/tool".
@@ -401,6 +400,7 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 
 	public void closeToolBox()
 	{
+		StopCoroutine("SpawnToolRotation");
 		if (turntabelTool != null)
 		{
 			UnityEngine.Object.Destroy(turntabelTool);

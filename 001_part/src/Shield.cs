@@ -15,8 +15,9 @@ public class Shield : MonoBehaviour
     {
         shield.SetActive(true);
         // The fade is started just as the shield appears, and the coroutine hides it one second
-        // later.
+        // after the latest call.
         shieldFader.fadeTo(0.0f);
+        StopAllCoroutines();
         StartCoroutine(fadeDelayed());
     }
 

@@ -246,8 +246,8 @@ public class SlideSymbol : MonoBehaviour
 
 	public void SetColor(string color)
 	{
-		// Any name other than the four known ones gets a blank 0x0 texture.
-		Texture2D tex = new Texture2D(0, 0);
+		// Any name other than the four known ones leaves no texture.
+		Texture2D tex = null;
 		
 		if (color == "normal")
 		{

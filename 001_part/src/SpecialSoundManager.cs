@@ -73,14 +73,9 @@ public class SpecialSoundManager : Singleton<SpecialSoundManager>
     }
 
     /// <summary>
-    /// Update clears the calls from the last frame, so holds must call again every frame to keep
-    /// their channel playing.
+    /// Clears this frame's calls once the channels are checked, so holds must call again every
+    /// frame (in any Update order) to keep their channel playing.
     /// </summary>
-    void Update()
-    {
-        holdIds.Clear();
-    }
-
     void LateUpdate()
     {
         // Stops every channel that was not claimed this frame, e.g. two holds leave only channel 2
@@ -89,5 +84,6 @@ public class SpecialSoundManager : Singleton<SpecialSoundManager>
         {
             holdSounds[i].stopSound();
         }
+        holdIds.Clear();
     }
 }

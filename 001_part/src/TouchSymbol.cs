@@ -193,9 +193,9 @@ public class TouchSymbol : MonoBehaviour {
         }
         touchedThisFrame = true;
         SymbolTouched();
-        // The hold starts only once: locked stops a later touch from restarting it, and the
-        // position saved here is where Update pins the symbol while held.
-        if (locked == false && hold == false) {
+        // Only a hold symbol starts a hold, and only once: locked stops a later touch from
+        // restarting it, and the position saved here is where Update pins the symbol while held.
+        if (touchType == GameGlobalsInduction.touchType.HOLD && locked == false && hold == false) {
             hold = true;
             locked = true;
             startPublicPos = gameObject.transform.position;
@@ -431,9 +431,8 @@ public class TouchSymbol : MonoBehaviour {
         if (dontTouchMe == true && color != "red") {
             return;
         }
-        // Colour names outside the set leave this empty texture in place; "blue" exists only for
-        // holds.
-        Texture2D newS = new Texture2D(0, 0);
+        // Colour names outside the set leave no texture; "blue" exists only for holds.
+        Texture2D newS = null;
         if (touchType == GameGlobalsInduction.touchType.NORMAL) {
             if (color == "normal") {
                 newS = touchNormal;
