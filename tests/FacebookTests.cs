@@ -155,7 +155,7 @@ public class FacebookTests
 		Assert.Equal("Beat my score; if you can!", request.msg);
 	}
 
-	// After the invites are reset, the next friends reload saves no invited friend back.
+	// After the game is reset from the options, the next friends reload saves no invited friend back.
 	[Fact]
 	public void ResetInvitesStayEmpty()
 	{
@@ -163,7 +163,12 @@ public class FacebookTests
 		PlayerPrefs.SetString("FriendsInviteManager-invitedFriends", "100005");
 		PlayerPrefs.Save();
 		StartGame(save);
-		Player.Command("send Facebook OnGameReset");
+		Player.Command("click buttonOptions");
+		Player.Command("wait 1");
+		Player.Command("click buttonReset");
+		Player.Command("wait 1");
+		Player.Command("click btn_yes");
+		Player.Command("wait 1");
 		LogIn();
 		Assert.Equal(string.Empty, PlayerPrefs.GetString("FriendsInviteManager-invitedFriends"));
 	}

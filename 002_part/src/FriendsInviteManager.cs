@@ -16,10 +16,12 @@ public class FriendsInviteManager : Singleton<FriendsInviteManager> {
 
 	void OnEnable(){
 		FacebookFriends.friendsDataReadyEvent += friendsDataReady;
+		Messenger.AddListener(EventName.GameReset.GameReseted, OnGameReset);
 	}
 	
 	void OnDisable(){
 		FacebookFriends.friendsDataReadyEvent -= friendsDataReady;
+		Messenger.RemoveListener(EventName.GameReset.GameReseted, OnGameReset);
 	}
 		
 	void Awake() {
