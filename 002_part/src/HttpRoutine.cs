@@ -52,12 +52,14 @@ public class HttpRoutine : MonoBehaviour
     }
 
     /// <summary>
-    /// StopAllCoroutines ends GetRoutine, so no result or error follows a timeout.
+    /// StopAllCoroutines ends GetRoutine, so no result or error follows a timeout; the pending
+    /// request is disposed.
     /// </summary>
     private void SetTimeout()
     {
         ResetObject();
         StopAllCoroutines();
+        download.Dispose();
         httpHost.SetTimeout();
     }
 
