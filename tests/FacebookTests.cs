@@ -23,6 +23,14 @@ public class FacebookTests
 		Served(() => FacebookFriends.instance.isFriendsDataReady, 200, 20);
 	}
 
+	// The Graph stand-in answers from a copy of its data with the edit made.
+	static void EditGraph(System.Func<string, string> edit)
+	{
+		string data = Path.Combine(Folder(), "facebook-data.json");
+		File.WriteAllText(data, edit(File.ReadAllText(Facebook.dataFile)));
+		Facebook.dataFile = data;
+	}
+
 	static int Coins()
 	{
 		return ResourceManager.instance.getResourceValue("coin");
@@ -121,9 +129,7 @@ public class FacebookTests
 	[Fact]
 	public void ScoresGivenAsStringsAreRead()
 	{
-		string data = Path.Combine(Folder(), "facebook-data.json");
-		File.WriteAllText(data, Regex.Replace(File.ReadAllText(Facebook.dataFile), "\"score\": (\\d+)", "\"score\": \"$1\""));
-		Facebook.dataFile = data;
+		EditGraph(text => Regex.Replace(text, "\"score\": (\\d+)", "\"score\": \"$1\""));
 		StartGame(Save());
 		LogIn();
 		Assert.Equal(4200, FacebookFriends.instance.fbFriends["100002"].fbScore);
@@ -134,9 +140,7 @@ public class FacebookTests
 	[Fact]
 	public void ALaunchRequestIsRestoredWhole()
 	{
-		string data = Path.Combine(Folder(), "facebook-data.json");
-		File.WriteAllText(data, File.ReadAllText(Facebook.dataFile).Replace("Beat my score!", "Beat my score; if you can!"));
-		Facebook.dataFile = data;
+		EditGraph(text => text.Replace("Beat my score!", "Beat my score; if you can!"));
 		FacebookAndroid.launchUrl = "fbconnect://authorize?request_ids=700002&ref=notif";
 		string save = Save();
 		StartGame(save);
