@@ -51,6 +51,15 @@ public class Build
 		GamePlayController.EndFeverModeEvent -= EndFeverMode;
 	}
 	
+	/// <summary>
+	/// BuildManager calls this as it destroys the piece; the static events would keep it alive.
+	/// </summary>
+	public void Release()
+	{
+		GamePlayController.StartFeverModeEvent -= StartFeverMode;
+		GamePlayController.EndFeverModeEvent -= EndFeverMode;
+	}
+	
 	private void StartFeverMode()
 	{
 	}

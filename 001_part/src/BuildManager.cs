@@ -133,6 +133,7 @@ public class BuildManager : Singleton<BuildManager> {
 				if(buildpieces[i].crane != null)
 					Destroy(buildpieces[i].crane.transform.gameObject);
 				Destroy(buildpieces[i].gO);
+				buildpieces[i].Release();
 				buildpieces[i]=null;
 			}
 		}
@@ -157,6 +158,7 @@ public class BuildManager : Singleton<BuildManager> {
 		{
 			Destroy(v.gO);
 			Destroy(v.crane.transform.gameObject);
+			v.Release();
 		}
 		DestroySaveOut();
 		
@@ -319,6 +321,7 @@ public class BuildManager : Singleton<BuildManager> {
 					{
 						Destroy(v.gO);
 						Destroy(v.crane.transform.gameObject);
+						v.Release();
 					}
 				}
 				exitSaveMeObject.Clear();
@@ -366,6 +369,7 @@ public class BuildManager : Singleton<BuildManager> {
 		{
 			 Destroy(exitObject.gO);
 		}
+		exitObject.Release();
 		exitObject=null;
 	}
 	
