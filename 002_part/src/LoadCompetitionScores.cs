@@ -68,7 +68,18 @@ public class LoadCompetitionScores : MonoBehaviour {
 		if (www.error == null)
 		{			
 			string xml = www.text;
-			serializeData(xml);
+			try
+			{
+				serializeData(xml);
+			}
+			catch (System.InvalidOperationException e)
+			{
+				// A body that is no leaderboard leaves the list as it was.
+				Debug.Log("ERROR: "+ e.Message);
+				if(loadingObject != null)
+					loadingObject.SendMessage("deactivate",SendMessageOptions.DontRequireReceiver);
+				yield break;
+			}
 			loaded = true;
 			if(loadingObject != null)
 				loadingObject.SendMessage("deactivate",SendMessageOptions.DontRequireReceiver);	
@@ -91,9 +102,15 @@ public class LoadCompetitionScores : MonoBehaviour {
 		XmlTextReader reader = new XmlTextReader (textReader);
 		// With no resolver, external entities and DTDs are not fetched while parsing.
 		reader.XmlResolver = null;
-		participantCollection = deserializer.Deserialize(reader) as CompetitionParticipantCollection;
-		reader.Close();		
-		textReader.Close();
+		try
+		{
+			participantCollection = deserializer.Deserialize(reader) as CompetitionParticipantCollection;
+		}
+		finally
+		{
+			reader.Close();		
+			textReader.Close();
+		}
 	}
 	
 	void setRank(){
