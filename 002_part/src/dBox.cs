@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds only inspector references to its parts and runs no logic of its own.
+/// Holds inspector references to its parts; its only logic frees its image material.
 /// </summary>
 public class dBox : MonoBehaviour
 {
@@ -10,10 +10,19 @@ public class dBox : MonoBehaviour
 	public Transform textObject;
 	public Transform backgroundObject;
 	public Transform imageObject;
+	// The box's own copy of the image material, set by dBoxManager; it goes with the box.
+	[HideInInspector]
+	public Material imageMaterial;
 	
 	
 	// Use this for initialization
 	void Start ()
 	{
+	}
+	
+	void OnDestroy ()
+	{
+		if(imageMaterial != null)
+			Destroy(imageMaterial);
 	}
 }

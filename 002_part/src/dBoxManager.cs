@@ -331,6 +331,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 				Material runningMat =new Material(imgObject.GetComponent<UITexture>().material);
 				runningMat.mainTexture= data.image;
 				imgObject.GetComponent<UITexture>().material =runningMat;
+				dBox.imageMaterial=runningMat;
 				if(!data.ignorePosition) {
 					posItem(imgObject,data.imgPos,UiSize,background,data.winSize);
 					imgObject.GetComponent<UIWidget>().depth=(int)data.imgPos.z;
