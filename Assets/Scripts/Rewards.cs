@@ -23,13 +23,13 @@ public class Rewards : MonoBehaviour
     /// </summary>
     void facebookSessionOpened()
     {
-        DebugManager.cBug((object)this, (object)"facebookSessionOpened");
-        foreach (object o in (List<object>)FacebookAndroid.getSessionPermissions())
+        DebugManager.cBug(this, "facebookSessionOpened");
+        foreach (object permission in FacebookAndroid.getSessionPermissions())
         {
-            DebugManager.cBug((object)this, (object)("o.ToString(): " + o.ToString()));
-            if (o.ToString() == "public_profile")
+            DebugManager.cBug(this, "o.ToString(): " + permission.ToString());
+            if (permission.ToString() == "public_profile")
             {
-                DebugManager.cBug((object)this, (object)"GiveLoginReward");
+                DebugManager.cBug(this, "GiveLoginReward");
                 GiveLoginReward();
             }
         }
@@ -47,13 +47,13 @@ public class Rewards : MonoBehaviour
 
         int alreadyRewarded = Singleton<ValueManagerIO>.instance.GetValue("fbLoginReward");
                 
-        DebugManager.cBug((object)this, (object)("GiveLoginReward 1"));
+        DebugManager.cBug(this, "GiveLoginReward 1");
                 
         // The saved flag makes the 5000 coins a one-time reward, even over many logins.
         if (alreadyRewarded == 1)
             return;
 
-        DebugManager.cBug((object)this, (object)("GiveLoginReward 2"));
+        DebugManager.cBug(this, "GiveLoginReward 2");
 
         NotificationManager.showNotification("coin", "loginReward", 4f);
         Singleton<ResourceManager>.instance.addResourceValue("coin", 5000);
