@@ -13,7 +13,7 @@ public class MoveTool : MonoBehaviour
     public void SetDefaultPos()
     {
         // This logs the value before it is reassigned on the next line.
-        DebugManager.cBug((object)this, (object)("SetDefaultPos(): " + defaultPos));
+        DebugManager.cBug(this, "SetDefaultPos(): " + defaultPos);
             defaultPos = transform.position;
     }
 
@@ -50,16 +50,16 @@ public class MoveTool : MonoBehaviour
             if (gameObject.transform.parent.gameObject.name == "BuildManager")
                 return;
             
-            Vector3 storePos = gameObject.transform.parent.position - gameObject.transform.position;
+            Vector3 toParent = gameObject.transform.parent.position - gameObject.transform.position;
             // Within 0.1 units the object snaps onto the parent, so it does not jitter around the
             // target.
-            if (Mathf.Abs(storePos.magnitude) > 0.1f)
+            if (Mathf.Abs(toParent.magnitude) > 0.1f)
             {
-                storePos = storePos.normalized;
+                toParent = toParent.normalized;
                 // Moves speed units per second along the normalized direction.
-                storePos *= Time.deltaTime;
-                storePos *= speed;
-                gameObject.transform.position += storePos;
+                toParent *= Time.deltaTime;
+                toParent *= speed;
+                gameObject.transform.position += toParent;
             }
             else
             {
