@@ -52,10 +52,10 @@ public class LevelDataManager : Singleton<LevelDataManager>
         // from 0, hence the i + 1.
         for (int i = 0; i < 4; i++)
         {
-            TextAsset diffCount = Resources.Load("levelData/world_" + (i + 1) + "/diffCount") as TextAsset;
+            TextAsset diffCountFile = Resources.Load("levelData/world_" + (i + 1) + "/diffCount") as TextAsset;
             // The diffCount file must hold a plain integer; Int32.Parse throws on anything else,
             // and a missing file gives a null asset here.
-            int diffcount = Int32.Parse(diffCount.ToString());
+            int diffcount = Int32.Parse(diffCountFile.ToString());
             for (int d = 0; d < diffcount; d++)
             {
                 UnityEngine.Object[] tObjects = Resources.LoadAll("levelData/world_" + (i + 1) + "/" + d); 
@@ -71,21 +71,21 @@ public class LevelDataManager : Singleton<LevelDataManager>
                     // Splits on "\n" only, so a file saved with "\r\n" line endings leaves a
                     // trailing "\r" and each line is four characters long.
                     string[] levelDataLines = leveldata.Split(new string[] { "\n" }, StringSplitOptions.None);
-                    string[,] Array = new string[10, 3];
+                    string[,] layout = new string[10, 3];
                     // Each layout needs at least 10 lines. A line of the wrong length is only
                     // logged, and Substring still throws if the line has fewer than 3 characters.
                     for (var y = 0; y < 10; y++)
                     {
                         if (levelDataLines[y].Length != 3)
-                            DebugManager.cBugError((object)this, (object)("KAI WORLDBUILDER EXCEPTION: world: " + (i + 1) + " diff: " + d + " name: " + name));
+                            DebugManager.cBugError(this, "KAI WORLDBUILDER EXCEPTION: world: " + (i + 1) + " diff: " + d + " name: " + name);
                         // One character per lane: column 0, 1 and 2 are the three lanes.
-                        Array[y, 0] = levelDataLines[y].Substring(0, 1);
-                        Array[y, 1] = levelDataLines[y].Substring(1, 1);
-                        Array[y, 2] = levelDataLines[y].Substring(2, 1);
+                        layout[y, 0] = levelDataLines[y].Substring(0, 1);
+                        layout[y, 1] = levelDataLines[y].Substring(1, 1);
+                        layout[y, 2] = levelDataLines[y].Substring(2, 1);
                     }
                     levelDataAsset lDA = new levelDataAsset();
                     lDA.name = name;
-                    lDA.levelData = Array;
+                    lDA.levelData = layout;
                     
                     if (!worlds[i].sections.ContainsKey(section))
                         worlds[i].sections.Add(section, new section(section));
@@ -101,7 +101,7 @@ public class LevelDataManager : Singleton<LevelDataManager>
         //DEBUG COUNT
         foreach (world w in worlds)
             foreach (section s in w.sections.Values)
-                DebugManager.cBug((object)this, (object)("world: " + w.id + " Section: " + s.id + " diffs: " + s.difficults.Count));
+                DebugManager.cBug(this, "world: " + w.id + " Section: " + s.id + " diffs: " + s.difficults.Count);
         //DEBUG COUNT
     }
 
@@ -110,7 +110,7 @@ public class LevelDataManager : Singleton<LevelDataManager>
     /// </summary>
     public void GameStart(int world, int checkPoints, bool tutorial)
     {
-        DebugManager.cBug((object)this, (object)("int world: " + world + ",int checkPoints: " + checkPoints));
+        DebugManager.cBug(this, "int world: " + world + ",int checkPoints: " + checkPoints);
         GameObject container = ObjectManager.getGameObject("container");
         // The container is kept inactive while parts are added, so the new PartInfo components do
         // not run Awake until it is activated again.
@@ -132,7 +132,7 @@ public class LevelDataManager : Singleton<LevelDataManager>
                 ProcPart procPart = containerDifficult.AddComponent<ProcPart>();
                 GameObject[] levelArray = new GameObject[worlds[world - 1].sections[i].difficults[d].levelDataAssets.Count];
                 int counter = 0;
-                DebugManager.cBug((object)this, (object)("diff: " + d + " level Data assets: " + worlds[world-1].sections[i].difficults[d].levelDataAssets.Count));
+                DebugManager.cBug(this, "diff: " + d + " level Data assets: " + worlds[world-1].sections[i].difficults[d].levelDataAssets.Count);
                 foreach (levelDataAsset lDA in worlds[world - 1].sections[i].difficults[d].levelDataAssets)
                 {
                     GameObject levelDataPart = new GameObject();
@@ -222,7 +222,7 @@ public class LevelDataManager : Singleton<LevelDataManager>
     /// </summary>
     public string[,] getLevelData(int section, int diff, string name)
     {
-        string[,] Array = new string[10, 3];
+        string[,] emptyLayout = new string[10, 3];
         
         int unlockedWorld = Singleton<GameGlobalsInduction>.instance.unlockedWorlds;
         if (GamePlayController.instance.IsTutorialOn())
@@ -232,9 +232,9 @@ public class LevelDataManager : Singleton<LevelDataManager>
             if ( lDA.name == name )
                 return lDA.levelData;
 
-        DebugManager.cBugError((object)this, (object)"BULLSHIT");
+        DebugManager.cBugError(this, "BULLSHIT");
         // On a miss it returns an empty 10x3 grid of nulls, so callers get no symbols instead of
         // an exception.
-        return Array;
+        return emptyLayout;
     }
 }

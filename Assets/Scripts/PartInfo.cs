@@ -401,7 +401,7 @@ public class PartInfo : MonoBehaviour
         }
         else
         {
-            DebugManager.cBugError((object)this, (object)("Something went Wrong...."));
+            DebugManager.cBugError(this, "Something went Wrong....");
         }
     }
 
