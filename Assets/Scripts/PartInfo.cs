@@ -187,7 +187,7 @@ public class PartInfo : MonoBehaviour
         if (exactPosition)
             symboltouch.transform.position = pos;
         else
-                                    symboltouch.transform.position = gameObject.transform.position + new UnityEngine.Vector3((float)(r - 1), 0.0f, z * zMult);
+                                    symboltouch.transform.position = gameObject.transform.position + new UnityEngine.Vector3(r - 1, 0.0f, z * zMult);
 
                                 symboltouch.SendMessage("SetLevelDataInfo", new LevelDataPositionInfo(i, r, partInfoData));
                                 if (i == 0)
@@ -346,18 +346,18 @@ public class PartInfo : MonoBehaviour
     /// Adds a ReplaceElement when the working copy differs from the spawned type, or when a
     /// hold-ending tap sits below a hold that was swapped away.
     /// </summary>
-    void CheckReplacementSymbol( GameObject gO, int i, int r, string orignalType, bool hold )
+    void CheckReplacementSymbol( GameObject symbol, int i, int r, string originalType, bool hold )
     {
-        if (orignalType != partInfoDataReplace[i, r])
+        if (originalType != partInfoDataReplace[i, r])
         {
-            ReplaceElement replace = gO.AddComponent<ReplaceElement>();
+            ReplaceElement replace = symbol.AddComponent<ReplaceElement>();
             replace.SetReplaceElementData(this, i, r);
         }
         if (i == 0)
             return;
         if ( hold &&  partInfoDataReplace[i-1, r] != "h")
         {
-            ReplaceElement replace = gO.AddComponent<ReplaceElement>();
+            ReplaceElement replace = symbol.AddComponent<ReplaceElement>();
             replace.SetReplaceElementData(this, i, r);
         }
     }
