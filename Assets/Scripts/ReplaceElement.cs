@@ -5,15 +5,15 @@ using UnityEngine;
 /// </summary>
 public class ReplaceElement : MonoBehaviour {
     PartInfo pInfo;
-    int i;
-    int r;
+    int line;
+    int lane;
     bool waitForReplacement = true;
 
-    public void SetReplaceElementData( PartInfo pInfo,int i, int r )
+    public void SetReplaceElementData( PartInfo pInfo,int line, int lane )
     {
         this.pInfo = pInfo;
-        this.i = i;
-        this.r = r;
+        this.line = line;
+        this.lane = lane;
     }
 
     void Update()
@@ -38,7 +38,7 @@ public class ReplaceElement : MonoBehaviour {
         if (GamePlayController.instance.toucheLock)
             return;
         Singleton<InductionObjectPool>.instance.ShowPoolObject("softStar", transform.position);
-        pInfo.ReplaceSymbol(i,r);
+        pInfo.ReplaceSymbol(line,lane);
     }
 
 }
