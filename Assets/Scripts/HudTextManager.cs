@@ -28,10 +28,10 @@ public class HudTextManager : Singleton<HudTextManager>
 		
 		initialized = true;	
 		
-		foreach( hudTextPrefap v in hudTextPrefaps)
+		foreach( hudTextPrefap prefab in hudTextPrefaps)
 		{
 			// Duplicate names in the inspector array throw here.
-			hudTextPrefapList.Add(v.name,v.gO);
+			hudTextPrefapList.Add(prefab.name,prefab.gO);
 		}
 	}
 	
@@ -48,11 +48,11 @@ public class HudTextManager : Singleton<HudTextManager>
 		hudText.transform.parent 		= hudRoot.transform;
 		
 		
-		UIFollowTarget followTargrt 	= (UIFollowTarget)hudText.GetComponent<UIFollowTarget>();
+		UIFollowTarget followTarget 	= hudText.GetComponent<UIFollowTarget>();
 
-		followTargrt.gameCamera 		= gameCam;
-		followTargrt.uiCamera 			= uiCam;
-		followTargrt.target				= posHolder.transform;
+		followTarget.gameCamera 		= gameCam;
+		followTarget.uiCamera 			= uiCam;
+		followTarget.target				= posHolder.transform;
 		
 		HUDText hudTextObj = hudText.GetComponent<HUDText>();
 		
