@@ -47,7 +47,7 @@ public class InductionConsole : BaseConsole
 		}		
 	}
 	
-	private void ChallengeSend( string res, bool res2 )
+	private void ChallengeSend( string result, bool success )
 	{
 	}
 }
