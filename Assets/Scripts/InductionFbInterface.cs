@@ -346,20 +346,18 @@ public class InductionFbInterface : Singleton<InductionFbInterface>
 		
 		}				
 		
-		foreach(string s in checkedIDs)
+		foreach(string uid in checkedIDs)
 		{			
-			if(Singleton<FacebookFriends>.instance.fbFriends.ContainsKey(s))
+			if(Singleton<FacebookFriends>.instance.fbFriends.ContainsKey(uid))
 			{					
-				fbFriend target = Singleton<FacebookFriends>.instance.fbFriends[s];
+				fbFriend target = Singleton<FacebookFriends>.instance.fbFriends[uid];
 								
-				int friendScore = 0;
-				
-				friendScore = target.fbScore;
+				int friendScore = target.fbScore;
 					
 				// Strictly below; an equal score does not win the challenge.
-				if(friendScore < Singleton<GameGlobalsInduction>.instance.highScore.eValue && !doneIDs.Contains(s))
+				if(friendScore < Singleton<GameGlobalsInduction>.instance.highScore.eValue && !doneIDs.Contains(uid))
 				{
-					doneIDs.Add(s);
+					doneIDs.Add(uid);
 				}				
 			}						
 		}
