@@ -30,11 +30,11 @@ public class ShopButtonBlink : MonoBehaviour
         backButton.Activate();
     }
 
-    void itemBought(itemData iData, int i, int s)
+    void itemBought(itemData iData, int currentItem, int upgradeStatus)
     {
         // Buying item index 4 during the tutorial re-enables the other items and completes the
         // tutorial.
-        if (i == 4 && TutorialManager.instance.IsShopButtonTutor())
+        if (currentItem == 4 && TutorialManager.instance.IsShopButtonTutor())
         {
             ObjectManager.getGameObject("shopBlendLayer").SetActive(false);
             backButton.Activate();

@@ -24,7 +24,7 @@ public class SpecialSoundManager : Singleton<SpecialSoundManager>
 		Messenger.RemoveListener<object>(EventName.AchievementManager.AchievementCompleted, achSolved);
     }
     
-    public void itemBought(object a, int b, int c)
+    public void itemBought(object item, int currentItem, int upgradeStatus)
     {
         GlobalSoundManager.instance.playSound("cashRegister");
     }
