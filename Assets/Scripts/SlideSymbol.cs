@@ -28,7 +28,7 @@ public class SlideSymbol : MonoBehaviour
 
     bool tutorialLock;
 	
-	private float x;
+	private float slideStartX;
     private bool destroyMe;
 
     public LevelDataPositionInfo lPosInfo;
@@ -68,42 +68,42 @@ public class SlideSymbol : MonoBehaviour
     /// </summary>
     private void CheckCollider()
     {
-        bool boxExtend = false;
-        bool boxExtend2 = false;
+        bool addLeft = false;
+        bool addRight = false;
         if (this.lPosInfo.myPosY == 0)
         {
-            boxExtend = true;
+            addLeft = true;
             if (lPosInfo.myLevelData[lPosInfo.myPosX, 1] == "-")
             {
-                boxExtend2 = true;
+                addRight = true;
             }
         }
         if (this.lPosInfo.myPosY == 1)
         {
             if (lPosInfo.myLevelData[lPosInfo.myPosX, 0] == "-")
             {
-                boxExtend = true;
+                addLeft = true;
             }
             if (lPosInfo.myLevelData[lPosInfo.myPosX, 2] == "-")
             {
-                boxExtend2 = true;
+                addRight = true;
             }
         }
         if (this.lPosInfo.myPosY == 2)
         {
-            boxExtend2 = true;
+            addRight = true;
             if (lPosInfo.myLevelData[lPosInfo.myPosX, 1] == "-")
             {
-                boxExtend = true;
+                addLeft = true;
             }
         }
-        if ((boxExtend) && (boxExtend2))
+        if ((addLeft) && (addRight))
         {
             Vector3 bCollVector = this.bColl.size;
             bCollVector.x += 0.4f;
             this.bColl.size = bCollVector;
         }
-        if ((boxExtend) && (!boxExtend2))
+        if ((addLeft) && (!addRight))
         {
             Vector3 bCollVector = this.bColl.size;
             bCollVector.x += 0.2f;
@@ -113,7 +113,7 @@ public class SlideSymbol : MonoBehaviour
             bCollVector.x -= 0.1f;
             this.bColl.center = bCollVector;
         }
-        if ((!boxExtend) && (boxExtend2))
+        if ((!addLeft) && (addRight))
         {
             Vector3 bCollVector = this.bColl.size;
             bCollVector.x += 0.2f;
@@ -315,7 +315,7 @@ public class SlideSymbol : MonoBehaviour
         {
             this.bColl.enabled = false;
             move = true;
-            x = this.gameObject.transform.position.x;
+            slideStartX = this.gameObject.transform.position.x;
 
             autoFadeThis.activate();
             autoFadeArrow.activate();
@@ -361,9 +361,9 @@ public class SlideSymbol : MonoBehaviour
         {
             this.particlePause += Time.deltaTime;
         }
-        foreach (GameObject gO in particleList)
+        foreach (GameObject particle in particleList)
         {
-            gO.transform.setZ(this.transform.position.z);
+            particle.transform.setZ(this.transform.position.z);
         }
 
     }
@@ -394,7 +394,7 @@ public class SlideSymbol : MonoBehaviour
         {
             // Slides 7 units/s until it has moved 1.5 units from where the slide began, about 0.21
             // s, then destroys its parent.
-            if (Mathf.Abs(this.gameObject.transform.position.x - x) > 1.5f)
+            if (Mathf.Abs(this.gameObject.transform.position.x - slideStartX) > 1.5f)
             {
 			    this.ShowInteractionEffect();
                 particleList.Clear();
