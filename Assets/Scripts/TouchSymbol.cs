@@ -14,7 +14,7 @@ public class TouchSymbol : MonoBehaviour {
     public GameObject hudTextpos;
     public GameGlobalsInduction.touchType touchType;
 
-    private Vector3 startPublicPos;
+    private Vector3 holdStartPos;
     private bool hold;
     public bool locked;
     private bool touchedThisFrame;
@@ -198,7 +198,7 @@ public class TouchSymbol : MonoBehaviour {
         if (touchType == GameGlobalsInduction.touchType.HOLD && locked == false && hold == false) {
             hold = true;
             locked = true;
-            startPublicPos = gameObject.transform.position;
+            holdStartPos = gameObject.transform.position;
             GamePlayController.instance.EnterHold();
         }
     }
@@ -361,9 +361,9 @@ public class TouchSymbol : MonoBehaviour {
             Singleton<SpecialSoundManager>.instance.PlayHoldSound(gameObject.GetInstanceID());
             if (autoHold == true) {
                 // Under autoHold the pinned position moves 4 units per second along z.
-                startPublicPos.z += Time.deltaTime * 4;
+                holdStartPos.z += Time.deltaTime * 4;
             }
-            gameObject.transform.position = startPublicPos;
+            gameObject.transform.position = holdStartPos;
             GamePlayController.instance.AddHoldTime();
         }
     }
@@ -417,9 +417,9 @@ public class TouchSymbol : MonoBehaviour {
             SetColor("red");
         }
         // A hold that has already started keeps its lock, so it cannot be picked up again;
-        // startPublicPos stays zero until the first touch.
+        // holdStartPos stays zero until the first touch.
         if (touchType == GameGlobalsInduction.touchType.HOLD) {
-            if (startPublicPos != Vector3.zero) {
+            if (holdStartPos != Vector3.zero) {
                 return;
             }
         }
@@ -432,39 +432,39 @@ public class TouchSymbol : MonoBehaviour {
             return;
         }
         // Colour names outside the set leave no texture; "blue" exists only for holds.
-        Texture2D newS = null;
+        Texture2D texture = null;
         if (touchType == GameGlobalsInduction.touchType.NORMAL) {
             if (color == "normal") {
-                newS = touchNormal;
+                texture = touchNormal;
             }
             if (color == "green") {
-                newS = touchGreen;
+                texture = touchGreen;
             }
             if (color == "red") {
-                newS = touchRed;
+                texture = touchRed;
             }
             if (color == "dark") {
-                newS = touchDark;
+                texture = touchDark;
             }
         }
         else {
             if (color == "normal") {
-                newS = holdNormal;
+                texture = holdNormal;
             }
             if (color == "green") {
-                newS = holdGreen;
+                texture = holdGreen;
             }
             if (color == "red") {
-                newS = holdRed;
+                texture = holdRed;
             }
             if (color == "dark") {
-                newS = holdDark;
+                texture = holdDark;
             }
             if (color == "blue") {
-                newS = holdBlue;
+                texture = holdBlue;
             }
         }
-        renderer.material.mainTexture = newS;
+        renderer.material.mainTexture = texture;
     }
 
     public void SetColorWhenUnlocked(string color) {
