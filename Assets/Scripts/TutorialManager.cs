@@ -155,7 +155,7 @@ public class TutorialManager : Singleton<TutorialManager> {
         feverModeReached = true;
     }
 
-    void GameStarted(int a, int b, bool tutorial) {
+    void GameStarted(int world, int checkPoints, bool tutorial) {
         ResetTutorial();
     }
 
@@ -194,17 +194,17 @@ public class TutorialManager : Singleton<TutorialManager> {
         }
         
 
-        Hashtable val = gCodec.load("sval");
-        if(val!=null) {
-            if (val.ContainsKey("shopTutorDone") && (int)val["shopTutorDone"] == 1) {
+        Hashtable saved = gCodec.load("sval");
+        if(saved!=null) {
+            if (saved.ContainsKey("shopTutorDone") && (int)saved["shopTutorDone"] == 1) {
                 isShopButtonTutor = false;
             }
-            if (val.ContainsKey("realRoundPlayed") && (int)val["realRoundPlayed"] == 1)
+            if (saved.ContainsKey("realRoundPlayed") && (int)saved["realRoundPlayed"] == 1)
             {
                 realRoundPlayed = true;
             }
-            if (val.ContainsKey("tutDone")) {
-                if ((int)val["tutDone"] == 0) {
+            if (saved.ContainsKey("tutDone")) {
+                if ((int)saved["tutDone"] == 0) {
                     activateTutorial();
                     setCheckBox(true);
                     return true;
@@ -563,14 +563,14 @@ public class TutorialManager : Singleton<TutorialManager> {
         {
             coinArrow.SetActive(true);
             tutCoin.SetActive(true);
-            TweenScale scale1 = hudCoin.GetComponent<TweenScale>();
-            scale1.ResetToBeginning();
-            scale1.PlayForward();
+            TweenScale coinScale = hudCoin.GetComponent<TweenScale>();
+            coinScale.ResetToBeginning();
+            coinScale.PlayForward();
 
             yield return new WaitForSeconds(6.0f);
             HideAllLabels();
-            scale1.ResetToBeginning();
-            scale1.enabled = false;
+            coinScale.ResetToBeginning();
+            coinScale.enabled = false;
         }
         else 
         {
