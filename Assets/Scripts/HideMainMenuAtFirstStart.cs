@@ -20,12 +20,12 @@ public class HideMainMenuAtFirstStart : MonoBehaviour
 	{
 		bool shopTutorDone = false;
 		
-		Hashtable res = gCodec.load("sval");
+		Hashtable saved = gCodec.load("sval");
 		
 		// A missing save or a missing key counts as tutorial not done, so the menu stays hidden.
-		if( res != null )
+		if( saved != null )
 		{
-			if( res.ContainsKey("shopTutorDone") && (int)res["shopTutorDone"] == 1 )
+			if( saved.ContainsKey("shopTutorDone") && (int)saved["shopTutorDone"] == 1 )
 			{
 				shopTutorDone = true;
 			}

@@ -16,14 +16,14 @@ public class VersionUpdate : Singleton<VersionUpdate>
 
     void CheckVersion()
     {
-        Hashtable PlayerDat = gCodec.load("sval");
-        if (PlayerDat != null)
+        Hashtable saved = gCodec.load("sval");
+        if (saved != null)
         {
-            if (PlayerDat.ContainsKey("savedVersion"))
+            if (saved.ContainsKey("savedVersion"))
             {
                 // With no stored version, savedVersion stays 0 and the install is treated as
                 // pre-update.
-                savedVersion = (int)PlayerDat["savedVersion"];
+                savedVersion = (int)saved["savedVersion"];
             }
         }
 
@@ -49,15 +49,15 @@ public class VersionUpdate : Singleton<VersionUpdate>
     /// </summary>
     void UpdateShopTutorial()
     {
-        Hashtable PlayerDat = gCodec.load("sval");
-        if (PlayerDat != null)
+        Hashtable saved = gCodec.load("sval");
+        if (saved != null)
         {
-            if (PlayerDat.ContainsKey("tutDone") && (int)PlayerDat["tutDone"] == 1)
+            if (saved.ContainsKey("tutDone") && (int)saved["tutDone"] == 1)
             {
                 SaveShopTutorVars();
 
             }
-            if (PlayerDat.ContainsKey("SaveMeSt") && (int)PlayerDat["SaveMeSt"] >= 1)
+            if (saved.ContainsKey("SaveMeSt") && (int)saved["SaveMeSt"] >= 1)
             {
                 SaveShopTutorVars();
             }
