@@ -10,15 +10,15 @@ public class LabelLocTest : MonoBehaviour
 	{	
 		UILabel[] labels = FindObjectsOfType(typeof(UILabel)) as UILabel[];
 		
-		foreach( UILabel l in labels )
+		foreach( UILabel label in labels )
 		{
-			if( l.GetComponent<LocalizeLabel>() == null )
+			if( label.GetComponent<LocalizeLabel>() == null )
 			{
-				 l.color = Color.red;
+				 label.color = Color.red;
 			}
 			else
 			{
-				 l.color = Color.green;
+				 label.color = Color.green;
 			}
 		}
 	}

@@ -23,9 +23,9 @@ public class SimpleAnimBuild : MonoBehaviour
         }
         if (SetSpeedOnStart)
         {
-            foreach (AnimationState aS in anim)
+            foreach (AnimationState state in anim)
             {
-                aS.speed = speed;
+                state.speed = speed;
             }
         }
     }

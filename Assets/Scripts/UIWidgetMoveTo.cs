@@ -22,9 +22,9 @@ public class UIWidgetMoveTo : MonoBehaviour {
     	target=ObjectManager.getGameObject(targetObject);
 	}
 
-    public void SetTarget(string target)
+    public void SetTarget(string targetName)
     {
-        targetObject = target;
+        targetObject = targetName;
         GetTarget();
     }
 
