@@ -12,8 +12,7 @@ public class UITextureAndroid : MonoBehaviour {
             // A material is created from the current shader only when none is set, so the shader
             // swap below has a material to act on.
             if (uiTex.material == null) {
-                Material m = new Material(uiTex.shader);
-                uiTex.material = m;
+                uiTex.material = new Material(uiTex.shader);
             }
 
             if (uiTex.material != null) {
@@ -21,15 +20,15 @@ public class UITextureAndroid : MonoBehaviour {
 
                 // By default the alpha texture has the same name as the main texture, under
                 // images/alpha in Resources. A non-empty texturePath replaces that path.
-                string texName = "images/alpha/" + uiTex.mainTexture.name;
+                string alphaPath = "images/alpha/" + uiTex.mainTexture.name;
                 if (texturePath.notNullOrEmpty()) {
-                    texName = texturePath;
+                    alphaPath = texturePath;
                 }
-                Texture2D tex2D = Resources.Load<Texture2D>(texName);
+                Texture2D alphaTexture = Resources.Load<Texture2D>(alphaPath);
 
                 // A missing alpha texture only logs, and the shader is left swapped.
-                if (tex2D != null) {
-                    uiTex.material.SetTexture("_Alpha", tex2D);
+                if (alphaTexture != null) {
+                    uiTex.material.SetTexture("_Alpha", alphaTexture);
                 } else {
                     Debug.Log("tex2D = null!");
                 }
