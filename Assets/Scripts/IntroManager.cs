@@ -100,9 +100,9 @@ public class IntroManager : MonoBehaviour
 	{
 		ChangeAkkuToWC[] cAkkus = FindObjectsOfType(typeof(ChangeAkkuToWC)) as ChangeAkkuToWC[];
 	
-		foreach(ChangeAkkuToWC a in cAkkus)
+		foreach(ChangeAkkuToWC akku in cAkkus)
 		{
-			a.Change(wcMaterial);	
+			akku.Change(wcMaterial);	
 		}
 	}
 	

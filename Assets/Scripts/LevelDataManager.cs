@@ -59,9 +59,9 @@ public class LevelDataManager : Singleton<LevelDataManager>
             for (int d = 0; d < diffcount; d++)
             {
                 UnityEngine.Object[] tObjects = Resources.LoadAll("levelData/world_" + (i + 1) + "/" + d); 
-                foreach (object o in tObjects)
+                foreach (object asset in tObjects)
                 {
-                    TextAsset textFile = o as TextAsset;
+                    TextAsset textFile = asset as TextAsset;
                     // Section is always 0, so every layout of a world lands in section 0 and only
                     // the difficulty folder tells layouts apart.
                     int section = 0;
