@@ -310,25 +310,25 @@ public class GamePlayController : MonoBehaviour
 
 	public void RotateCamera()
 	{
-		GameObject gameObject = ObjectManager.getGameObject("camRot");
-		Animation component = gameObject.GetComponent<Animation>();
-		component.Play("camRotation");
+		GameObject camRot = ObjectManager.getGameObject("camRot");
+		Animation camAnimation = camRot.GetComponent<Animation>();
+		camAnimation.Play("camRotation");
 	}
 
 	public void RotateCameraBack()
 	{
-		GameObject gameObject = ObjectManager.getGameObject("camRot");
-		Animation component = gameObject.GetComponent<Animation>();
-		component.Play("camRotationBack");
+		GameObject camRot = ObjectManager.getGameObject("camRot");
+		Animation camAnimation = camRot.GetComponent<Animation>();
+		camAnimation.Play("camRotationBack");
 	}
 
 	private void WiggleCam()
 	{
-		GameObject gameObject = ObjectManager.getGameObject("camRot");
-		Animation component = gameObject.GetComponent<Animation>();
-		string text = "camWiggle_" + UnityEngine.Random.Range(0, 2);
-		DebugManager.cBug(this, "anim: " + text);
-		component.Play(text);
+		GameObject camRot = ObjectManager.getGameObject("camRot");
+		Animation camAnimation = camRot.GetComponent<Animation>();
+		string clip = "camWiggle_" + UnityEngine.Random.Range(0, 2);
+		DebugManager.cBug(this, "anim: " + clip);
+		camAnimation.Play(clip);
 	}
 
 	public int GetScrewsPerPiece()
@@ -479,8 +479,8 @@ public class GamePlayController : MonoBehaviour
 		this.uvMove.speedY = 0f;
 		this.mainMover.gameObject.transform.position = Vector3.zero;
 		Singleton<ProcLevelManager>.instance.resetObject();
-		GameObject gameObject = ObjectManager.getGameObject("container");
-		foreach (Transform child in gameObject.transform)
+		GameObject container = ObjectManager.getGameObject("container");
+		foreach (Transform child in container.transform)
 		{
 			UnityEngine.Object.Destroy(child.gameObject);
 		}
@@ -582,7 +582,7 @@ public class GamePlayController : MonoBehaviour
 		float fabricationFactor = Singleton<GameItemValues>.instance.gameItemValues["FasterFabrication"].value[Singleton<GameGlobalsInduction>.instance.GetToolItemUpgradeStatus()];
 		// Screws per piece: the world base times the FasterFabrication factor, rounded. For
 		// example, 40 x 0.8 = 32. The tutorial uses 100.
-		this.screwsPerPiece.eValue = (int)Mathf.Round((float)Singleton<GameGlobalsInduction>.instance.screwsPerPiece[Singleton<GameGlobalsInduction>.instance.unlockedWorlds] * fabricationFactor);
+		this.screwsPerPiece.eValue = (int)Mathf.Round(Singleton<GameGlobalsInduction>.instance.screwsPerPiece[Singleton<GameGlobalsInduction>.instance.unlockedWorlds] * fabricationFactor);
 		if (this.IsTutorialOn())
 		{
 			this.screwsPerPiece.eValue = 100;
@@ -610,7 +610,7 @@ public class GamePlayController : MonoBehaviour
 		{
 			this.induction = false;
 		}
-		TimerManager.setEndTime("accuTimer", (float)this.accuDuration.eValue);
+		TimerManager.setEndTime("accuTimer", this.accuDuration.eValue);
 		TimerManager.resetTimer("accuTimer");
 		TimerManager.resetTimer("playTime");
 		this.userPaidForSaveMe = false;
@@ -755,19 +755,19 @@ public class GamePlayController : MonoBehaviour
 				{
 					GamePlayController.PlayerFailEvent();
 				}
-				TouchSymbol component = collider.gameObject.GetComponent<TouchSymbol>();
-				if (component != null)
+				TouchSymbol touchSymbol = collider.gameObject.GetComponent<TouchSymbol>();
+				if (touchSymbol != null)
 				{
 					// In the tutorial, outside the Fever step, a miss scrolls the belt back to
 					// replay the symbol instead of penalising.
 					if (this.IsTutorialOn() && Singleton<TutorialManager>.instance.GetTutorialStatus() != TutorialManager.TutStatus.Fever)
 					{
-						this.TutorialScrollBack(collider.gameObject.transform.position.z, component.lPosInfo.myPosX);
+						this.TutorialScrollBack(collider.gameObject.transform.position.z, touchSymbol.lPosInfo.myPosX);
 						return;
 					}
 					// Locked symbols and misses inside the fail-lock window cost nothing extra.
 					// The first miss starts the window.
-					if (!component.locked)
+					if (!touchSymbol.locked)
 					{
 						if (this.failTouchLock)
 						{
@@ -781,12 +781,12 @@ public class GamePlayController : MonoBehaviour
 				}
 				// A single collider can carry both TouchSymbol and SlideSymbol. failTouchLock,
 				// already set by the touch branch, stops a second penalty.
-				SlideSymbol component2 = collider.gameObject.GetComponent<SlideSymbol>();
-				if (component2 != null && !this.accuTimerLock && !this.worldChangeIngame && !this.tutorialStop && !component2.locked)
+				SlideSymbol slideSymbol = collider.gameObject.GetComponent<SlideSymbol>();
+				if (slideSymbol != null && !this.accuTimerLock && !this.worldChangeIngame && !this.tutorialStop && !slideSymbol.locked)
 				{
 					if (this.IsTutorialOn() && Singleton<TutorialManager>.instance.GetTutorialStatus() != TutorialManager.TutStatus.Fever)
 					{
-						this.TutorialScrollBack(collider.gameObject.transform.position.z, component2.lPosInfo.myPosX);
+						this.TutorialScrollBack(collider.gameObject.transform.position.z, slideSymbol.lPosInfo.myPosX);
 						return;
 					}
 					if (this.failTouchLock)
@@ -999,7 +999,7 @@ public class GamePlayController : MonoBehaviour
 					}
 				}
 				coins += (int)Singleton<GameItemValues>.instance.gameItemValues["AdditionalCoins"].value[Singleton<GameGlobalsInduction>.instance.GetToolItemUpgradeStatus()];
-				float scaledCoins = (float)coins * Singleton<GameItemValues>.instance.gameItemValues["AdditionalCoinsProductionLine"].value[Singleton<ShopManager>.instance.getShopItemStatus("ProductionLine")];
+				float scaledCoins = coins * Singleton<GameItemValues>.instance.gameItemValues["AdditionalCoinsProductionLine"].value[Singleton<ShopManager>.instance.getShopItemStatus("ProductionLine")];
 				coins = Mathf.FloorToInt(scaledCoins);
 				Singleton<ResourceManager>.instance.addResourceValue("coin", coins);
 				this.coinsCollected += coins;
@@ -1168,32 +1168,32 @@ public class GamePlayController : MonoBehaviour
 		yield break;
 	}
 
-	private void SpawnHudScrew(int Screws, int line)
+	private void SpawnHudScrew(int screws, int line)
 	{
-		base.StartCoroutine(this.SpawnHudScrewRoutine(Screws, line));
+		base.StartCoroutine(this.SpawnHudScrewRoutine(screws, line));
 	}
 
-	private IEnumerator SpawnHudScrewRoutine(int Screws, int line)
+	private IEnumerator SpawnHudScrewRoutine(int screws, int line)
 	{
 		GameObject parent = ObjectManager.getGameObject("coinRootPosition");
-		for (int i = 0; i < Screws; i++)
+		for (int i = 0; i < screws; i++)
 		{
 			GameObject newScrew = UnityEngine.Object.Instantiate(this.hudScrew) as GameObject;
 			newScrew.transform.parent = parent.transform;
-			Vector3 random = newScrew.transform.localPosition;
+			Vector3 position = newScrew.transform.localPosition;
 			if (line == -1)
 			{
-				random.x -= 120f;
+				position.x -= 120f;
 			}
 			if (line == 1)
 			{
-				random.x += 120f;
+				position.x += 120f;
 			}
 			// Each HUD screw is offset by up to ±20 units on both axes, 120 units toward its lane,
 			// and sent to a random side.
-			random.x += (float)UnityEngine.Random.Range(-2000, 2000) / 100f;
-			random.y += (float)UnityEngine.Random.Range(-2000, 2000) / 100f;
-			newScrew.transform.localPosition = random;
+			position.x += UnityEngine.Random.Range(-2000, 2000) / 100f;
+			position.y += UnityEngine.Random.Range(-2000, 2000) / 100f;
+			newScrew.transform.localPosition = position;
 			if (UnityEngine.Random.Range(0, 2) == 0)
 			{
 				newScrew.GetComponent<UIWidgetMoveTo>().SetTarget("leftPoint");
@@ -1717,7 +1717,7 @@ public class GamePlayController : MonoBehaviour
 		}
 	}
 
-	public void FailTouche(Touch t, bool noTouch)
+	public void FailTouche(Touch touch, bool noTouch)
 	{
 		if (this.IsTutorialOn() && Singleton<TutorialManager>.instance.GetTutorialStatus() != TutorialManager.TutStatus.Fever)
 		{
@@ -1737,7 +1737,7 @@ public class GamePlayController : MonoBehaviour
 		}
 		if (!noTouch)
 		{
-			this.lastFailTouches.Add(t);
+			this.lastFailTouches.Add(touch);
 		}
 		this.CreateTouchFailParticles();
 		this.LockElements(true, true, lockStarted);
@@ -1752,8 +1752,8 @@ public class GamePlayController : MonoBehaviour
 		foreach (Touch touch in Input.touches)
 		{
 			this.tSlideManager.DetermineSlide(touch.fingerId);
-			Vector2 vector = this.tSlideManager.DetermineSlide(touch.fingerId);
-			if (vector.x < 0f && this.slideL != null)
+			Vector2 slide = this.tSlideManager.DetermineSlide(touch.fingerId);
+			if (slide.x < 0f && this.slideL != null)
 			{
 				this.slideL.SendMessage("Success", SendMessageOptions.DontRequireReceiver);
 				this.ElementSuccessfullyTouched(this.slideL.GetComponent<SlideSymbol>().hudTextPosLeft, actionElementType.SLIDE);
@@ -1762,7 +1762,7 @@ public class GamePlayController : MonoBehaviour
 				TimerManager.stopTimer("slideLTimer");
 				this.tSlideManager.resetLastMousePosition();
 			}
-			if (vector.x > 0f && this.slideR != null)
+			if (slide.x > 0f && this.slideR != null)
 			{
 				this.slideR.SendMessage("Success", SendMessageOptions.RequireReceiver);
 				this.ElementSuccessfullyTouched(this.slideR.GetComponent<SlideSymbol>().hudTextPosRight, actionElementType.SLIDE);
@@ -1796,11 +1796,11 @@ public class GamePlayController : MonoBehaviour
 	/// </summary>
 	public void LockElements(bool canUseShield, bool haptic, bool manipulateTimers)
 	{
-		Collider[] array = Physics.OverlapSphere(ObjectManager.getGameObject("LockSpherePos").transform.position, 3.5f, this.touchLayerMask.value);
+		Collider[] nearbyColliders = Physics.OverlapSphere(ObjectManager.getGameObject("LockSpherePos").transform.position, 3.5f, this.touchLayerMask.value);
 		if (canUseShield && this.userPaidForShields && this.shields != 0)
 		{
 			this.shields--;
-			foreach (Collider collider in array)
+			foreach (Collider collider in nearbyColliders)
 			{
 				collider.gameObject.SendMessage("StartShield", SendMessageOptions.DontRequireReceiver);
 			}
@@ -2050,7 +2050,7 @@ public class GamePlayController : MonoBehaviour
 	{
 		int time = TimerManager.getTimer(timer).time;
 		int endTime = TimerManager.getTimer(timer).endTime;
-		int addTime = (int)((float)endTime / 100f * percent);
+		int addTime = (int)(endTime / 100f * percent);
 		time += addTime;
 		TimerManager.setTimeMilliSeconds(timer, time);
 	}
@@ -2094,11 +2094,11 @@ public class GamePlayController : MonoBehaviour
 	/// Touching a forbidden symbol breaks the streak. It is penalised unless the fail lock is
 	/// active. In the tutorial it triggers a scroll-back instead.
 	/// </summary>
-	public void TouchedAnDontTouchMe(Transform t)
+	public void TouchedAnDontTouchMe(Transform symbol)
 	{
 		DebugManager.cBug(this, "Dont Touch me!");
 		this.screwsInARow.eValue = 0;
-		Singleton<InductionObjectPool>.instance.ShowPoolObject("hitParticles", t.position);
+		Singleton<InductionObjectPool>.instance.ShowPoolObject("hitParticles", symbol.position);
 		if (!this.IsTutorialOn())
 		{
 			if (!this.failTouchLock)
