@@ -301,13 +301,13 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 		gCodec.save("sval");
 	}
 
-	private void itemBought(itemData iData, int status, int irgentwas)
+	private void itemBought(itemData iData, int currentItem, int updateStatus)
 	{
 		// Remembers the tool before the refresh so the shop list is rebuilt only when a purchase
 		// changed the tool in use.
-		int num = toolToUse;
+		int previousTool = toolToUse;
 		UpdateShopItems();
-		if (num != toolToUse)
+		if (previousTool != toolToUse)
 		{
 			ObjectManager.getGameObject("shopListView").GetComponent<ShopListView>().ReloadList();
 		}
@@ -356,12 +356,12 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 		{
 			toolTurntabelsShowed++;
 			SaveGame();
-			string text = "tool2_title";
+			string titleKey = "tool2_title";
 			if (toolToUse == 3)
 			{
-				text = "tool3_title";
+				titleKey = "tool3_title";
 			}
-			Singleton<dBoxManager>.instance.createDialogBox("toolBox", base.gameObject, "closeToolBox", text);
+			Singleton<dBoxManager>.instance.createDialogBox("toolBox", base.gameObject, "closeToolBox", titleKey);
 			ObjectManager.getGameObject("toolPresentation").SetActive(true);
 			StartCoroutine("SpawnToolRotation");
 			Singleton<ShopManager>.instance.deActivateNavigation();
@@ -414,10 +414,10 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 	{
 		// Each fully owned tier (status 3) adds 3 to the result, so the value climbs 0..9 across
 		// the three tools; Tool1 owned and Tool2 at status 1 gives 3 + 1 = 4.
-		int num = 0;
+		int upgradeStatus = 0;
 		if (Singleton<ShopManager>.instance.getShopItemStatus("Tool1") == 3)
 		{
-			num = 3;
+			upgradeStatus = 3;
 		}
 		else
 		{
@@ -425,21 +425,21 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 		}
 		if (Singleton<ShopManager>.instance.getShopItemStatus("Tool2") == 3)
 		{
-			num = 6;
+			upgradeStatus = 6;
 		}
 		else
 		{
-			return num + Singleton<ShopManager>.instance.getShopItemStatus("Tool2");
+			return upgradeStatus + Singleton<ShopManager>.instance.getShopItemStatus("Tool2");
 		}
 		if (Singleton<ShopManager>.instance.getShopItemStatus("Tool3") == 3)
 		{
-			num = 9;
+			upgradeStatus = 9;
 		}
 		else
 		{
-			return num + Singleton<ShopManager>.instance.getShopItemStatus("Tool3");
+			return upgradeStatus + Singleton<ShopManager>.instance.getShopItemStatus("Tool3");
 		}
-		return num;
+		return upgradeStatus;
 	}
 
 	public void SpawnLevel(int world)
@@ -456,8 +456,7 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 		// The ground collider is taken from the root of the new environment; it is null if that
 		// root has no BoxCollider.
 		groundCollider = env.GetComponent<BoxCollider>();
-		Vector3 localPosition = new Vector3(0f, 0f, 0f);
-		env.transform.localPosition = localPosition;
+		env.transform.localPosition = new Vector3(0f, 0f, 0f);
 		StartCoroutine(TurnDownTheLights());
 		SpawnChargers();
 	}
@@ -530,21 +529,21 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 
 	private void CompetitionGui(bool available)
 	{
-		GameObject gameObject = ObjectManager.getGameObject("mainButtonComp");
+		GameObject compButton = ObjectManager.getGameObject("mainButtonComp");
 		// The main-menu button may not exist in the current scene, for example when a competition
 		// event arrives elsewhere; then nothing is changed.
-		if (gameObject == null)
+		if (compButton == null)
 		{
 			return;
 		}
 		if (available)
 		{
-			gameObject.SetActive(true);
+			compButton.SetActive(true);
 			ObjectManager.getGameObject("labelCompetizione").GetComponent<UILabel>().text = Singleton<CompetitionManager>.instance.getCompData("bannerText_big_" + langManager.getLangID());
 		}
 		else
 		{
-			gameObject.SetActive(false);
+			compButton.SetActive(false);
 		}
 		DebugManager.cBug(this, "CompetitionGui(bool available " + available + " )");
 	}
@@ -617,10 +616,10 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 		}
 		// Scale pulses quickly (0.06 s) and colour slowly (0.25 s), both ping-ponging until
 		// StopAnim restores scale 1 and white after 0.5 s.
-		UITweener uITweener = TweenScale.Begin(ObjectManager.getGameObject("coinLabelShop"), 0.06f, new Vector3(1.35f, 1.35f, 1.35f));
-		uITweener.style = UITweener.Style.PingPong;
-		UITweener uITweener2 = TweenColor.Begin(ObjectManager.getGameObject("coinLabelShop"), 0.25f, Color.red);
-		uITweener2.style = UITweener.Style.PingPong;
+		UITweener scaleTween = TweenScale.Begin(ObjectManager.getGameObject("coinLabelShop"), 0.06f, new Vector3(1.35f, 1.35f, 1.35f));
+		scaleTween.style = UITweener.Style.PingPong;
+		UITweener colorTween = TweenColor.Begin(ObjectManager.getGameObject("coinLabelShop"), 0.25f, Color.red);
+		colorTween.style = UITweener.Style.PingPong;
 		StartCoroutine(StopAnim());
 	}
 
@@ -661,8 +660,8 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 	{
 		if (env != null)
 		{
-			Renderer[] componentsInChildren = env.GetComponentsInChildren<Renderer>();
-			foreach (Renderer renderer in componentsInChildren)
+			Renderer[] renderers = env.GetComponentsInChildren<Renderer>();
+			foreach (Renderer renderer in renderers)
 			{
 				renderer.enabled = false;
 			}
@@ -673,8 +672,8 @@ public class GameGlobalsInduction : Singleton<GameGlobalsInduction>
 	{
 		if (env != null)
 		{
-			Renderer[] componentsInChildren = env.GetComponentsInChildren<Renderer>();
-			foreach (Renderer renderer in componentsInChildren)
+			Renderer[] renderers = env.GetComponentsInChildren<Renderer>();
+			foreach (Renderer renderer in renderers)
 			{
 				renderer.enabled = true;
 			}
