@@ -79,7 +79,7 @@ public class BuildManager : Singleton<BuildManager> {
 	}
 	public void GameStart(int world, int checkPoints, bool tutorial)
 	{
-		DebugManager.cBug(this,(string)("GameStart(int " +world +",int " +checkPoints+"))"));
+		DebugManager.cBug(this,"GameStart(int " +world +",int " +checkPoints+"))");
 				
 		// Tutorial games load no models; BoosterMenuFinished also skips the tutorial, so
 		// AddFirstPiece never runs without them.
@@ -94,8 +94,8 @@ public class BuildManager : Singleton<BuildManager> {
 	public void LoadModels()
 	{
 		// Load models
-		int i = Singleton<GameGlobalsInduction>.instance.unlockedWorlds+1;
-		string worldName =  "world" + i.ToString() + "/";
+		int worldNumber = Singleton<GameGlobalsInduction>.instance.unlockedWorlds+1;
+		string worldName =  "world" + worldNumber.ToString() + "/";
 		
 		tool=Resources.Load("world" + Singleton<GameGlobalsInduction>.instance.toolToUse + "/tool") as GameObject;
 		buildPiece=Resources.Load(worldName + "build") as GameObject;	
@@ -154,11 +154,11 @@ public class BuildManager : Singleton<BuildManager> {
 		
 		// The save-me pieces still leaving go now, as GameStart clears their list before the next
 		// Update could destroy them through the flag that DestroySaveOut sets.
-		foreach(Build v in exitSaveMeObject)
+		foreach(Build piece in exitSaveMeObject)
 		{
-			Destroy(v.gO);
-			Destroy(v.crane.transform.gameObject);
-			v.Release();
+			Destroy(piece.gO);
+			Destroy(piece.crane.transform.gameObject);
+			piece.Release();
 		}
 		DestroySaveOut();
 		
@@ -260,10 +260,10 @@ public class BuildManager : Singleton<BuildManager> {
 	
 	private Crane AddCrane()
 	{
-		GameObject go2=Instantiate(crane) as GameObject;
-		Crane c=go2.GetComponent<Crane>();
-		StartCoroutine(CraneStartPos(c.anim,c));
-		return c;
+		GameObject craneObject=Instantiate(crane) as GameObject;
+		Crane newCrane=craneObject.GetComponent<Crane>();
+		StartCoroutine(CraneStartPos(newCrane.anim,newCrane));
+		return newCrane;
 	}
 	
 	private IEnumerator CraneStartPos(Animation anim,Crane cr)
@@ -305,23 +305,23 @@ public class BuildManager : Singleton<BuildManager> {
 			}
 			if(exitObject!=null)
 				exitObject.BuildUpdate();
-			foreach(Build v in exitSaveMeObject)
+			foreach(Build piece in exitSaveMeObject)
 			{
-				if(v!=null)
-					v.BuildUpdate();
+				if(piece!=null)
+					piece.BuildUpdate();
 			} 
 			// Clearing waits until after the loop above. DestroySaveOut is called from BuildUpdate
 			// inside that foreach, and changing the list during it would throw.
 			if(clearSaveMeList == true)
 			{
 				clearSaveMeList=false;
-				foreach(Build v in exitSaveMeObject)
+				foreach(Build piece in exitSaveMeObject)
 				{
-					if(v!=null)
+					if(piece!=null)
 					{
-						Destroy(v.gO);
-						Destroy(v.crane.transform.gameObject);
-						v.Release();
+						Destroy(piece.gO);
+						Destroy(piece.crane.transform.gameObject);
+						piece.Release();
 					}
 				}
 				exitSaveMeObject.Clear();
