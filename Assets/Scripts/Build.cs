@@ -34,11 +34,11 @@ public class Build
 		state=BuildManager.buildState.TO_ENTRY;
 		
 		
-		Vector3 v=buildManager.entryPoint.transform.position;
+		Vector3 spawnPos=buildManager.entryPoint.transform.position;
 		// Spawns 8 units right of the entry point, so TO_ENTRY slides it in.
-		v.x+=8;	
+		spawnPos.x+=8;	
 		
-		gO.transform.position=v;
+		gO.transform.position=spawnPos;
 		world=Singleton<GameGlobalsInduction>.instance.unlockedWorlds;
 		GamePlayController.StartFeverModeEvent += StartFeverMode;
 		GamePlayController.EndFeverModeEvent += EndFeverMode;
@@ -83,11 +83,11 @@ public class Build
 		switch( state )
 		{
 			case BuildManager.buildState.TO_ENTRY:
-			Vector3 dif=buildManager.entryPoint.transform.position - gO.transform.position;
-			dif=dif.normalized;
-			dif*=Time.deltaTime;
-			dif*=buildManager.GetMoveSpeed() *2;
-			gO.transform.position+=dif;
+			Vector3 toEntry=buildManager.entryPoint.transform.position - gO.transform.position;
+			toEntry=toEntry.normalized;
+			toEntry*=Time.deltaTime;
+			toEntry*=buildManager.GetMoveSpeed() *2;
+			gO.transform.position+=toEntry;
 			// Arrival is tested on x only, within 0.45; slot 0 starts building and the other slots
 			// wait.
 			if(Mathf.Abs(buildManager.entryPoint.transform.position.x - gO.transform.position.x)<=0.45f)
@@ -114,11 +114,11 @@ public class Build
 				}
 			}
 			
-			Vector3 dif2=buildManager.waitPoint.transform.position - gO.transform.position;
-			dif2=dif2.normalized;
-			dif2*=Time.deltaTime;
-			dif2*=buildManager.GetMoveSpeed() *2;
-			gO.transform.position+=dif2;
+			Vector3 toWaitPoint=buildManager.waitPoint.transform.position - gO.transform.position;
+			toWaitPoint=toWaitPoint.normalized;
+			toWaitPoint*=Time.deltaTime;
+			toWaitPoint*=buildManager.GetMoveSpeed() *2;
+			gO.transform.position+=toWaitPoint;
 			break;
 			
 			case BuildManager.buildState.BUILDING:
@@ -126,11 +126,11 @@ public class Build
 				// gates screwing in CheckScrews.
 				if(inFront == true)
 					break;
-				Vector3 dif3=buildManager.exitPoint.transform.position - gO.transform.position;
-				dif3=dif3.normalized;
-				dif3*=Time.deltaTime;
-				dif3*=buildManager.GetMoveSpeed() * 1.5f ;
-				gO.transform.position+=dif3;
+				Vector3 toExit=buildManager.exitPoint.transform.position - gO.transform.position;
+				toExit=toExit.normalized;
+				toExit*=Time.deltaTime;
+				toExit*=buildManager.GetMoveSpeed() * 1.5f ;
+				gO.transform.position+=toExit;
 				if(Mathf.Abs(buildManager.exitPoint.transform.position.z - gO.transform.position.z)<=0.45f)
 				{
 					gO.transform.position=buildManager.exitPoint.transform.position;
@@ -147,16 +147,16 @@ public class Build
 			case BuildManager.buildState.EXITING:
 				// Leaves toward a point 12 units left of the exit point, or of the spot where
 				// SaveMeOut was called, and is removed within 0.45 on x.
-				Vector3 dif4=saveMeOut ? saveMeOutPos : buildManager.exitPoint.transform.position;   
-				dif4.x -= 12;
+				Vector3 leavePoint=saveMeOut ? saveMeOutPos : buildManager.exitPoint.transform.position;   
+				leavePoint.x -= 12;
 				
-				Vector3 dif5=dif4 - gO.transform.position ;
-				dif5=dif5.normalized;
-				dif5*=Time.deltaTime;
-				dif5*=buildManager.GetMoveSpeed();
-				gO.transform.position+=dif5;
+				Vector3 toLeavePoint=leavePoint - gO.transform.position ;
+				toLeavePoint=toLeavePoint.normalized;
+				toLeavePoint*=Time.deltaTime;
+				toLeavePoint*=buildManager.GetMoveSpeed();
+				gO.transform.position+=toLeavePoint;
 				
-				if(Mathf.Abs(dif4.x - gO.transform.position.x)<=0.45f)
+				if(Mathf.Abs(leavePoint.x - gO.transform.position.x)<=0.45f)
 				{
 					if( saveMeOut==true  )
 						buildManager.DestroySaveOut();
@@ -174,16 +174,16 @@ public class Build
 	
 	private void CheckScrews()
 	{
-		float win=Singleton<GameGlobalsInduction>.instance.animationTasks[world];
+		float animationTaskCount=Singleton<GameGlobalsInduction>.instance.animationTasks[world];
 		// Example: 60 screws per piece and 4 touches per screw give 60/4 - 5 = 10; with 5
 		// animation tasks the mapping is 2.
-		screwMapping = ((float)GamePlayController.instance.GetScrewsPerPiece () / (float)GamePlayController.instance.touchesPerAnimationScrew -5) / win;
+		screwMapping = ((float)GamePlayController.instance.GetScrewsPerPiece () / (float)GamePlayController.instance.touchesPerAnimationScrew -5) / animationTaskCount;
 		
-		int num = screws / GamePlayController.instance.touchesPerAnimationScrew;
+		int animationScrews = screws / GamePlayController.instance.touchesPerAnimationScrew;
 		
-		// doneScrews starts at 1. With a mapping of 2, take_0 needs num 3 (12 taps at 4 per
-		// screw), and take_1 needs num 5.
-		if( (doneScrews) * screwMapping < num )
+		// doneScrews starts at 1. With a mapping of 2, take_0 needs animationScrews 3 (12 taps at
+		// 4 per screw), and take_1 needs animationScrews 5.
+		if( (doneScrews) * screwMapping < animationScrews )
 		{
 			// A blocked check leaves doneScrews unchanged, so the next tap retries.
 			if( sAnim.isPlaying() == true ) return;
