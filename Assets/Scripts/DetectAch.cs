@@ -135,7 +135,7 @@ public class DetectAch : Singleton<DetectAch>
     /// <summary>
     /// Per-run counters and the play timer restart with each game.
     /// </summary>
-    void GameStart(int a, int b, bool tutorial)
+    void GameStart(int world, int checkPoints, bool tutorial)
     {
         perfectBuilds = 0;
         feverModesThisRun = 0;
@@ -234,11 +234,11 @@ public class DetectAch : Singleton<DetectAch>
         }
     }
 
-    void CheckPointReached(int check)
+    void CheckPointReached(int checkPoint)
     {
-        if (check == 20)
+        if (checkPoint == 20)
             Singleton<AchievementManager>.instance.addCount("reachCheckPoint20");
-        if (check == 30)
+        if (checkPoint == 30)
             Singleton<AchievementManager>.instance.addCount("reachCheckPoint30");
     }
 
