@@ -23,8 +23,8 @@ public class ChargerParticle : MonoBehaviour {
 	void Update () {
 		// target must be set through SetTarget before Activate, or this dereferences null.
 		if(!activated) return;
-		Vector3 f = target.position - gameObject.transform.position;
-		float distance = f.magnitude;
+		Vector3 toTarget = target.position - gameObject.transform.position;
+		float distance = toTarget.magnitude;
 		if(distance < maxDistance) {
 			// lastStatus makes Play and Stop run only on a change, not every frame.
 			if(!lastStatus) {
