@@ -208,18 +208,18 @@ public class cButton : MessageDispatcher
         }
     }
 
-    public void SetDialogBoxObject(GameObject gObj)
+    public void SetDialogBoxObject(GameObject dialogBox)
     {
-        this.dBoxObject = gObj;
+        this.dBoxObject = dialogBox;
     }
 
     /// <summary>
     /// action() uses the target, the callback name and the dialog box only when dialogBoxResult is
     /// set.
     /// </summary>
-    public void SetTargetObject(GameObject gObj)
+    public void SetTargetObject(GameObject target)
     {
-        this.targetObject = gObj as GameObject;
+        this.targetObject = target;
     }
 
     public void SetCallbackMethod(string name)
@@ -336,9 +336,9 @@ public class cButton : MessageDispatcher
         if (aClip == null)
             aClip = Resources.Load("sounds/buttonTouch") as AudioClip;
 
-        AudioSource audioS = gameObject.AddComponent<AudioSource>();
-        audioS.clip = aClip;
-        audioS.playOnAwake = false;
+        AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+        audioSource.clip = aClip;
+        audioSource.playOnAwake = false;
     }
 
     public void setInitScale()
@@ -662,10 +662,10 @@ public class cButton : MessageDispatcher
     /// </summary>
     public void intFeedback()
     {
-        TweenScale iTween = TweenScale.Begin(gameObject, 0.07f, this.scaleTo);
-        iTween.method = UITweener.Method.EaseInOut;
-        iTween.eventReceiver = this.gameObject;
-        iTween.callWhenFinished = "intBack";
+        TweenScale tween = TweenScale.Begin(gameObject, 0.07f, this.scaleTo);
+        tween.method = UITweener.Method.EaseInOut;
+        tween.eventReceiver = this.gameObject;
+        tween.callWhenFinished = "intBack";
 
         if (this.bgImage)
             this.bgImage.color = this.colorTo;
@@ -673,11 +673,10 @@ public class cButton : MessageDispatcher
 
     public void intBack()
     {
-        Vector3 toScale = this.initScale;
-        TweenScale iTween = TweenScale.Begin(this.gameObject, 0.07f, toScale);
-        iTween.method = UITweener.Method.EaseInOut;
-        iTween.eventReceiver = this.gameObject;
-        iTween.callWhenFinished = "colorBack";
+        TweenScale tween = TweenScale.Begin(this.gameObject, 0.07f, this.initScale);
+        tween.method = UITweener.Method.EaseInOut;
+        tween.eventReceiver = this.gameObject;
+        tween.callWhenFinished = "colorBack";
     }
 
     /// <summary>
@@ -703,11 +702,11 @@ public class cButton : MessageDispatcher
     {
         if (bgImage != null)
         {
-            TweenColor iTween = bgImage.gameObject.GetComponent<TweenColor>();
+            TweenColor tween = bgImage.gameObject.GetComponent<TweenColor>();
 
-            if (iTween)
+            if (tween)
             {
-                Destroy(iTween);
+                Destroy(tween);
                 bgImage.color = new Color(1, 1, 1, 1);
             }
         }
