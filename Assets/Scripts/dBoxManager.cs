@@ -86,12 +86,12 @@ public class dBoxManager : Singleton<dBoxManager> {
 	// content
 
 	private void loadContent() {
-		// Every asset in this folder must be a GameObject, because a failed cast leaves g null and
-		// g.name throws.
-		Object[] objArr = Resources.LoadAll("ObjectData/DialogBox");
-		foreach (Object obj in objArr) {
-			GameObject g = obj as GameObject;
-			dialogBoxTypes[g.name] = g;
+		// Every asset in this folder must be a GameObject, because a failed cast leaves template null
+		// and template.name throws.
+		Object[] assets = Resources.LoadAll("ObjectData/DialogBox");
+		foreach (Object asset in assets) {
+			GameObject template = asset as GameObject;
+			dialogBoxTypes[template.name] = template;
 		}	
 	}
 
@@ -104,13 +104,13 @@ public class dBoxManager : Singleton<dBoxManager> {
 
 	//--------------------------------------------------------------------------------------------------------------
 	// functional
-	private dBoxData createDataInstance(GameObject gO) { 
-		GameObject g = Instantiate(gO) as GameObject;
+	private dBoxData createDataInstance(GameObject template) { 
+		GameObject instance = Instantiate(template) as GameObject;
 		// Parenting keeps data instances under the manager, so they follow it across scene loads
 		// when dontDestroyOnLoad is set.
-		g.transform.parent=transform; // make the instance child of the container
-		currentDataInstance=g;
-		return g.GetComponent<dBoxData>();
+		instance.transform.parent=transform; // make the instance child of the container
+		currentDataInstance=instance;
+		return instance.GetComponent<dBoxData>();
 	}
 
 	/// <summary>
@@ -119,8 +119,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 	/// </summary>
 	public dBoxData getCustomDialogBoxData(string dBoxId) {
 		if(dialogBoxTypes.ContainsKey(dBoxId)) {
-			dBoxData retDataInstance=createDataInstance(dialogBoxTypes[dBoxId]);
-			return retDataInstance;
+			return createDataInstance(dialogBoxTypes[dBoxId]);
 		}
 		return null;
 	
@@ -197,21 +196,21 @@ public class dBoxManager : Singleton<dBoxManager> {
 			data.imgPos=imgPos;
 		}
 		// The box prefab is loaded each call from Resources/GUI/ by data.boxType.
-		GameObject newDialogBox = (Resources.Load("GUI/"+data.boxType)) as GameObject;
-		GameObject spawndialogBox = (Instantiate(newDialogBox) as GameObject);
+		GameObject dialogBoxPrefab = (Resources.Load("GUI/"+data.boxType)) as GameObject;
+		GameObject spawndialogBox = (Instantiate(dialogBoxPrefab) as GameObject);
 
 		// Includes inactive children, so buttons in hidden button groups are wired too.
 		cButton[] gameObjectButtons=spawndialogBox.GetComponentsInChildren<cButton>(true);
-		foreach(cButton butt in gameObjectButtons) {
-			butt.SetTargetObject(data.host);
-			butt.SetCallbackMethod(data.callBackFunction);
-			butt.SetDialogBoxObject(spawndialogBox);
+		foreach(cButton button in gameObjectButtons) {
+			button.SetTargetObject(data.host);
+			button.SetCallbackMethod(data.callBackFunction);
+			button.SetDialogBoxObject(spawndialogBox);
 		}
 	
 		dialogBoxData.AddOrUpdate(spawndialogBox.GetInstanceID(),currentDataInstance);
 
 		// The spawned root must carry a UIRoot and a dBox component.
-		float UiSize = spawndialogBox.GetComponent<UIRoot>().manualHeight;
+		float uiHeight = spawndialogBox.GetComponent<UIRoot>().manualHeight;
 		dBox dBox = spawndialogBox.GetComponent<dBox>();
 		Transform headline = dBox.headlineObject;
 		Transform txtLabel = dBox.textObject;
@@ -257,21 +256,21 @@ public class dBoxManager : Singleton<dBoxManager> {
 		// the destroy call for this box.
 		if(activeBtnMode!=null) {
 			foreach(Transform child in activeBtnMode) {
-				forwardFuncDef param=new forwardFuncDef();
-				param.name=data.callBackFunction;
-				param.targets=new GameObject[1];
-				param.targets[0]=data.host;
-				param.paramInt=new int[1];
-				param.paramInt[0]=child.gameObject.GetComponent<cButton>().btnID;
-				child.gameObject.GetComponent<cButton>().uiFunctions.Add(param);
+				forwardFuncDef hostCall=new forwardFuncDef();
+				hostCall.name=data.callBackFunction;
+				hostCall.targets=new GameObject[1];
+				hostCall.targets[0]=data.host;
+				hostCall.paramInt=new int[1];
+				hostCall.paramInt[0]=child.gameObject.GetComponent<cButton>().btnID;
+				child.gameObject.GetComponent<cButton>().uiFunctions.Add(hostCall);
 				
-				forwardFuncDef param2=new forwardFuncDef();
-				param2.name="destroyDialogBox";
-				param2.targets=new GameObject[1];
-				param2.targets[0]=this.gameObject;
-				param2.paramGameObj=new GameObject[1];
-				param2.paramGameObj[0]=spawndialogBox;
-				child.gameObject.GetComponent<cButton>().uiFunctions.Add(param2);
+				forwardFuncDef destroyCall=new forwardFuncDef();
+				destroyCall.name="destroyDialogBox";
+				destroyCall.targets=new GameObject[1];
+				destroyCall.targets[0]=this.gameObject;
+				destroyCall.paramGameObj=new GameObject[1];
+				destroyCall.paramGameObj[0]=spawndialogBox;
+				child.gameObject.GetComponent<cButton>().uiFunctions.Add(destroyCall);
 				
 			}
 		}
@@ -282,7 +281,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 			data.text=langManager.instance.getText(defaultTextCategory,data.textId);
 			txtLabel.GetComponent<UILabel>().text=data.text;
 			if(!data.ignorePosition) {
-				posItem(txtLabel,data.textPos,UiSize,background,data.winSize);
+				posItem(txtLabel,data.textPos,uiHeight,background,data.winSize);
 			}
 			if(!data.ignoreAlignment) {
 				txtLabel.GetComponent<UILabel>().pivot=(UIWidget.Pivot)data.textAlign;
@@ -298,7 +297,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 			data.headline=langManager.instance.getText(defaultTextCategory,data.headlineId);
 			headline.GetComponent<UILabel>().text=data.headline;
 			if(!data.ignorePosition) {
-				posItem(headline,data.headlinePos,UiSize,background,data.winSize);
+				posItem(headline,data.headlinePos,uiHeight,background,data.winSize);
 			}
 			if(!data.ignoreAlignment) {
 				headline.GetComponent<UILabel>().pivot=(UIWidget.Pivot)data.headlineAlign;
@@ -328,12 +327,12 @@ public class dBoxManager : Singleton<dBoxManager> {
 			} else {
 				// A copy of the material, so setting mainTexture leaves the shared material of
 				// other boxes unchanged.
-				Material runningMat =new Material(imgObject.GetComponent<UITexture>().material);
-				runningMat.mainTexture= data.image;
-				imgObject.GetComponent<UITexture>().material =runningMat;
-				dBox.imageMaterial=runningMat;
+				Material imageMaterial =new Material(imgObject.GetComponent<UITexture>().material);
+				imageMaterial.mainTexture= data.image;
+				imgObject.GetComponent<UITexture>().material =imageMaterial;
+				dBox.imageMaterial=imageMaterial;
 				if(!data.ignorePosition) {
-					posItem(imgObject,data.imgPos,UiSize,background,data.winSize);
+					posItem(imgObject,data.imgPos,uiHeight,background,data.winSize);
 					imgObject.GetComponent<UIWidget>().depth=(int)data.imgPos.z;
 					imgObject.setZ(data.imgPos.z);
 				}
@@ -401,13 +400,13 @@ public class dBoxManager : Singleton<dBoxManager> {
 	/// <summary>
 	/// Null is ignored. The data instance is destroyed only if it was registered for this box.
 	/// </summary>
-	public void destroyDialogBox(GameObject gO) {
-		if(gO!=null) {
-			if(dialogBoxData.ContainsKey(gO.GetInstanceID())) {
-				Destroy(dialogBoxData[gO.GetInstanceID()]);
-				dialogBoxData.Remove(gO.GetInstanceID());
+	public void destroyDialogBox(GameObject dialogBox) {
+		if(dialogBox!=null) {
+			if(dialogBoxData.ContainsKey(dialogBox.GetInstanceID())) {
+				Destroy(dialogBoxData[dialogBox.GetInstanceID()]);
+				dialogBoxData.Remove(dialogBox.GetInstanceID());
 			}
-			Destroy(gO);
+			Destroy(dialogBox);
 		}
 	}
 	
@@ -417,13 +416,13 @@ public class dBoxManager : Singleton<dBoxManager> {
 	/// </summary>
 	[System.Obsolete]
 	public void destroyDialogBox(forwardFuncDef param) {
-		GameObject gO = param.paramGameObj[0];
-		if(gO!=null) {
-			if(dialogBoxData.ContainsKey(gO.GetInstanceID())) {
-				Destroy(dialogBoxData[gO.GetInstanceID()]);
-				dialogBoxData.Remove(gO.GetInstanceID());
+		GameObject dialogBox = param.paramGameObj[0];
+		if(dialogBox!=null) {
+			if(dialogBoxData.ContainsKey(dialogBox.GetInstanceID())) {
+				Destroy(dialogBoxData[dialogBox.GetInstanceID()]);
+				dialogBoxData.Remove(dialogBox.GetInstanceID());
 			}
-			Destroy(gO);
+			Destroy(dialogBox);
 		}
 	}
 	
