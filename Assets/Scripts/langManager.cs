@@ -146,7 +146,7 @@ public class langManager : Singleton<langManager> {
 
 		if(languageID == -1){
 			setDefaultLang();
-			PlayerPrefs.SetInt("cl", (int)languageID);
+			PlayerPrefs.SetInt("cl", languageID);
 		}
 		
 		// A saved language that is no longer selectable moves on to the next selectable one.
@@ -218,7 +218,7 @@ public class langManager : Singleton<langManager> {
 	/// replaced fonts.
 	/// </summary>
 	private void setSwitchedLangData(){
-		PlayerPrefs.SetInt("cl", (int)languageID);
+		PlayerPrefs.SetInt("cl", languageID);
 		loadTextAssets();
 		if (languageDidChangeEvent != null) {
 			languageDidChangeEvent();
@@ -228,14 +228,14 @@ public class langManager : Singleton<langManager> {
 	}
 	
 	public int getSelectableLanguagesCount(){
-		int index = 0;
+		int count = 0;
 		foreach(LanguagesClass item in insertLanguageOptions){
 			if(item.selectableInOptions){
-				index++;
+				count++;
 			}
 		}
-		DebugManager.cBug(this, "selectable: " + index);
-		return index;
+		DebugManager.cBug(this, "selectable: " + count);
+		return count;
 	}
 	
 	/// <summary>
