@@ -46,10 +46,10 @@ public class UserOwnedObjectRegistrationAndPosting
 	{
 		if(resultObject != null)
 		{
-			var dic = resultObject as Dictionary<string, object>;
-			if(dic.ContainsKey("id"))
+			var reply = resultObject as Dictionary<string, object>;
+			if(reply.ContainsKey("id"))
 			{
-				regId = dic["id"].ToString();
+				regId = reply["id"].ToString();
 				DebugManager.cBug(this, name + "-> regId: " + regId + "  try postStory: " + postStory);
 				if(postStory)
 				{
@@ -67,10 +67,10 @@ public class UserOwnedObjectRegistrationAndPosting
 	{
 		if(resultObject != null)
 		{
-			var dic = resultObject as Dictionary<string, object>;
-			if(dic.ContainsKey("id"))
+			var reply = resultObject as Dictionary<string, object>;
+			if(reply.ContainsKey("id"))
 			{
-				DebugManager.cBug(this, name + "-> postId: " + dic["id"].ToString());
+				DebugManager.cBug(this, name + "-> postId: " + reply["id"].ToString());
 			}
 		}
 	}

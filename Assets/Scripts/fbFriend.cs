@@ -102,7 +102,7 @@ public class fbFriend{
 		{
 			objectData = new DataView();
 			string postTime = string.Empty;
-			var dic = resultObject as Dictionary<string, object>; 
+			var reply = resultObject as Dictionary<string, object>; 
 			DataSet tempDataSet = new DataSet();
 			tempDataSet.Tables.Add(new DataTable());
 		
@@ -116,19 +116,19 @@ public class fbFriend{
 				tempDataSet.Tables[0].Columns.Add(new DataColumn("regTime"));
 			}
 			
-			if(dic.ContainsKey("data"))
+			if(reply.ContainsKey("data"))
 			{
-				var dataList = dic["data"] as List<object>;
+				var dataList = reply["data"] as List<object>;
 				foreach(object o in dataList)
 				{
-					var dic2 = o as Dictionary<string, object>;
-					if(dic2.ContainsKey("updated_time") && Singleton<SocialNetworkingInterface>.instance.getObjectPostTime)
+					var entry = o as Dictionary<string, object>;
+					if(entry.ContainsKey("updated_time") && Singleton<SocialNetworkingInterface>.instance.getObjectPostTime)
 					{
-						postTime = dic2["updated_time"].ToString();
+						postTime = entry["updated_time"].ToString();
 					}
-					if(dic2.ContainsKey("data"))
+					if(entry.ContainsKey("data"))
 					{
-						var usersObjects = dic2["data"] as Dictionary<string, object>;
+						var usersObjects = entry["data"] as Dictionary<string, object>;
 						DataRow tempRow = tempDataSet.Tables[0].NewRow();
 						
 				
@@ -178,15 +178,15 @@ public class fbFriend{
 	/// </summary>
 	public void addData(Dictionary<string, object> data)
 	{
-		bool let = false;
+		bool hasUnknownKey = false;
 		foreach(string s in data.Keys)
 		{
 			if(!objectData.Table.Columns.Contains(s))
 			{
-				let = true;
+				hasUnknownKey = true;
 			}
 		}
-		if(let)
+		if(hasUnknownKey)
 			return;
 		DataRow dataRow = objectData.Table.NewRow();
 		foreach(string s in data.Keys)
@@ -222,8 +222,8 @@ public class fbFriend{
 		//   ]
 		//}
 		
-		var dic = resultObject as Dictionary<string, object>;
-		var dataList = dic != null && dic.ContainsKey("data") ? dic["data"] as List<object> : null;
+		var reply = resultObject as Dictionary<string, object>;
+		var dataList = reply != null && reply.ContainsKey("data") ? reply["data"] as List<object> : null;
 		var entry = dataList != null && dataList.Count > 0 ? dataList[0] as Dictionary<string, object> : null;
 		if(entry != null && entry.ContainsKey("score")){
 			

@@ -75,8 +75,8 @@ public class fbRequest{
 
 	public void downloadRequestData()
 	{
-		var paramers = new Dictionary<string, object>();
-		Facebook.instance.graphRequest(requestId, HTTPVerb.GET, paramers, downloadHandlerEvent);
+		var parameters = new Dictionary<string, object>();
+		Facebook.instance.graphRequest(requestId, HTTPVerb.GET, parameters, downloadHandlerEvent);
 	}
 	
 	/// <summary>
@@ -92,12 +92,12 @@ public class fbRequest{
 		dataLoadet = true;
 		FacebookManager.sessionOpenedEvent -= sessionOpened;
 		
-		var dic = resultObject as Dictionary<string, object>;
+		var reply = resultObject as Dictionary<string, object>;
 		
 		//FROM
-		if(dic.ContainsKey("from"))
+		if(reply.ContainsKey("from"))
 		{
-			var fromDic = dic["from"] as Dictionary<string, object>;
+			var fromDic = reply["from"] as Dictionary<string, object>;
 			if(fromDic.ContainsKey("id"))
 			{
 				fromUid = fromDic["id"].ToString();
@@ -109,15 +109,15 @@ public class fbRequest{
 		}
 		
 		//MSG
-		if(dic.ContainsKey("message"))
+		if(reply.ContainsKey("message"))
 		{
-			 msg = dic["message"].ToString();
+			 msg = reply["message"].ToString();
 		}
 		
 		//DATA
-		if(dic.ContainsKey("data"))
+		if(reply.ContainsKey("data"))
 		{
-			 data = dic["data"].ToString();
+			 data = reply["data"].ToString();
 		}
 		
 		if(data.isNullOrEmpty())
