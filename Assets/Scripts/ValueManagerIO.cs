@@ -89,13 +89,13 @@ public class ValueManagerIO : Singleton<ValueManagerIO>
 	/// </summary>
 	public void LoadValues()
 	{		
-		Hashtable tahs = gCodec.load("sval");
-		if(tahs != null){
+		Hashtable savedValues = gCodec.load("sval");
+		if(savedValues != null){
 			foreach(Value value in values.Values)
 			{
-				if(tahs.ContainsKey(value.valueId))
+				if(savedValues.ContainsKey(value.valueId))
 				{
-					value.encodedValue = ((int)tahs[value.valueId]);
+					value.encodedValue = ((int)savedValues[value.valueId]);
 				}
 			}			
 		}		
