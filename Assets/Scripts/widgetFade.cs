@@ -161,8 +161,8 @@ public class widgetFade : MonoBehaviour {
 			
 			// Colliders are taken from each widget's parent object, not from the widget itself.
 			if(w != null && System.Array.IndexOf(exclude,w)==-1 && w.transform.parent != null){
-				UnityEngine.BoxCollider bc = w.transform.parent.GetComponent<BoxCollider>();
-				if(bc) bc.enabled = active;
+				UnityEngine.BoxCollider boxCollider = w.transform.parent.GetComponent<BoxCollider>();
+				if(boxCollider) boxCollider.enabled = active;
 			}
 		
 		}
@@ -283,7 +283,7 @@ public class widgetFade : MonoBehaviour {
 		// A widget on this object takes precedence, and only without one are the children
 		// collected.
 		if(thisWidget == null){
-			widgets = (UIWidget[])this.gameObject.GetComponentsInChildren<UIWidget>();
+			widgets = this.gameObject.GetComponentsInChildren<UIWidget>();
 		}else{
 			widgets = new UIWidget[1];
 			widgets[0] = thisWidget;
