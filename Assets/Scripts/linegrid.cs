@@ -24,7 +24,7 @@ public class LineGrid : MonoBehaviour
         // One line per count; each starts at pos and pos then steps by offset across the line
         // direction. With count 3, offset 2 and lenght 5 on Horizontal, lines start at x 0, 2 and 4
         // and run 5 along z.
-        cGlLine.lineData[] ld = new cGlLine.lineData[this.count];
+        cGlLine.lineData[] lines = new cGlLine.lineData[this.count];
 
         Vector3 pos = this.gameObject.transform.position;
         for (int i = 0; i < this.count; i++)
@@ -52,8 +52,8 @@ public class LineGrid : MonoBehaviour
             }
             lineDataObj.to = hlpManager.vector.getWorldToScreen(toPos, cam);
 
-            ld[i] = lineDataObj;
+            lines[i] = lineDataObj;
         }
-        cgLine.setLineData(ld);
+        cgLine.setLineData(lines);
     }
 }
