@@ -16,12 +16,12 @@ public class SaveFloat {
 	public float eValue
 	{
 		get{
-			float a1 = _eValue;
+			float value = _eValue;
 			// The text copy is parsed again on every read, and a mismatch with the float is
 			// reported with code 101 and returns 0.
-			float a2 = float.Parse(_eStringValue);
-			if(Mathf.Approximately(a1, a2))
-				return a1;
+			float textValue = float.Parse(_eStringValue);
+			if(Mathf.Approximately(value, textValue))
+				return value;
 			else{
 
 				Singleton<GameGlobals>.instance.setGameFake(101);
