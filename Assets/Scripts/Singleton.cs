@@ -31,10 +31,10 @@ public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
 		_instance = (T) FindObjectOfType(typeof(T));
 		if(_instance == null)
 		{
-			GameObject iniObject = Resources.Load("managers/" + typeof(T).ToString()) as GameObject;
-			if(iniObject != null)
+			GameObject prefab = Resources.Load("managers/" + typeof(T).ToString()) as GameObject;
+			if(prefab != null)
 			{
-				GameObject newObject = Instantiate(iniObject) as GameObject;
+				GameObject newObject = Instantiate(prefab) as GameObject;
 				newObject.name = typeof(T).ToString();
 				_instance = newObject.GetComponent<T>();
 			}else
