@@ -1,8 +1,8 @@
 using UnityEngine;
 
 public class TimeSpanEvaluation {
-   	private float time1;
-	private float time2;
+   	private float timeAbove;
+	private float timeBelow;
 
 
 	public TimeSpanEvaluation(){
@@ -17,13 +17,13 @@ public class TimeSpanEvaluation {
 	/// </summary>
 	public bool greaterThan(float myValue, float targetValue, float duration){
 		if(myValue>targetValue){
-			this.time1+=Time.deltaTime;
-			if(this.time1>=duration){
+			this.timeAbove+=Time.deltaTime;
+			if(this.timeAbove>=duration){
 				return true;
 			}
 			return false;
 		}
-		this.time1=0.0f;
+		this.timeAbove=0.0f;
 		return false;
 	}
 	
@@ -32,13 +32,13 @@ public class TimeSpanEvaluation {
 	/// </summary>
 	public bool smallerThan(float myValue, float targetValue, float duration){
 		if(myValue<targetValue){
-			this.time2+=Time.deltaTime;
-			if(this.time2>=duration){
+			this.timeBelow+=Time.deltaTime;
+			if(this.timeBelow>=duration){
 				return true;
 			}
 			return false;
 		}
-		this.time2=0.0f;
+		this.timeBelow=0.0f;
 		return false;
 	}
 }
