@@ -69,11 +69,11 @@ public class RateManager : Singleton<RateManager> {
 
 	void loadSavedValues()
 	{
-		Hashtable tav = gCodec.load("sval");
-		if(tav != null)
+		Hashtable savedTable = gCodec.load("sval");
+		if(savedTable != null)
 		{
-			if(tav.Contains("lPlayed")) lPlayed = (int)tav["lPlayed"];
-			if(tav.Contains("rated")) rated = (int)tav["rated"];
+			if(savedTable.Contains("lPlayed")) lPlayed = (int)savedTable["lPlayed"];
+			if(savedTable.Contains("rated")) rated = (int)savedTable["rated"];
 		}
 	}
 

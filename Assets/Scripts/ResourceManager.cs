@@ -120,17 +120,17 @@ public class ResourceManager : Singleton<ResourceManager>
 
 	public void loadResources()
 	{		
-		Hashtable tahs = gCodec.load("sval");
+		Hashtable savedTable = gCodec.load("sval");
 		// Defaults are written only when none of the resource ids is found in the stored table. If
 		// any id is found, nothing is saved here.
 		bool save = true;
-		if(tahs !=null){
+		if(savedTable !=null){
 			foreach(Resource resource in resources.Values)
 			{
-				if(tahs.ContainsKey(resource.resourceId))
+				if(savedTable.ContainsKey(resource.resourceId))
 				{
 					save = false;
-					resource.resourceValue = ((int)tahs[resource.resourceId]);
+					resource.resourceValue = ((int)savedTable[resource.resourceId]);
 				}
 			}			
 		}		
