@@ -29,15 +29,15 @@ public class SerializeManager : MonoBehaviour {
 					// the colon while serializeGUI reads it, then the mark is put back for later
 					// calls and other components of the object.
 					string markedName = mScript.gameObject.name;
-					string[] s = markedName.Split(':');
+					string[] nameParts = markedName.Split(':');
 					
 					//--- reset name
-					mScript.gameObject.name = s[1];
+					mScript.gameObject.name = nameParts[1];
 					
 					//--- use other source, a field or a property as serializeGUI reads them
-					System.Reflection.FieldInfo fieldInfo = source.GetType().GetFieldInfoFast(s[0]);
+					System.Reflection.FieldInfo fieldInfo = source.GetType().GetFieldInfoFast(nameParts[0]);
 					
-					serializeGUI(target, fieldInfo != null ? fieldInfo.GetValueFast(source) : source.GetPropertyValueFast(s[0]));
+					serializeGUI(target, fieldInfo != null ? fieldInfo.GetValueFast(source) : source.GetPropertyValueFast(nameParts[0]));
 					mScript.gameObject.name = markedName;
 
 				}else{
@@ -164,15 +164,15 @@ public class SerializeManager : MonoBehaviour {
 				if(mScript.gameObject.name.IndexOf(":") != -1){
 					
 					string markedName = mScript.gameObject.name;
-					string[] s = markedName.Split(':');
+					string[] nameParts = markedName.Split(':');
 					
 					//--- reset name
-					mScript.gameObject.name = s[1];
+					mScript.gameObject.name = nameParts[1];
 					
 					//--- use other source
-					System.Reflection.FieldInfo fieldInfo = source.GetType().GetFieldInfoFast(s[0]);
+					System.Reflection.FieldInfo fieldInfo = source.GetType().GetFieldInfoFast(nameParts[0]);
 					
-					serializeSource(target, fieldInfo != null ? fieldInfo.GetValueFast(source) : source.GetPropertyValueFast(s[0]));
+					serializeSource(target, fieldInfo != null ? fieldInfo.GetValueFast(source) : source.GetPropertyValueFast(nameParts[0]));
 					mScript.gameObject.name = markedName;
 
 				}else{
