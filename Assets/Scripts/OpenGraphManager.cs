@@ -32,10 +32,10 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 
 		DontDestroyOnLoad(this);	
 		
-		foreach (var UserOwnedObject in insertObjects) {
+		foreach (var configuredObject in insertObjects) {
 			// Dictionary.Add throws on a repeated key, so every configured object needs its own
 			// name.
-			userOwnedObjects.Add(UserOwnedObject.name, UserOwnedObject);
+			userOwnedObjects.Add(configuredObject.name, configuredObject);
 		}
 		DebugManager.cBug(this, "Init() ENDE");
 	}
@@ -67,14 +67,14 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 				// The flag is stored on the entry before the request is sent.
 				userOwnedObjects[name].postStory	= postStory;
 
-				string title2	= userOwnedObjects[name].title;
+				string shownTitle	= userOwnedObjects[name].title;
 				// A null title keeps the configured one. Any other value, even an empty string,
 				// replaces it.
 				if(title != null){
-					title2	= title;
+					shownTitle	= title;
 				}
 
-				doRegisterUserOwnedObject(privacySetting, userOwnedObjects[name].fbObject, title2, userOwnedObjects[name].url, userOwnedObjects[name].imgUrl, dataObject, userOwnedObjects[name].registerUserOwnedObjectHandlerEvent);
+				doRegisterUserOwnedObject(privacySetting, userOwnedObjects[name].fbObject, shownTitle, userOwnedObjects[name].url, userOwnedObjects[name].imgUrl, dataObject, userOwnedObjects[name].registerUserOwnedObjectHandlerEvent);
 			}else
 			{
 				DebugManager.cBugError(this, "OBJECT ENTRY LENGHT FAIL!!");
@@ -87,10 +87,10 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 		return;
 	}
 
-	private void doRegisterUserOwnedObject(privacy privacySetting, string fbObject, string titel, string url, string imgUrl, Dictionary<string, object> dataEntrys, Action<string, object> handler)
+	private void doRegisterUserOwnedObject(privacy privacySetting, string fbObject, string title, string url, string imgUrl, Dictionary<string, object> dataEntrys, Action<string, object> handler)
 	{
 		DebugManager.cBug(this, "doRegisterUserOwnedObject");
-		bool f					= true;
+		bool firstEntry			= true;
 		string dataString		= String.Empty;
 		Dictionary<string, object> postParameters;
 
@@ -99,8 +99,8 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 		}
 
 		foreach(KeyValuePair<string, object> entry in dataEntrys) {
-			if(f){
-				f	= false;	
+			if(firstEntry){
+				firstEntry	= false;	
 			}
 			else{
 				dataString	+= ",";
@@ -114,7 +114,7 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 		}
 		
 		Dictionary<string,object> dict = new Dictionary<string, object>();
-		dict.Add("object","{\"title\":" + JsonMapper.ToJson(titel) + ",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
+		dict.Add("object","{\"title\":" + JsonMapper.ToJson(title) + ",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
 		postParameters = dict;
 		// The path uses the entry's own object type, e.g. "me/objects/<fbGameName>:<fbObject>".
 		Facebook.instance.graphRequest("me/objects/" + fbGameName + ":" + fbObject, HTTPVerb.POST, postParameters, handler);
