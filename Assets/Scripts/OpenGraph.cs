@@ -154,11 +154,10 @@ private void fqlRequestHandler(string resultString, object resultObject){
 					
 					DebugManager.cBug(this, "--- arrayList [" + i + "] - " + arrayList[i]);
 					
-					Hashtable arrayHashTable = new Hashtable();
-					arrayHashTable			= arrayList[i] as Hashtable;
+					Hashtable arrayHashTable = arrayList[i] as Hashtable;
 					
-					foreach(string key2 in arrayHashTable.Keys){
-						DebugManager.cBug(this, "----------- key: " + key2.ToString() + " value: " + arrayHashTable[key2].ToString());
+					foreach(string rowKey in arrayHashTable.Keys){
+						DebugManager.cBug(this, "----------- key: " + rowKey.ToString() + " value: " + arrayHashTable[rowKey].ToString());
 					}
 					
 				}
@@ -198,9 +197,9 @@ public void postGem(){
 /// Builds the object JSON by hand. Title "Gems" with count 5 and level 3 gives
 /// {"title":"Gems","image":"…","url":"…","data":{"count":5,"level":3}}.
 /// </summary>
-public void registerUserOwnedObject(privacy privacySetting, string titel, string url, string imgUrl, Dictionary<string, object> dataEntrys)
+public void registerUserOwnedObject(privacy privacySetting, string title, string url, string imgUrl, Dictionary<string, object> dataEntrys)
 {
-	bool f					= true;
+	bool firstEntry			= true;
 	string dataString		= String.Empty;
 	Dictionary<string, object> postParameters;
 
@@ -210,9 +209,9 @@ public void registerUserOwnedObject(privacy privacySetting, string titel, string
 	}
 
 	foreach(KeyValuePair<string, object> entry in dataEntrys) {
-		// f marks the first entry, so commas go only between entries.
-		if(f){
-			f	= false;	
+		// Commas go only between entries, never before the first.
+		if(firstEntry){
+			firstEntry	= false;	
 		}
 		else{
 			dataString	+= ",";
@@ -233,7 +232,7 @@ public void registerUserOwnedObject(privacy privacySetting, string titel, string
 	}
 
 	var dict = new Dictionary<string,object>();
-	dict.Add("object", "{\"title\":\"" + titel + "\",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
+	dict.Add("object", "{\"title\":\"" + title + "\",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
 	postParameters = dict;
 	// Posts to "me/objects/<fbGameName>:gem". The result goes to graphCompleteRegistration on
 	// every enabled instance.
