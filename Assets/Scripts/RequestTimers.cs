@@ -78,13 +78,13 @@ public class RequestTimers : Singleton<RequestTimers>
 		DebugManager.cBug (this, "saveData");
 		
 		string saveString	= string.Empty;
-		int f	= 0;
+		int written	= 0;
 		foreach (var key in timerKeys) {
-			if(f != 0){
+			if(written != 0){
 				saveString	+= ",";
 			}
 			saveString	+= key;
-			f++;
+			written++;
 		}
 		DebugManager.cBug (this, "saveString: " + saveString);
 		P31Prefs.setString("requestTimers", saveString);
