@@ -44,13 +44,13 @@ public class SoundManager : MonoBehaviour{
 		
 		htSounds = new Hashtable();
 
-		foreach (var soundClassEnter in enterSound)
+		foreach (var entry in enterSound)
 		{
 
 			// Entries with an empty name are skipped. A duplicate name makes Hashtable.Add throw.
-			if (soundClassEnter.soundName != string.Empty){
+			if (entry.soundName != string.Empty){
 
-				htSounds.Add(soundClassEnter.soundName, soundClassEnter);
+				htSounds.Add(entry.soundName, entry);
 
 			}
 
@@ -131,29 +131,25 @@ public class SoundManager : MonoBehaviour{
 				// soundLocked blocks every named sound, but the call still returns true.
 				if (audioSource && soundLocked == false){
 						
-					soundClass cTmpClass = new soundClass();
-			
-					cTmpClass = htSounds[sName] as soundClass;
+					soundClass entry = htSounds[sName] as soundClass;
 
 
-					int iSoundSize = Random.Range (0, cTmpClass.sounds.Length);
+					int clipIndex = Random.Range (0, entry.sounds.Length);
 
 
 
-					if (cTmpClass.periodic == false){
+					if (entry.periodic == false){
 
 						// The random pick moves up by one and wraps to the first clip past the end.
 						// For example, with 3 clips a pick of 2 becomes 0.
-						if (cTmpClass.sounds.Length > 1){
+						if (entry.sounds.Length > 1){
 
-							string soundToPlay = soundManagerId.ToString() + sName;
-
-							iSoundSize++;
+							clipIndex++;
 
 
-							if (iSoundSize >= cTmpClass.sounds.Length){
+							if (clipIndex >= entry.sounds.Length){
 
-								iSoundSize = 0;
+								clipIndex = 0;
 
 							}
 
@@ -171,7 +167,7 @@ public class SoundManager : MonoBehaviour{
 
 
 
-						audioSource.clip = cTmpClass.sounds[iSoundSize];
+						audioSource.clip = entry.sounds[clipIndex];
 								
 						audioSource.Play();
 					}else{
@@ -179,10 +175,10 @@ public class SoundManager : MonoBehaviour{
 
 						// Periodic clips play in order. After a gap longer than breakPeriodAfter
 						// seconds, the sequence restarts at the first clip.
-						if (Time.time > cTmpClass.lastPeriodTime + cTmpClass.breakPeriodAfter){
+						if (Time.time > entry.lastPeriodTime + entry.breakPeriodAfter){
 
 
-							cTmpClass.soundIndex = 0;
+							entry.soundIndex = 0;
 
 						}
 
@@ -194,20 +190,20 @@ public class SoundManager : MonoBehaviour{
 							
 						}	
 
-						audioSource.clip = cTmpClass.sounds[cTmpClass.soundIndex];
+						audioSource.clip = entry.sounds[entry.soundIndex];
 						
 						audioSource.Play();
 
-						cTmpClass.lastPeriodTime = Time.time;
+						entry.lastPeriodTime = Time.time;
 
 				
 
-						cTmpClass.soundIndex++;
+						entry.soundIndex++;
 
 
-						if (cTmpClass.soundIndex >= cTmpClass.sounds.Length){
+						if (entry.soundIndex >= entry.sounds.Length){
 
-							cTmpClass.soundIndex = 0;
+							entry.soundIndex = 0;
 
 						}
 
