@@ -58,8 +58,8 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 	}
 	public void resetObject(){
         destroyAllParts();
-		foreach(var s in pSectionTypes){
-		    s.resetObject();
+		foreach(var section in pSectionTypes){
+		    section.resetObject();
 		}
 
         currentProcPartIndex = 0;
@@ -69,22 +69,22 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 		// Past the end this gives null rather than throwing.
 		if(index >= partList.Length)
 			return null;
-		return partList[index] as GameObject;
+		return partList[index];
 	}
 	public GameObject[] GetPartList(){
 		return partList;
 	}
 	public GameObject getLastPart(){
-		return partList[partList.Length-1] as GameObject;
+		return partList[partList.Length-1];
 	}
 	public GameObject getPrevPart( GameObject key){
 		if( (key != null) && followers.ContainsKey(key))
-			return followers[key].prevPart as GameObject;
+			return followers[key].prevPart;
 		return null;
 	}
 	public GameObject getNextPart( GameObject key){
 		if( (key != null) && followers.ContainsKey(key))
-			return followers[key].nextPart as GameObject;
+			return followers[key].nextPart;
 		return null;
 	}
 	
@@ -95,8 +95,8 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 		// Empty slots and objects that are already destroyed are skipped, because Unity treats
 		// them as false.
 		if( partList != null){
-			foreach( GameObject g in partList){
-				if (g)  Destroy(g); 
+			foreach( GameObject part in partList){
+				if (part)  Destroy(part); 
 			}
 		}
 	}
@@ -163,25 +163,25 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 	private void setFollowers(){ // auto manage 
 		followers.Clear();
 		for( int i= 0; i < partList.Length; i++){
-			Followers f;
+			Followers neighbours;
 			if( i == 0){
-				f = new Followers();
-				f.prevPart = null;
-				f.nextPart = partList[i+1];
-				followers.Add(partList[i], f);
+				neighbours = new Followers();
+				neighbours.prevPart = null;
+				neighbours.nextPart = partList[i+1];
+				followers.Add(partList[i], neighbours);
 				continue;
 			}
 			if( i == partList.Length-1){
-				f = new Followers();
-				f.prevPart = partList[i-1];
-				f.nextPart = null;
-				followers.Add(partList[i], f);
+				neighbours = new Followers();
+				neighbours.prevPart = partList[i-1];
+				neighbours.nextPart = null;
+				followers.Add(partList[i], neighbours);
 				continue;
 			}
-			f = new Followers();
-			f.prevPart = partList[i-1];
-			f.nextPart = partList[i+1];
-			followers.Add(partList[i], f);
+			neighbours = new Followers();
+			neighbours.prevPart = partList[i-1];
+			neighbours.nextPart = partList[i+1];
+			followers.Add(partList[i], neighbours);
 		}
 	}
 	int selectProcPart(){ // part select by mode
@@ -233,13 +233,13 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 		// Goes in order because each piece is placed at the endPoint of slot i-1. With
 		// maxPartCount 3, slots 1 and 2 are filled.
 		for(int i = 1; i < partList.Length; i++){
-			int step = selectProcPart(); // get wanted level from given diff. level bundle
-			GameObject go =  Instantiate( currentSection.currentProcPartDiffBundle.procParts[step] ) as GameObject;
+			int partIndex = selectProcPart(); // get wanted level from given diff. level bundle
+			GameObject part =  Instantiate( currentSection.currentProcPartDiffBundle.procParts[partIndex] ) as GameObject;
 			Transform endPoint = partList[i-1].transform.FindChild("endPoint"); // get level positions
-			go.transform.rotation = endPoint.rotation;
-			go.transform.position = endPoint.position;
-			go.transform.parent = transform;
-			partList[i] = go; // add it to level parts list
+			part.transform.rotation = endPoint.rotation;
+			part.transform.position = endPoint.position;
+			part.transform.parent = transform;
+			partList[i] = part; // add it to level parts list
 		}
 		 
 		setFollowers ();
@@ -256,45 +256,45 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 		for( int i = 0; i < partList.Length-1; i++){ 
 			partList[i] = partList[i+1];
 		}
-		int lastElement = partList.Length-1;
+		int lastSlot = partList.Length-1;
 		
-		int step = 0; 
+		int partIndex = 0; 
 		if( currentSection.currentProcPartDiffBundle.procParts.Length > 1){ 
 			if( selectMode == CustomDataType.SelectMode.RANDOM){
 				// Random mode draws again until the index differs from the last one, so the same
-				// piece never comes twice in a row. With a single piece, step stays 0.
-				do{step = selectProcPart( );}while(step == lastPartIndex);
+				// piece never comes twice in a row. With a single piece, partIndex stays 0.
+				do{partIndex = selectProcPart( );}while(partIndex == lastPartIndex);
 			}
 			else
 			if( selectMode == CustomDataType.SelectMode.LINEAR){
-				step = selectProcPart( );
+				partIndex = selectProcPart( );
 			}
 			
 		} 
-		lastPartIndex = step;
+		lastPartIndex = partIndex;
 		 
 		// new level part load
-		GameObject go;
+		GameObject part;
 		switch(loadPartType){
 			case LoadPartType.Normal:
-				go = (GameObject) Instantiate(currentSection.currentProcPartDiffBundle.procParts[step]);
+				part = (GameObject) Instantiate(currentSection.currentProcPartDiffBundle.procParts[partIndex]);
 				break;
 			case LoadPartType.SectionSpecial:
-				go = (GameObject) Instantiate(currentSection.specialParts[specialPartIndex]);
+				part = (GameObject) Instantiate(currentSection.specialParts[specialPartIndex]);
 				break;
 			case LoadPartType.End:
-				go = Instantiate(endPart) as GameObject;
+				part = Instantiate(endPart) as GameObject;
 				break;
 			default:
-				go = (GameObject) Instantiate(currentSection.currentProcPartDiffBundle.procParts[step]); 
+				part = (GameObject) Instantiate(currentSection.currentProcPartDiffBundle.procParts[partIndex]); 
 				break;
 		}
 		// The new piece attaches to the piece that was last before the shift.
-		Transform endPoint = partList[lastElement-1].transform.FindChild("endPoint");
-		go.transform.rotation = endPoint.rotation;
-		go.transform.position = endPoint.position;
-		go.transform.parent = transform;
-		partList[lastElement] = go;
+		Transform endPoint = partList[lastSlot-1].transform.FindChild("endPoint");
+		part.transform.rotation = endPoint.rotation;
+		part.transform.position = endPoint.position;
+		part.transform.parent = transform;
+		partList[lastSlot] = part;
 		
 		setFollowers ();
 		// End and SectionSpecial apply to a single load only, then it goes back to Normal.
