@@ -19,27 +19,27 @@ public class ShopListViewElement : MonoBehaviour {
 		updateView();
 	}
 	
-	public void setHostObject(object obj){
-		this.hostObject = obj;
+	public void setHostObject(object host){
+		this.hostObject = host;
 	}
 
 	public void updateView(){
 		
 		// setHostObject must be given an itemData before Start runs, otherwise iData is null here.
 		itemData iData = hostObject as itemData;
-		int tmpStatus = 0;
+		int stepIndex = 0;
 		
 		if( iData.itemBuyMode == itemData.BuyMode.UPGRADABLE){
 			// Keeps the display index inside upgradeStatus. With 3 entries a status of 5 shows
 			// entry 2. Consumables always use entry 0.
-			tmpStatus = Mathf.Clamp(iData.status.eValue, 0, iData.upgradeStatus.Length-1);
+			stepIndex = Mathf.Clamp(iData.status.eValue, 0, iData.upgradeStatus.Length-1);
 		}
 		if(iData.itemBuyMode == itemData.BuyMode.CONSUMABLE){
-			tmpStatus = 0;
+			stepIndex = 0;
 		}
 
-		if(StringExtension.notNullOrEmpty(iData.upgradeStatus[tmpStatus].itemHeadline)){
-			headline.text = langManager.instance.getText("shop", iData.upgradeStatus[tmpStatus].itemHeadline);
+		if(StringExtension.notNullOrEmpty(iData.upgradeStatus[stepIndex].itemHeadline)){
+			headline.text = langManager.instance.getText("shop", iData.upgradeStatus[stepIndex].itemHeadline);
 		}else{
 			headline.text = langManager.instance.getText("shop", iData.itemHeadline);
 		}
@@ -49,7 +49,7 @@ public class ShopListViewElement : MonoBehaviour {
 		if(ownMaterial == null){
 			texture.material = ownMaterial = new Material(texture.material);
 		}
-		texture.material.mainTexture = iData.upgradeStatus[tmpStatus].tex;
+		texture.material.mainTexture = iData.upgradeStatus[stepIndex].tex;
 
 		if(iData.itemBuyMode == itemData.BuyMode.UPGRADABLE){
 			if(!iData.complete ){
