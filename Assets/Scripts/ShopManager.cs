@@ -136,15 +136,15 @@ public class ShopManager : Singleton<ShopManager>
 			itemData item = shopItems[itemName];
 			// Consumable counts live under the bare item name. The count never drops below 0, and
 			// nothing changes if the table cannot be loaded.
-			Hashtable iStatus = gCodec.load("sval");
+			Hashtable savedTable = gCodec.load("sval");
 			
-			if(iStatus != null)
+			if(savedTable != null)
 			{
 				int value = 0;
 				
-				if(iStatus.Contains(item.name)) 
+				if(savedTable.Contains(item.name)) 
 				{
-					value = (int)iStatus[item.name];
+					value = (int)savedTable[item.name];
 				}
 				
 				if(value > 0)
@@ -187,25 +187,25 @@ public class ShopManager : Singleton<ShopManager>
 		// getIndexByName falls back to 0, so an unknown name selects the first item.
 		currentItem = getIndexByName(item.name);
 		
-		int iStatus = 0;
+		int stepIndex = 0;
 		if(item.itemBuyMode == itemData.BuyMode.CONSUMABLE)
 		{
-			iStatus = 0;
+			stepIndex = 0;
 		}
 		
 		if(item.itemBuyMode == itemData.BuyMode.UPGRADABLE)
 		{
-			iStatus = item.status.eValue;
+			stepIndex = item.status.eValue;
 		}
 		
 		// Requires at least one upgrade step. A finished upgradable item has status equal to the
 		// step count: with 3 steps, status 3 shows the text of step 2.
-		iStatus = Mathf.Clamp(iStatus, 0, item.upgradeStatus.Length-1);
+		stepIndex = Mathf.Clamp(stepIndex, 0, item.upgradeStatus.Length-1);
 		
 		string description = string.Empty;
-		if(item.upgradeStatus[iStatus].itemDescription.notNullOrEmpty())
+		if(item.upgradeStatus[stepIndex].itemDescription.notNullOrEmpty())
 		{
-			description = item.upgradeStatus[iStatus].itemDescription;
+			description = item.upgradeStatus[stepIndex].itemDescription;
 		}
 		else	
 		{
@@ -213,9 +213,9 @@ public class ShopManager : Singleton<ShopManager>
 		}
 		
 		string headline = string.Empty;
-		if(item.upgradeStatus[iStatus].itemHeadline.notNullOrEmpty())
+		if(item.upgradeStatus[stepIndex].itemHeadline.notNullOrEmpty())
 		{
-			headline = item.upgradeStatus[iStatus].itemHeadline;
+			headline = item.upgradeStatus[stepIndex].itemHeadline;
 		}
 		else	
 		{
@@ -225,7 +225,7 @@ public class ShopManager : Singleton<ShopManager>
 		dBoxManager.instance.overrideDefaultTextCategory("shop");
 		// The dialog calls activateNavigation on close, which undoes the deactivation that
 		// follows.
-		dBoxManager.instance.createDialogBox("shopBox" , gameObject, "activateNavigation", headline, description, item.upgradeStatus[iStatus].tex);
+		dBoxManager.instance.createDialogBox("shopBox" , gameObject, "activateNavigation", headline, description, item.upgradeStatus[stepIndex].tex);
 		deActivateNavigation();
 	}
 	
