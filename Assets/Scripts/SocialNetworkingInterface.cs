@@ -145,27 +145,27 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 	/// </summary>
 	bool getWritePermissions()
 	{
-		List<string> writePerms = new List<string>();
+		List<string> sessionPerms = new List<string>();
 		foreach(object perm in FacebookAndroid.getSessionPermissions ())
 		{
-			if(!writePerms.Contains(perm.ToString()))
-				writePerms.Add(perm.ToString());
+			if(!sessionPerms.Contains(perm.ToString()))
+				sessionPerms.Add(perm.ToString());
 		}
 		
-		List<string> writePermList = new List<string>();
+		List<string> missingPerms = new List<string>();
 		foreach(string fbPerm in writePermissions)
 		{
-			if(!writePerms.Contains(fbPerm) && !writePermList.Contains(fbPerm))
+			if(!sessionPerms.Contains(fbPerm) && !missingPerms.Contains(fbPerm))
 			{
-			writePermList.Add(fbPerm);
+			missingPerms.Add(fbPerm);
 			}
 		}
-		string[] targetArray = new string[writePermList.Count];
-		writePermList.CopyTo(targetArray);
+		string[] targetArray = new string[missingPerms.Count];
+		missingPerms.CopyTo(targetArray);
 		
-		foreach(string s in targetArray)
+		foreach(string perm in targetArray)
 		{
-			DebugManager.cBug(this, "WritePerm Needed: " + s);
+			DebugManager.cBug(this, "WritePerm Needed: " + perm);
 		}
 		DebugManager.cBug(this, "getWritePermissions() - 1");
 		
@@ -470,12 +470,12 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 		{
 			return;
 		}
-		convertToGTM = convertToLocalTimeGMT;
+		convertToLocalTime = convertToLocalTimeGMT;
 		timeHandler = handler;
 		Singleton<OpenGraphManager>.instance.fqlRequest("SELECT now() FROM link_stat WHERE url = '1.1'", serverTimeHandler, true);
 	}
 	public Action<DateTime> timeHandler;
-	private bool convertToGTM;
+	private bool convertToLocalTime;
 	/// <summary>
 	/// Expects data[0]["anon"] holding Unix seconds. If that value is absent the handler gets
 	/// default(DateTime). If resultObject is null the handler is not called.
@@ -507,7 +507,7 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 				time = hlpManager.time.TimeFromUnixTimestamp(int.Parse(fbTime));
 			}
 			
-			if(convertToGTM)
+			if(convertToLocalTime)
 			{
 				// Uses the device's time zone.
 				time = time.ToLocalTime(); //no need to add omor than 2 hours due to zeitgültigkeit bei serverzeit
@@ -525,21 +525,21 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 		// Collects readPermissions entries missing from the session and returns true if a
 		// reauthorization was started. readPermissionsGranted becomes true either way, so read
 		// permissions are asked for at most once per login, unless the request fails.
-		List<string> allFBReadOpenPermissons = new List<string>();
+		List<string> missingPerms = new List<string>();
 	
 		foreach(string fbPerm in readPermissions)
 		{
 			if(!FacebookAndroid.getSessionPermissions().Contains(fbPerm))
-			{				allFBReadOpenPermissons.Add(fbPerm);
+			{				missingPerms.Add(fbPerm);
 			}
 		}
-		string[] targetArray = new string[allFBReadOpenPermissons.Count];
-		int u = 0;
-		foreach(string s in allFBReadOpenPermissons)
+		string[] targetArray = new string[missingPerms.Count];
+		int index = 0;
+		foreach(string perm in missingPerms)
 		{
-			targetArray[u] = s;
-			DebugManager.cBug(this, "Needet Read Permission: " + s);
-			u++;
+			targetArray[index] = perm;
+			DebugManager.cBug(this, "Needet Read Permission: " + perm);
+			index++;
 		}
 		if(targetArray.Length != 0)
 		{
