@@ -95,7 +95,7 @@ public class TouchSlideManager : MonoBehaviour
 	}
 
 	private static Vector2 lastRotVector;
-	private static float lastRotDiff;
+	private static float lastRotAngle;
 
     /// <summary>
     /// Returns how far the vector from originPoint to rotationPoint changed in length since the
@@ -105,19 +105,19 @@ public class TouchSlideManager : MonoBehaviour
     public static float getRotation(Vector2 originPoint, Vector2 rotationPoint)
     {
         Vector2 rotVector = rotationPoint - originPoint;
-        float rotDiff = Mathf.Atan2(rotVector.y, rotVector.x);
+        float rotAngle = Mathf.Atan2(rotVector.y, rotVector.x);
 
         Vector2 rotVectorDelta = rotVector - lastRotVector;
-        float rotDiffDelta = rotDiff - lastRotDiff;
+        float rotAngleDelta = rotAngle - lastRotAngle;
         // Atan2 jumps by 2π where the vector crosses the negative x axis; the change is taken the short way round.
-        if (rotDiffDelta > Mathf.PI) rotDiffDelta -= 2 * Mathf.PI;
-        else if (rotDiffDelta < -Mathf.PI) rotDiffDelta += 2 * Mathf.PI;
-        if (rotDiffDelta != 0)
+        if (rotAngleDelta > Mathf.PI) rotAngleDelta -= 2 * Mathf.PI;
+        else if (rotAngleDelta < -Mathf.PI) rotAngleDelta += 2 * Mathf.PI;
+        if (rotAngleDelta != 0)
         {
-            rotDiffDelta = Mathf.Sign(rotDiffDelta);
+            rotAngleDelta = Mathf.Sign(rotAngleDelta);
         }
-        float rotAmount = rotDiffDelta * rotVectorDelta.magnitude;
-        lastRotDiff = rotDiff;
+        float rotAmount = rotAngleDelta * rotVectorDelta.magnitude;
+        lastRotAngle = rotAngle;
         lastRotVector = rotVector;
 
         // The stored vector and angle are updated before this check, so the first call after
@@ -145,13 +145,12 @@ public class TouchSlideManager : MonoBehaviour
 
             if (touch1.phase == TouchPhase.Moved || touch2.phase == TouchPhase.Moved)
             {
-                // Despite its name, distPrev is the current distance; distPrior is the distance
-                // one frame earlier, rebuilt from deltaPosition.
-                float distPrev = Vector2.Distance(touch1.position, touch2.position);
+                // distPrior is the distance one frame earlier, rebuilt from deltaPosition.
+                float distNow = Vector2.Distance(touch1.position, touch2.position);
                 float distPrior = Vector2.Distance(touch1.position - touch1.deltaPosition,
                                                    touch2.position - touch2.deltaPosition);
 
-                float deltaDist = distPrev - distPrior;
+                float deltaDist = distNow - distPrior;
 
                 if (Mathf.Abs(deltaDist) > minPinchDistance)
                 {
@@ -311,19 +310,19 @@ public class TouchSlideManager : MonoBehaviour
     }
 
     /// <summary>
-    /// layerMask is a layer index turned into a one-bit mask here; layer 8 gives 256. Returns zero
+    /// The layer index is turned into a one-bit mask here; layer 8 gives 256. Returns zero
     /// when nothing is hit within 1000 units. The first hit is measured from the zero vector, where
     /// lastRaycastHitPosition starts.
     /// </summary>
-    public Vector3 getRaycastOffset(Camera camera, int layerMask)
+    public Vector3 getRaycastOffset(Camera camera, int layer)
     {
         Vector3 mouseMoveVector = Vector3.zero;
 
         Ray ray = camera.ScreenPointToRay(new Vector3(touchPos.x, touchPos.y, 0));
         RaycastHit hit;
 
-        int layerMask1 = 1 << layerMask;
-        if (Physics.Raycast(ray, out hit, 1000, layerMask1))
+        int layerMask = 1 << layer;
+        if (Physics.Raycast(ray, out hit, 1000, layerMask))
         {
             mouseMoveVector = hit.point - lastRaycastHitPosition;
             lastRaycastHitPosition = hit.point;
