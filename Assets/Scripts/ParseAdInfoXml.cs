@@ -11,14 +11,12 @@ public class ParseAdInfoXml
 	
 	public AdInfo parseAdInfo(String xmlString)
 	{
-		AdInfo data = new AdInfo();
 		XmlSerializer serializer = new XmlSerializer(typeof(AdInfo));
 		TextReader reader = new StringReader(xmlString);
 		XmlReaderSettings settings = new XmlReaderSettings();
 		// No resolver, so DTDs and external entities are not fetched. Malformed XML throws, and
 		// callers must catch.
 		settings.XmlResolver = null;
-		data = serializer.Deserialize(XmlReader.Create(reader, settings)) as AdInfo;	
-		return data;	
+		return serializer.Deserialize(XmlReader.Create(reader, settings)) as AdInfo;
 	}	
 }
