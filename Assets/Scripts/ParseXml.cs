@@ -13,14 +13,12 @@ public class ParseXml<T> where T : class, new()
 	/// Generic form of ParseAdInfoXml with the same resolver setting. It throws on malformed XML or
 	/// an unexpected root element.
 	/// </summary>
-	public T parseAdInfo(String xmlString)
+	public T parse(String xmlString)
 	{
-		T data = new T();
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
 		TextReader reader = new StringReader(xmlString);
 		XmlReaderSettings settings = new XmlReaderSettings();
 		settings.XmlResolver = null;
-		data = serializer.Deserialize(XmlReader.Create(reader, settings)) as T;	
-		return data;	
+		return serializer.Deserialize(XmlReader.Create(reader, settings)) as T;
 	}	
 }
