@@ -15,11 +15,10 @@ public class RingArray {
 	
 	public void addElement(Vector3 element){
 		if(this.elementsAdded >= this.elements.Length){
-			// Copies only the reference, so the shift happens in place; ascending order reads each
-			// next slot before it is overwritten.
-			var tempElements = this.elements;
-			for(int i = 0; i < tempElements.Length-1; ++i){
-				this.elements[i] = tempElements[i+1];
+			// The shift happens in place; ascending order reads each next slot before it is
+			// overwritten.
+			for(int i = 0; i < this.elements.Length-1; ++i){
+				this.elements[i] = this.elements[i+1];
 			}
 			// Once full, the oldest element is dropped and the newest is always at the end.
 			this.elements[this.elements.Length-1] = element;
