@@ -266,14 +266,14 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>{
 		}
 	}
 	
-	void loginFailed( P31Error e )
+	void loginFailed( P31Error error )
 	{
 		DebugManager.cBug(this, "loginFailed");
-		DebugManager.cBug(this, e.code + " - " + e.message + " - " + e.domain + " - " + e.userInfo);
+		DebugManager.cBug(this, error.code + " - " + error.message + " - " + error.domain + " - " + error.userInfo);
 		
 		// Listeners receive only the numeric error code.
 		if(facebookLoginFailedEvent != null)
-			facebookLoginFailedEvent(e.code);
+			facebookLoginFailedEvent(error.code);
 	}
 	#endregion    
 #endregion
