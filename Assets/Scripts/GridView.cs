@@ -213,20 +213,19 @@ public class GridView : MonoBehaviour
 		
 		if(dV.Count != 0)
 		{
-			// t1 holds the last separator label. It starts as "none", so the first row normally
-			// opens a separator.
-			string t1 = "none";
-			string t2 = "none1";
+			// lastSeparatorLabel starts as "none", so the first row normally opens a separator.
+			string lastSeparatorLabel = "none";
+			string separatorLabel = "none1";
 			
 			float ypos = 0.0f;
 			
 			GameObject currentGridView = null;
 			
-			int count 		= 0;
+			int elementIndex 		= 0;
 			int lineCount 	= 0;
 			int gridNumber 	= 0;
 			
-			int count3 = 0;
+			int spawnCount = 0;
 			
 			//debug
 			float toddleTime = 0.1f;
@@ -266,18 +265,18 @@ public class GridView : MonoBehaviour
                         {
                             if(fullLenght == true)
                             {
-                                t2 = r[dbFieldNameForCharSeperation].ToString();
+                                separatorLabel = r[dbFieldNameForCharSeperation].ToString();
                             }else if(r[dbFieldNameForCharSeperation].ToString().Length >= charSeperationStringlenght)
                             {
-                                t2 = r[dbFieldNameForCharSeperation].ToString().Substring(0, charSeperationStringlenght);
+                                separatorLabel = r[dbFieldNameForCharSeperation].ToString().Substring(0, charSeperationStringlenght);
                             }else
                             {
-                                t2 = "_";
+                                separatorLabel = "_";
                             }
 
-                            if(t2 != t1)
+                            if(separatorLabel != lastSeparatorLabel)
                             {
-                                t1 = t2;
+                                lastSeparatorLabel = separatorLabel;
                                 GameObject instSeperator = Instantiate(seperator) as GameObject;
                                 instSeperator.transform.parent      	 = contentParent.transform;
                                 // The helper's x is used as the local x. Its y is the height
@@ -285,11 +284,11 @@ public class GridView : MonoBehaviour
                                 instSeperator.transform.localPosition    = new Vector3(instSeperator.GetComponent<ExtendedTransformationInfo>().getPosition().x,ypos,0.0f);
                                 ypos = ypos - instSeperator.GetComponent<ExtendedTransformationInfo>().getPosition().y;
 
-                                instSeperator.GetComponentInChildren<UILabel>().text 	 = t1;
+                                instSeperator.GetComponentInChildren<UILabel>().text 	 = lastSeparatorLabel;
 
-                                count3++;
+                                spawnCount++;
 
-                                addToElements(r,count3,instSeperator,false);
+                                addToElements(r,spawnCount,instSeperator,false);
 
                                 // Forces a fresh grid container for the rows under this separator.
                                 currentGridView = null;
@@ -305,37 +304,37 @@ public class GridView : MonoBehaviour
 
                         if(currentGridView == null)
                         {
-                            GameObject inst = null;
+                            GameObject newGrid = null;
 
                             // With exceptions on, every row's value in elementExeptions.field must
-                            // match some content entry, or inst stays null.
+                            // match some content entry, or newGrid stays null.
                             if(elementExeptions.use)
                             {
                                 foreach(var exep in elementExeptions.elementExeptionContents)
                                 {
                                     if(exep.content == r[elementExeptions.field].ToString())
                                     {
-                                        inst = Instantiate(exep.gridElement) as GameObject;
+                                        newGrid = Instantiate(exep.gridElement) as GameObject;
                                         break;
                                     }
                                 }
                             }else
                             {
-                                inst = Instantiate(grid) as GameObject;
+                                newGrid = Instantiate(grid) as GameObject;
                             }
 
 
-                            inst.transform.parent      	 = contentParent.transform;
-                            inst.transform.localPosition = new Vector3(inst.GetComponent<ExtendedTransformationInfo>().getPosition().x,ypos,0.0f);
-                            ypos = ypos - inst.GetComponent<ExtendedTransformationInfo>().getPosition().y;
+                            newGrid.transform.parent      	 = contentParent.transform;
+                            newGrid.transform.localPosition = new Vector3(newGrid.GetComponent<ExtendedTransformationInfo>().getPosition().x,ypos,0.0f);
+                            ypos = ypos - newGrid.GetComponent<ExtendedTransformationInfo>().getPosition().y;
 
-                            currentGridView = inst;
-                            count3++;
-                            addToElements(r,count3,inst,false);
+                            currentGridView = newGrid;
+                            spawnCount++;
+                            addToElements(r,spawnCount,newGrid,false);
                             gridNumber = 0;
                         }
 
-                        GameObject inst2 = null;
+                        GameObject newElement = null;
                         // When a pool is set, pooled objects are used and the exception prefabs
                         // are ignored for elements.
                         if(elementPool == null)
@@ -346,29 +345,29 @@ public class GridView : MonoBehaviour
                                 {
                                     if(exep.content == r[elementExeptions.field].ToString())
                                     {
-                                        inst2 = Instantiate(exep.element) as GameObject;
+                                        newElement = Instantiate(exep.element) as GameObject;
                                         break;
                                     }
                                 }
                             }else
                             {
-                                inst2 = Instantiate(element) as GameObject;
+                                newElement = Instantiate(element) as GameObject;
                             }
                         }else
                         {
-                            inst2 = elementPool.getNextObject();
+                            newElement = elementPool.getNextObject();
                         }
 
 
-                        inst2.transform.parent 				= currentGridView.transform;
-                        inst2.transform.localPosition 		= 	Vector3.zero;
+                        newElement.transform.parent 				= currentGridView.transform;
+                        newElement.transform.localPosition 		= 	Vector3.zero;
                         // Names run 0, 1, 2… in build order across all grids.
-                        inst2.name 							= 	count.ToString();
-                        count++;
+                        newElement.name 							= 	elementIndex.ToString();
+                        elementIndex++;
 
 
-                        count3++;
-                        addToElements(r,count3,inst2,true);
+                        spawnCount++;
+                        addToElements(r,spawnCount,newElement,true);
 
                         // Rows whose exception field equals elementExeptionValue don't advance the
                         // counter and show the current count. Example: with values A, X, B and
@@ -385,7 +384,7 @@ public class GridView : MonoBehaviour
                         }
 
                         // Only direct children are bound, matched by name.
-                        foreach(Transform child in inst2.transform)
+                        foreach(Transform child in newElement.transform)
                         {
                             // Markers start hidden; setSelection turns them on.
                             if(child.gameObject.name == "_clickMarker")
@@ -403,45 +402,45 @@ public class GridView : MonoBehaviour
                             // whichever binding components it carries.
                             if(dV.Table.Columns.Contains(child.name))
                             {
-                                UILabel l = child.GetComponent<UILabel>();
-                                if(l != null)
+                                UILabel label = child.GetComponent<UILabel>();
+                                if(label != null)
                                 {
-                                    DataGridFieldSelector fs = child.GetComponent<DataGridFieldSelector>();
-                                    if(fs != null)
+                                    DataGridFieldSelector fieldSelector = child.GetComponent<DataGridFieldSelector>();
+                                    if(fieldSelector != null)
                                     {
                                         // Each selector adds prefix + value + suffix in order.
                                         // This text replaces the plain column value.
-                                        DataGridFieldSelector.fieldSelector[] fss = fs.fieldSelection;
+                                        DataGridFieldSelector.fieldSelector[] fieldSelections = fieldSelector.fieldSelection;
 
-                                        string hack = string.Empty;
+                                        string text = string.Empty;
 
-                                        foreach(var fieldItem in fss)
+                                        foreach(var fieldItem in fieldSelections)
                                         {
-                                            hack += fieldItem.prefix;
-                                            hack += r[fieldItem.dbField];
-                                            hack += fieldItem.suffix;
+                                            text += fieldItem.prefix;
+                                            text += r[fieldItem.dbField];
+                                            text += fieldItem.suffix;
                                         }
 
-                                        l.text = hack;
+                                        label.text = text;
 
                                     }else
                                     {
-                                        string val = r[child.name].ToString();
+                                        string value = r[child.name].ToString();
 
                                         if(delimterKeysList.Contains(child.name))
                                         { 
-                                            val = hlpManager.nummeric.delimiter(val);
+                                            value = hlpManager.nummeric.delimiter(value);
                                         }
 
-                                        l.text = val;
+                                        label.text = value;
                                     }
                                 }
                                 
 
-                                cButton cb = child.GetComponent<cButton>();
-                                if(cb != null)
+                                cButton button = child.GetComponent<cButton>();
+                                if(button != null)
                                 {
-                                    cb.setHostObject(r[child.name]);
+                                    button.setHostObject(r[child.name]);
                                 }
 
                                 GridViewFbUserPic fbUserPic = child.GetComponent<GridViewFbUserPic>();
@@ -468,11 +467,11 @@ public class GridView : MonoBehaviour
                                     fieldValue.setData(r);
                                 }
 
-                                BuildHostObjectFromDataRowView fieldValue2 = child.GetComponent<BuildHostObjectFromDataRowView>();
+                                BuildHostObjectFromDataRowView hostObjectBuilder = child.GetComponent<BuildHostObjectFromDataRowView>();
 
-                                if(fieldValue2 != null)
+                                if(hostObjectBuilder != null)
                                 {
-                                    fieldValue2.buildString(r, null);
+                                    hostObjectBuilder.buildString(r, null);
                                 }
                             }
                             
@@ -506,39 +505,39 @@ public class GridView : MonoBehaviour
 	/// "id_"+count, and grids and separators get value+"_"+count. count is unique per build, so the
 	/// fallback keys don't collide with each other.
 	/// </summary>
-	void addToElements(DataRowView r, int count, GameObject obj , bool element)
+	void addToElements(DataRowView r, int count, GameObject spawnedObject , bool isElement)
 	{
 		if(fieldNameForElementCallback.notNullOrEmpty())
 		{
-			if(element)
+			if(isElement)
 			{
 				if(!elements.ContainsKey(r[fieldNameForElementCallback].ToString()))
-				elements.Add(r[fieldNameForElementCallback].ToString(),makeSpawnedElement(obj,r));
+				elements.Add(r[fieldNameForElementCallback].ToString(),makeSpawnedElement(spawnedObject,r));
 				else
-				elements.Add("id_"+count.ToString(),makeSpawnedElement(obj,r));
+				elements.Add("id_"+count.ToString(),makeSpawnedElement(spawnedObject,r));
 			}else
-			elements.Add(r[fieldNameForElementCallback].ToString()+"_"+count,makeSpawnedElement(obj,r));
+			elements.Add(r[fieldNameForElementCallback].ToString()+"_"+count,makeSpawnedElement(spawnedObject,r));
 		}else
 		{
-			elements.Add("id_"+count.ToString(),makeSpawnedElement(obj,r));
+			elements.Add("id_"+count.ToString(),makeSpawnedElement(spawnedObject,r));
 		}
 	}
 
-	spawnedElement makeSpawnedElement(GameObject obj, DataRowView r)
+	spawnedElement makeSpawnedElement(GameObject spawnedObject, DataRowView r)
 	{
-		spawnedElement spwnlmt = new spawnedElement();
-		spwnlmt.gO = obj;
+		spawnedElement spawned = new spawnedElement();
+		spawned.gO = spawnedObject;
 		
 		// The group is empty when the column is absent.
 		if(dV.Table.Columns.Contains(fieldNameForElementCallbackGroup))
 		{
-			spwnlmt.group = r[fieldNameForElementCallbackGroup].ToString();
+			spawned.group = r[fieldNameForElementCallbackGroup].ToString();
 		}else
 		{
-			spwnlmt.group = string.Empty;
+			spawned.group = string.Empty;
 		}
 		
-		return spwnlmt;
+		return spawned;
 	}
 	
 	/// <summary>
@@ -608,17 +607,17 @@ public class GridView : MonoBehaviour
 	
 	public void broadcastMsgToAllElements(string msg, object val)
 	{
-		foreach(spawnedElement spwnlmt in elements.Values)
+		foreach(spawnedElement spawned in elements.Values)
 		{
-			if(spwnlmt.gO != null)
+			if(spawned.gO != null)
 			{
                 // A null val sends no argument, so receivers without parameters are called.
                 if(val != null)
                 {
-					spwnlmt.gO.BroadcastMessage(msg,val,SendMessageOptions.DontRequireReceiver);
+					spawned.gO.BroadcastMessage(msg,val,SendMessageOptions.DontRequireReceiver);
                 }else
                 {
-					spwnlmt.gO.BroadcastMessage(msg,SendMessageOptions.DontRequireReceiver);
+					spawned.gO.BroadcastMessage(msg,SendMessageOptions.DontRequireReceiver);
                 }
 			}
 		}
@@ -661,11 +660,11 @@ public class GridView : MonoBehaviour
 	/// </summary>
 	public void destroy()
 	{
-		foreach(spawnedElement spwnlmt in elements.Values)
+		foreach(spawnedElement spawned in elements.Values)
 		{
-			if(spwnlmt.gO != null)
+			if(spawned.gO != null)
 			{
-				Destroy(spwnlmt.gO);
+				Destroy(spawned.gO);
 			}
 		}
 		elements.Clear();
