@@ -51,8 +51,8 @@ public class FacebookFriends : Singleton<FacebookFriends> {
 	/// </summary>
 	void OnLevelWasLoaded(int i) {
 		DebugManager.cBug(this, "check scenes");
-		foreach(string tempString in this.reloadDataOnScenes){
-			if (tempString == Application.loadedLevelName) {
+		foreach(string sceneName in this.reloadDataOnScenes){
+			if (sceneName == Application.loadedLevelName) {
 				if(this.firstSceneChange){
 					this.firstSceneChange = false;
 					return;
@@ -205,37 +205,37 @@ public class FacebookFriends : Singleton<FacebookFriends> {
                 if (resultDict.ContainsKey("data")) {
                     var dataArray = resultDict["data"] as JsonArray;
                     foreach (var entry in dataArray) {
-                        var elements = entry as JsonObject;
+                        var friendData = entry as JsonObject;
 
-                        string paddA = string.Empty;
-                        if (elements.ContainsKey("picture")) {
-                            var pic = elements["picture"] as Dictionary<string, object>;
+                        string picUrl = string.Empty;
+                        if (friendData.ContainsKey("picture")) {
+                            var pic = friendData["picture"] as Dictionary<string, object>;
                             if (pic.ContainsKey("data")) {
-                                var arr = pic["data"] as Dictionary<string, object>;
-                                if (arr.ContainsKey("url")) {
-                                    paddA = arr["url"].ToString();
+                                var picData = pic["data"] as Dictionary<string, object>;
+                                if (picData.ContainsKey("url")) {
+                                    picUrl = picData["url"].ToString();
                                 }
                             }
                         }
-                        DebugManager.cBug(this, " user pic from: " + elements["name"] + " " + paddA);
+                        DebugManager.cBug(this, " user pic from: " + friendData["name"] + " " + picUrl);
                         // Friends from this query are always marked as app users.
-                        fbFriend tempData = new fbFriend(elements["id"].ToString(),
-                                                                                       elements["name"].ToString(),
-                                                                                       elements["first_name"].ToString(),
-                                                                                       elements["last_name"].ToString(),
+                        fbFriend newFriend = new fbFriend(friendData["id"].ToString(),
+                                                                                       friendData["name"].ToString(),
+                                                                                       friendData["first_name"].ToString(),
+                                                                                       friendData["last_name"].ToString(),
                                                                                        true,
-                                                                                       paddA,
+                                                                                       picUrl,
                                                                                        false);
-                        // Known uids keep their existing object, and tempData is discarded. Their
+                        // Known uids keep their existing object, and newFriend is discarded. Their
                         // data is flagged as not loaded and re-requested, and each one counts as a
                         // reload.
-                        if (this.fbFriends.ContainsKey(elements["id"].ToString())) {
-                            this.fbFriends[elements["id"].ToString()].dataLoadet = false;
-                            this.fbFriends[elements["id"].ToString()].getUserObjects();
+                        if (this.fbFriends.ContainsKey(friendData["id"].ToString())) {
+                            this.fbFriends[friendData["id"].ToString()].dataLoadet = false;
+                            this.fbFriends[friendData["id"].ToString()].getUserObjects();
                             reloads++;
                         } else {
-                            this.fbFriends.Add(elements["id"].ToString(), tempData);
-                            this.fbFriends[elements["id"].ToString()].getUserObjects();
+                            this.fbFriends.Add(friendData["id"].ToString(), newFriend);
+                            this.fbFriends[friendData["id"].ToString()].getUserObjects();
                         }
                     }
                 }
@@ -280,13 +280,13 @@ public class FacebookFriends : Singleton<FacebookFriends> {
                 Debug.Log("1");
                 List<object> friends = dict["data"] as List<object>;
                 Debug.Log("2");
-                foreach (object obj in friends) {
+                foreach (object friendEntry in friends) {
                     Debug.Log("3");
-                    Dictionary<string, object> data = obj as Dictionary<string, object>;
+                    Dictionary<string, object> data = friendEntry as Dictionary<string, object>;
                     Debug.Log("4");
                     // is_app_user is cast directly to bool, so a missing or non-bool value throws
                     // here.
-                    fbFriend fbf = new fbFriend(data["uid"].ToString(),
+                    fbFriend newFriend = new fbFriend(data["uid"].ToString(),
                                                                           data["name"].ToString(),
                                                                           data["first_name"].ToString(),
                                                                           data["last_name"].ToString(),
@@ -301,7 +301,7 @@ public class FacebookFriends : Singleton<FacebookFriends> {
                         Debug.Log("7");
                     } else {
                         Debug.Log("8");
-                        this.fbFriends.Add(data["uid"].ToString(), fbf);
+                        this.fbFriends.Add(data["uid"].ToString(), newFriend);
                         Debug.Log("9");
                     }
                     Debug.Log("10");
@@ -349,7 +349,7 @@ public class FacebookFriends : Singleton<FacebookFriends> {
         if (this.fbFriends.Count == 1 && this.meUserLoaded)
             return true;
 
-        bool retBool = true;
+        bool allReady = true;
         foreach (fbFriend tempFriend in this.fbFriends.Values) {
             if (onlyAppUsers) {
                 if (!tempFriend.isAppUser)
@@ -357,10 +357,10 @@ public class FacebookFriends : Singleton<FacebookFriends> {
             }
 
             if (tempFriend.isFriendReady() == false) {
-                retBool = false;
+                allReady = false;
             }
         }
-        return retBool;
+        return allReady;
     }
 	
 	#region getter
