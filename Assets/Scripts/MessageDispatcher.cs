@@ -102,14 +102,14 @@ public class MessageDispatcher : MonoBehaviour   {
 						// enum's int value is used as an index into its names. Both only work
 						// while the members are declared 0..n-1 in order and each name resolves as
 						// a type.
-						string[] optStrings = Enum.GetNames(typeof(CustomDataType.ObjectType));
-						string type = optStrings[(int)md.targetByObjectType];
-						Type newType = Type.GetType(type);
-						MonoBehaviour mbTarget = FindObjectOfType(newType) as MonoBehaviour;
+						string[] typeNames = Enum.GetNames(typeof(CustomDataType.ObjectType));
+						string typeName = typeNames[(int)md.targetByObjectType];
+						Type type = Type.GetType(typeName);
+						MonoBehaviour mbTarget = FindObjectOfType(type) as MonoBehaviour;
 						if(mbTarget!=null)md.target = mbTarget.gameObject;
 						
 						if(md.target == null){
-							md.target = hlpManager.gObject.initializeManager(newType);
+							md.target = hlpManager.gObject.initializeManager(type);
 						}
 						
 					}
@@ -126,14 +126,14 @@ public class MessageDispatcher : MonoBehaviour   {
 					}
 				}
 				if(md.passValueByReflection){
-					string[] optStrings = Enum.GetNames(typeof(CustomDataType.ObjectType));
-					string type = optStrings[(int)md.sourceByObjectType];
-					Type newType = Type.GetType(type);
-					object tempObject = FindObjectOfType(newType);
-					if(tempObject==null){
-							tempObject = hlpManager.gObject.initializeManagerAndGetScript(newType);
+					string[] typeNames = Enum.GetNames(typeof(CustomDataType.ObjectType));
+					string typeName = typeNames[(int)md.sourceByObjectType];
+					Type type = Type.GetType(typeName);
+					object source = FindObjectOfType(type);
+					if(source==null){
+							source = hlpManager.gObject.initializeManagerAndGetScript(type);
 					}
-					md.sourceObject = tempObject;
+					md.sourceObject = source;
 				}
 			}
 			// A duplicate actionName throws ArgumentException here.
@@ -190,8 +190,8 @@ public class MessageDispatcher : MonoBehaviour   {
 			return;
 		}
 		
-		MessageData[] mList1 = mList[actionName].mData;
-		foreach(MessageData mD in mList1){
+		MessageData[] messages = mList[actionName].mData;
+		foreach(MessageData mD in messages){
 			
 			// The tag search is repeated on every dispatch and overwrites target. Entries with no
 			// target are skipped.
