@@ -26,10 +26,10 @@ public class GUIManager : MessageDispatcher
         instance = this;
 
         // list erzeugen
-        foreach (GUIManager.GuiAction gA in guiActions)
+        foreach (GUIManager.GuiAction action in guiActions)
         {
             // Dictionary.Add throws on a repeated key, so every actionName must be unique.
-            guiActionList.Add(gA.actionName, gA);
+            guiActionList.Add(action.actionName, action);
         }
         if (useStateMachine)
         {
@@ -45,14 +45,14 @@ public class GUIManager : MessageDispatcher
 	
     }
 
-    void hideGUIElement(GUIManager.GuiAction gA, List<GameObject> exclude)
+    void hideGUIElement(GUIManager.GuiAction action, List<GameObject> exclude)
     {
 
         // Each hidden action dispatches its own deactivation message, even if it was not visible.
-        dispatchMessage(gA.messageOnDeactivation);
+        dispatchMessage(action.messageOnDeactivation);
 
         // GameObject für Aktivierung vorhanden?
-        foreach (GameObject g in gA.activateObjects)
+        foreach (GameObject g in action.activateObjects)
         {
             // Objects shared with an action named in the shown action's excludeFromDeactivation
             // stay active.
@@ -61,7 +61,7 @@ public class GUIManager : MessageDispatcher
                 g.SetActive(false);
             }
         }
-        foreach (GameObject g in gA.instObjectsList)
+        foreach (GameObject g in action.instObjectsList)
         {
             // Copies already destroyed elsewhere compare as null in Unity and are skipped.
             if (g)
@@ -70,14 +70,14 @@ public class GUIManager : MessageDispatcher
             }
         }
         // Cleared so the next show starts with an empty list of copies.
-        gA.instObjectsList.Clear();
+        action.instObjectsList.Clear();
     }
 
     public void hideAllGUI()
     {
-        foreach (GuiAction gL in guiActionList.Values)
+        foreach (GuiAction action in guiActionList.Values)
         {
-            hideGUIElement(gL, new List<GameObject>());
+            hideGUIElement(action, new List<GameObject>());
         }
     }
 
@@ -86,8 +86,8 @@ public class GUIManager : MessageDispatcher
        
         if (guiActionList.ContainsKey(actionName))
         {
-            GUIManager.GuiAction gL = guiActionList[actionName];
-            hideGUIElement(gL, new List<GameObject>());
+            GUIManager.GuiAction action = guiActionList[actionName];
+            hideGUIElement(action, new List<GameObject>());
         }
     }
 
@@ -116,35 +116,35 @@ public class GUIManager : MessageDispatcher
         List<GameObject> excludeList = new List<GameObject>();
         // The dictionary is indexed directly here, so actionName and every excludeFromDeactivation
         // entry must be registered action names.
-        foreach(string s in guiActionList[actionName].excludeFromDeactivation){
-            foreach(GameObject go in guiActionList[s].activateObjects)
+        foreach(string excludedName in guiActionList[actionName].excludeFromDeactivation){
+            foreach(GameObject go in guiActionList[excludedName].activateObjects)
             {
                 excludeList.Add(go);
             }
         }
 
         // erst mal alle aus
-        foreach (GUIManager.GuiAction gA in guiActionList.Values)
+        foreach (GUIManager.GuiAction action in guiActionList.Values)
         {
             // Everything except the target is hidden first, so objects shared with the target are
             // switched back on below.
-            if (actionName != gA.actionName)
+            if (actionName != action.actionName)
             {
-                hideGUIElement(gA, excludeList);
+                hideGUIElement(action, excludeList);
             }
         }
 
         if (guiActionList.ContainsKey(actionName))
         {
-            GUIManager.GuiAction gL = guiActionList[actionName];
+            GUIManager.GuiAction action = guiActionList[actionName];
             // NONE leaves the global game status unchanged.
-            if (gL.setGameStatus != GameGlobals.GameStatus.NONE)
+            if (action.setGameStatus != GameGlobals.GameStatus.NONE)
             {
-                GameGlobals.instance.setGameStatus(gL.setGameStatus);
+                GameGlobals.instance.setGameStatus(action.setGameStatus);
             }
 
             // GameObject für Aktivierung vorhanden?
-            foreach (GameObject g in gL.activateObjects)
+            foreach (GameObject g in action.activateObjects)
             {
                 g.SetActive(true);
 
@@ -157,30 +157,30 @@ public class GUIManager : MessageDispatcher
                 UIPanel[] panels = g.GetComponentsInChildren<UIPanel>();
                 if (panels != null)
                 {
-                    foreach (UIPanel p in panels)
+                    foreach (UIPanel childPanel in panels)
                     {
-                        if (p != null)
+                        if (childPanel != null)
                         {
-                            p.Refresh();
+                            childPanel.Refresh();
                         }
                     }
                 }
             }
-            foreach (GameObject g in gL.instantiateObjectsByReference)
+            foreach (GameObject g in action.instantiateObjectsByReference)
             {
                 GameObject go = MonoBehaviour.Instantiate(g) as GameObject;
-                gL.instObjectsList.Add(go);
+                action.instObjectsList.Add(go);
             }
 
-            foreach (string s  in gL.instantiateObjectsFromResource)
+            foreach (string resourceName  in action.instantiateObjectsFromResource)
             {
                 // The path is relative to a Resources folder, e.g. prefix "gui/" plus "popup"
                 // loads "gui/popup".
-                Object reference = Resources.Load(resourcePrefix + s);
+                Object reference = Resources.Load(resourcePrefix + resourceName);
                 GameObject go = MonoBehaviour.Instantiate(reference) as GameObject;
-                gL.instObjectsList.Add(go);
+                action.instObjectsList.Add(go);
             }
-            dispatchMessage(gL.messageOnActivation);
+            dispatchMessage(action.messageOnActivation);
         }
 
         // After showing A then B, the history is {B, A}; "[historyBack]" then shows A and leaves
@@ -205,9 +205,9 @@ public class GUIManager : MessageDispatcher
     {
         if (guiActionList.ContainsKey(gui))
         {
-            GUIManager.GuiAction gL = guiActionList[gui];
+            GUIManager.GuiAction action = guiActionList[gui];
 
-            foreach (GameObject go in gL.activateObjects)
+            foreach (GameObject go in action.activateObjects)
             {
                 // DontRequireReceiver keeps objects without a matching method from raising an
                 // error.
