@@ -117,12 +117,12 @@ public class GameGlobals : Singleton<GameGlobals>
 		}
 	}
 	
-	void alertButtonClicked (string Action)
+	void alertButtonClicked (string buttonText)
 	{
 		masterGamePauseOff();
 		// The clicked label is matched against the localized button1 text, so both must come from
 		// the same language lookup.
-		if (Action == Singleton<langManager>.instance.getText("button", "quitAlart", "button1")) {
+		if (buttonText == Singleton<langManager>.instance.getText("button", "quitAlart", "button1")) {
 			Application.Quit();	
 		}
 	}
