@@ -115,18 +115,17 @@ public class LoadCompetitionScores : MonoBehaviour {
 	
 	void setRank(){
 		// Ranks are 1-based and follow the order the server sent.
-		int i = 1;
+		int rank = 1;
 		foreach(CompetitionParticipant item in participantCollection.participants){
-			item.rank = i;
-			i++;
+			item.rank = rank;
+			rank++;
 		}
 	}
 	
 	void createList(){
 		if(listView != null){
 			listView.removeAllElementsImmediate();
-			List<object> objects = new List<object>();		
-			objects = hlpManager.list.genericListToObjectList<CompetitionParticipant>(participantCollection.participants);
+			List<object> objects = hlpManager.list.genericListToObjectList<CompetitionParticipant>(participantCollection.participants);
 			
 			// An empty leaderboard leaves the list cleared with nothing created.
 			if(objects.Count > 0){
