@@ -97,11 +97,11 @@ public class LifeManager : Singleton<LifeManager>
 			// The timer holds milliseconds, and the remaining seconds are truncated. With a 600 s
 			// interval and 200 s left, 400 s are already elapsed; 1000 s offline then gives 1400 s
 			// in total.
-			float passingTimeLeft = timeUntilLifeAdd - (int)(lifeTimeLeft.time / 1000f);
+			float elapsedInInterval = timeUntilLifeAdd - (int)(lifeTimeLeft.time / 1000f);
 			
-			float fullPassingTime = offlineTime + passingTimeLeft;
+			float totalElapsedTime = offlineTime + elapsedInInterval;
 			
-			int lifeCountToBeAdded = hlpManager.time.getTimeSpanCountWithRest(timeUntilLifeAdd, fullPassingTime, out rest);
+			int lifeCountToBeAdded = hlpManager.time.getTimeSpanCountWithRest(timeUntilLifeAdd, totalElapsedTime, out rest);
 			
 			AddLife(lifeCountToBeAdded);
 			
