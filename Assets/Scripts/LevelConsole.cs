@@ -25,10 +25,10 @@ public class LevelConsole : BaseConsole
 		{
 			// Works only if an object tagged "globals" exists and handles finishLevel_Console;
 			// SendMessage logs an error otherwise.
-			GameObject cGlob = GameObject.FindWithTag("globals");
+			GameObject globals = GameObject.FindWithTag("globals");
 			
-			if (cGlob != null) 
-				cGlob.SendMessage("finishLevel_Console");
+			if (globals != null) 
+				globals.SendMessage("finishLevel_Console");
 		}
 	}
 }
