@@ -51,9 +51,9 @@ public class NumericFiller : MonoBehaviour {
 	/// <summary>
 	/// Unknown ids throw KeyNotFoundException in all the id-based methods.
 	/// </summary>
-	public void setStartValue(string id, float countTo)
+	public void setStartValue(string id, float value)
 	{
-		nummericObjects[id].nowValue = countTo;
+		nummericObjects[id].nowValue = value;
 	}
 	
 	/// <summary>
