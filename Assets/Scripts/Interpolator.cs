@@ -38,10 +38,10 @@ public class Interpolator {
 	/// 4-slot array of 8 averages to 2.
 	/// </summary>
 	public float getAvarageFloat(){
-		float val = 0;
+		float sum = 0;
 		for(int i = 0; i < floatArray.Length; ++i){
-			val += floatArray[i];
+			sum += floatArray[i];
 		}
-		return val / floatArray.Length;
+		return sum / floatArray.Length;
 	}
 }
