@@ -60,8 +60,8 @@ public class Http
 		
 		currentUrl = url;
         httpRoutine = new GameObject("httpRoutine");
-        HttpRoutine httpr = httpRoutine.AddComponent<HttpRoutine>();
-        httpr.Get(url, this);
+        HttpRoutine routine = httpRoutine.AddComponent<HttpRoutine>();
+        routine.Get(url, this);
         pendingResponse = true;
     }
 
