@@ -358,8 +358,8 @@ public class ListView : MonoBehaviour, IView {
             }
             // Widgets that are already destroyed are skipped without taking a slot.
             node.targetPosition = startPos + (offsetVec * i);
-            TweenPosition twp = TweenPosition.Begin(node.widget, tweenDuration, node.targetPosition);
-            twp.method = UITweener.Method.EaseInOut;
+            TweenPosition tween = TweenPosition.Begin(node.widget, tweenDuration, node.targetPosition);
+            tween.method = UITweener.Method.EaseInOut;
             i++;
         }
     }
