@@ -101,14 +101,14 @@ public class DebugManager : Singleton<DebugManager>
 		initialized = true;
 		DontDestroyOnLoad(this);
 
-		foreach(debugClass debugL in debugLayer)
+		foreach(debugClass layer in debugLayer)
 		{
-			debugLayers.Add(debugL.name, debugL);
+			debugLayers.Add(layer.name, layer);
 		}
 		
-		foreach(colorExeption colorExep in colorExeptions)
+		foreach(colorExeption scriptColor in colorExeptions)
 		{
-			scriptColorExeptions.Add(colorExep.scriptName, colorExep.htmlColor);
+			scriptColorExeptions.Add(scriptColor.scriptName, scriptColor.htmlColor);
 		}
 		
 		// Checked only once here, so switching the preference on later does not capture Unity
@@ -293,9 +293,7 @@ public class DebugManager : Singleton<DebugManager>
 					excludeList.Add(debugPrefix);
 				}
 
-				string msgString = string.Empty;
-
-				msgString = debugMsg;
+				string msgString = debugMsg;
 			
 				// The type name goes to the console only; the stored msg is kept without it.
 				if(cDebugLayer.showType)
@@ -377,10 +375,10 @@ public class DebugManager : Singleton<DebugManager>
 
 		// Entries are joined with "|" and fields with "??", and a null stack becomes empty, e.g.
 		// "#009cf0??default??Player??hi??System.String??12.5??".
-		StringBuilder sB = new StringBuilder();
+		StringBuilder builder = new StringBuilder();
 		bool first = true;
 
-		foreach(cDebug cDeb in cDebugs)
+		foreach(cDebug entry in cDebugs)
 		{
 			if(first)
 			{
@@ -388,20 +386,18 @@ public class DebugManager : Singleton<DebugManager>
 			}
 			else
 			{
-				sB.Append("|");
+				builder.Append("|");
 			}
 
-			string msgTemp = cDeb.msg;
+			string msg = entry.msg;
 
 			// Keeps a "|" inside a message from splitting the entry.
-			msgTemp = msgTemp.Replace('|', '/');
+			msg = msg.Replace('|', '/');
 
-			string stackTemp = cDeb.stack;
-
-			sB.Append(cDeb.htmlColor+"??"+cDeb.layer+"??"+cDeb.caller+"??"+msgTemp+"??"+cDeb.type+"??"+(cDeb.time)+"??"+stackTemp);
+			builder.Append(entry.htmlColor+"??"+entry.layer+"??"+entry.caller+"??"+msg+"??"+entry.type+"??"+(entry.time)+"??"+entry.stack);
 		}
 
-		StartCoroutine(htmlDebug(sB.ToString()));
+		StartCoroutine(htmlDebug(builder.ToString()));
 	}
 
 	IEnumerator htmlDebug (string msg)
@@ -412,10 +408,10 @@ public class DebugManager : Singleton<DebugManager>
 		HTMLDebugForm.AddField("log", msg); // custom query
 		HTMLDebugForm.AddField("os", "ANDROID"); // custom query
 
-		WWW postDebugData = new WWW(htmlDebugLink, HTMLDebugForm);
-		yield return postDebugData;
+		WWW upload = new WWW(htmlDebugLink, HTMLDebugForm);
+		yield return upload;
 		
-		if (postDebugData.error == null)
+		if (upload.error == null)
 		{
 			// Cleared only on success, so a failed upload keeps the history for the next try.
 			// Entries added while the request ran are cleared too.
@@ -464,63 +460,63 @@ public class DebugManager : Singleton<DebugManager>
 		{
 			strBuilder.Append("<tr><td style=\"padding-left:"+padding+"px\">Hashtable:</td></tr>");
 
-			Hashtable t = data as Hashtable;
+			Hashtable table = data as Hashtable;
 
-			foreach(object o in t.Keys)
+			foreach(object entryKey in table.Keys)
 			{
-				debugCollectionRecursively(o, t[o]);
+				debugCollectionRecursively(entryKey, table[entryKey]);
 
 				padding -= collectionDebugPadding;
 			}
 		}
 		else if(data.GetType() == typeof(ArrayList))
 		{
-			string keyS;
+			string keyText;
 			if(key.GetType() == typeof(string))
 			{
-				keyS = key as string;
+				keyText = key as string;
 			}
 			else
 			{
-				keyS = key.ToString();
+				keyText = key.ToString();
 			}
 
-			strBuilder.Append("<tr><td style=\"padding-left:"+padding+"px\">"+keyS+": ArrayList:</td></tr>");
+			strBuilder.Append("<tr><td style=\"padding-left:"+padding+"px\">"+keyText+": ArrayList:</td></tr>");
 			
-			ArrayList t = data as ArrayList;
+			ArrayList list = data as ArrayList;
 
-			foreach(object o in t)
+			foreach(object item in list)
 			{
-				debugCollectionRecursively(string.Empty, o);
+				debugCollectionRecursively(string.Empty, item);
 				
 				padding -= collectionDebugPadding;
 			}
 		}
 		else
 		{
-			string type;
+			string valueText;
 			if(data.GetType() == typeof(string))
 			{
-				type = data as string;
+				valueText = data as string;
 			}
 			else
 			{
-				type = data.ToString();
+				valueText = data.ToString();
 			}
 
-			string keyS;
+			string keyText;
 			if(key.GetType() == typeof(string))
 			{
-				keyS = key as string;
+				keyText = key as string;
 			}
 			else
 			{
-				keyS = key.ToString();
+				keyText = key.ToString();
 			}
 
-			string typeReturn = data.GetType().ToString();
+			string typeName = data.GetType().ToString();
 
-			strBuilder.Append("<tr><td style=\"padding-left:"+padding+"px\">"+keyS+": </td><td>"+type+" - type: "+typeReturn+"</td></tr>");
+			strBuilder.Append("<tr><td style=\"padding-left:"+padding+"px\">"+keyText+": </td><td>"+valueText+" - type: "+typeName+"</td></tr>");
 		}
 	}
 
@@ -576,10 +572,10 @@ public class DebugManager : Singleton<DebugManager>
 		CrashLogForm.AddField("os", "ANDROID");
 		CrashLogForm.AddField("lg", log);
 
-		WWW writeScore = new WWW(crashLogLink, CrashLogForm);
+		WWW upload = new WWW(crashLogLink, CrashLogForm);
 		
-		yield return writeScore; 
-		if (writeScore.error == null)
+		yield return upload; 
+		if (upload.error == null)
 		{
 			cDebugs.Clear();
 
