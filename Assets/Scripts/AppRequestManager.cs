@@ -82,36 +82,36 @@ public class AppRequestManager : Singleton<AppRequestManager>
 			
 			// Records are separated by '|' and fields by ';': id;fromUid;fromName;msg;data;done.
 			// Name, message and data are saved escaped, so they may hold either character.
-			string[] data = P31Prefs.getString("AppRequestManager-Data").Split('|');
+			string[] records = P31Prefs.getString("AppRequestManager-Data").Split('|');
 			
 			
-			foreach(string dataArrays in data)
+			foreach(string record in records)
 			{
-				string[] dataArray = dataArrays.Split(';');
+				string[] fields = record.Split(';');
 				
-				string requestId = dataArray[0];
+				string requestId = fields[0];
 				string fromUid = string.Empty;
-				if(dataArray[1] != "N")
+				if(fields[1] != "N")
 				{
-					fromUid = dataArray[1];
+					fromUid = fields[1];
 				}
 				string fromName = string.Empty;
-				if(dataArray[2] != "N")
+				if(fields[2] != "N")
 				{
-					fromName = System.Uri.UnescapeDataString(dataArray[2]);
+					fromName = System.Uri.UnescapeDataString(fields[2]);
 				}
 				string msg = string.Empty;
-				if(dataArray[3] != "N")
+				if(fields[3] != "N")
 				{
-					msg = System.Uri.UnescapeDataString(dataArray[3]);
+					msg = System.Uri.UnescapeDataString(fields[3]);
 				}
 				string dataString = string.Empty;
-				if(dataArray[4] != "N")
+				if(fields[4] != "N")
 				{
-					dataString = System.Uri.UnescapeDataString(dataArray[4]);
+					dataString = System.Uri.UnescapeDataString(fields[4]);
 				}
 				bool done = false;
-				if(dataArray[5] == "1")
+				if(fields[5] == "1")
 				{
 					done = true;
 				}
@@ -430,47 +430,47 @@ public class AppRequestManager : Singleton<AppRequestManager>
 			Dictionary<string, object> apprequests = responseObject["apprequests"] as Dictionary<string, object>;	
 			if(apprequests.ContainsKey("data"))
 			{
-				List<object> reqArray = apprequests["data"] as List<object>;
+				List<object> requestList = apprequests["data"] as List<object>;
 				bool newRequest = true;
-				foreach(object req in reqArray)
+				foreach(object requestObject in requestList)
 				{
 					newRequest = true;
 					DebugManager.cBug (this, "--"); 
-					Dictionary<string, object> dRequest = req as Dictionary<string, object>;
+					Dictionary<string, object> request = requestObject as Dictionary<string, object>;
 					
 					string id = string.Empty;
-					if(dRequest.ContainsKey("id"))
+					if(request.ContainsKey("id"))
 					{
 						// Keeps the part before the first '_': "123_456" becomes "123".
-						id = dRequest["id"].ToString().Split('_')[0];			
+						id = request["id"].ToString().Split('_')[0];			
 					}
 					
 					string fromId = string.Empty;
 					string fromName = string.Empty;
-					if(dRequest.ContainsKey("from"))
+					if(request.ContainsKey("from"))
 					{
-						Dictionary<string, object> fromDic = dRequest["from"] as Dictionary<string, object>;
-						if(fromDic.ContainsKey("id"))
+						Dictionary<string, object> sender = request["from"] as Dictionary<string, object>;
+						if(sender.ContainsKey("id"))
 						{
-							fromId = fromDic["id"].ToString();			
+							fromId = sender["id"].ToString();			
 						}
 						
-						if(fromDic.ContainsKey("name"))
+						if(sender.ContainsKey("name"))
 						{
-							fromName = fromDic["name"].ToString();			
+							fromName = sender["name"].ToString();			
 						}
 					}
 					
 					string data = string.Empty;
-					if(dRequest.ContainsKey("data"))
+					if(request.ContainsKey("data"))
 					{
-						data = dRequest["data"].ToString();			
+						data = request["data"].ToString();			
 					}
 					
 					string message = string.Empty;
-					if(dRequest.ContainsKey("message"))
+					if(request.ContainsKey("message"))
 					{
-						message = dRequest["message"].ToString();			
+						message = request["message"].ToString();			
 					}
 	
 					if(!requests.ContainsKey(id) && newRequest)
@@ -483,7 +483,7 @@ public class AppRequestManager : Singleton<AppRequestManager>
 						
 				}
 				// Saves and notifies whenever the list is non-empty, even if no request was new.
-				if(reqArray.Count > 0)
+				if(requestList.Count > 0)
 				{
 					savePlayerPrefsData();
 					sendNewEvent();					
