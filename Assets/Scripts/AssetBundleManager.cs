@@ -146,15 +146,15 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 	{ 
 		if(assetBundles != null)
 		{
-			foreach (cAssetBundle newBundle in assetBundles)
+			foreach (cAssetBundle bundle in assetBundles)
 			{
-				DebugManager.cBug(this, "Init: " + newBundle.name);
-				assetBundlesDict.Add(newBundle.name, newBundle);
+				DebugManager.cBug(this, "Init: " + bundle.name);
+				assetBundlesDict.Add(bundle.name, bundle);
 				
 				// check cached asset bundle
-				if(Caching.IsVersionCached (newBundle.bundlePath, newBundle.version)) 
+				if(Caching.IsVersionCached (bundle.bundlePath, bundle.version)) 
 				{
-					StartCoroutine(newBundle.downloadAssetBundleRoutine());
+					StartCoroutine(bundle.downloadAssetBundleRoutine());
 				}
 			}
 		}
@@ -164,14 +164,14 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 	{
 		if(assetBundlesDict != null)
 		{
-			foreach (cAssetBundle newBundle in assetBundlesDict.Values)
+			foreach (cAssetBundle bundle in assetBundlesDict.Values)
 			{
-				DebugManager.cBug(this, "Init: " + newBundle.name);
+				DebugManager.cBug(this, "Init: " + bundle.name);
 				
 				// check cached asset bundle
-				if(Caching.IsVersionCached (newBundle.bundlePath, newBundle.version)) 
+				if(Caching.IsVersionCached (bundle.bundlePath, bundle.version)) 
 				{
-					StartCoroutine(newBundle.downloadAssetBundleRoutine());
+					StartCoroutine(bundle.downloadAssetBundleRoutine());
 				}
 			}
 		}
@@ -201,9 +201,9 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 		ulong allBundleBytes = 0;
 
 		int megaBytes = 0;
-		foreach (cAssetBundle newBundle in assetBundlesDict.Values)
+		foreach (cAssetBundle bundle in assetBundlesDict.Values)
 		{
-			megaBytes += newBundle.megaByte;
+			megaBytes += bundle.megaByte;
 		}
 
 		allBundleBytes = (ulong)(megaBytes*1024*1024);
@@ -326,14 +326,14 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 		Debug.Log ("-------------------------" );
 
 		// 1) Try Standard Unity Resource approach
-		UnityEngine.Object obj;
+		UnityEngine.Object asset;
 		if(type == null)
-			obj =  Resources.Load(path + assetBundleName + "/" + assetName);
+			asset =  Resources.Load(path + assetBundleName + "/" + assetName);
 		else
-			obj =  Resources.Load(path + assetBundleName + "/" + assetName, type);
+			asset =  Resources.Load(path + assetBundleName + "/" + assetName, type);
 
 		// 2) Load object from AssetBundle
-		if(obj == null)
+		if(asset == null)
 		{
 			// 2.a) check if asset bundle has been downloaded 
 			if(assetBundlesDict.ContainsKey(assetBundleName))
@@ -352,9 +352,9 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 				{
 					// 2.b.1) now try load from asset bundle itself
 					if(type == null)
-						obj = assetBundleObject.Load(assetName);
+						asset = assetBundleObject.Load(assetName);
 					else
-						obj = assetBundleObject.Load(assetName, type);
+						asset = assetBundleObject.Load(assetName, type);
 				}
 				else
 				{
@@ -367,12 +367,12 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 			}
 		}
 
-		if(obj == null)
+		if(asset == null)
 			DebugManager.cBugWarning(this, "loadResource: no asset found under the path '" + path + assetName + "'");
 		else
-			DebugManager.cBug(this, "Loaded Obj: " + obj);
+			DebugManager.cBug(this, "Loaded Obj: " + asset);
 
-		return obj;
+		return asset;
 	}  
 
 	/// <summary>
@@ -411,17 +411,17 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 	{ 
 		assetBundleIdsToDownload.Clear();
 
-		int usageCounter = 0;
-		foreach (cAssetBundle newBundle in assetBundlesDict.Values)
+		int webDownloadCount = 0;
+		foreach (cAssetBundle bundle in assetBundlesDict.Values)
 		{
-			bool isLoadedFromCache = downloadAssetBundle(newBundle.name);
+			bool isLoadedFromCache = downloadAssetBundle(bundle.name);
 			if(!isLoadedFromCache)
 			{
-				usageCounter++;
+				webDownloadCount++;
 			}
 		}
-		if(usageCounter > 0) StartCoroutine("checkDownloadProgress");
-		return usageCounter;
+		if(webDownloadCount > 0) StartCoroutine("checkDownloadProgress");
+		return webDownloadCount;
 	} 
 
 	public void CleanCache() 
