@@ -102,7 +102,7 @@ public class ColorManager : MonoBehaviour {
 	
 		if (valueList == null){return;}
 
-		int i_factor  = 0;
+		int lowerIndex  = 0;
 
 
 		inputValue = Mathf.Clamp (inputValue, 0, 1);
@@ -119,16 +119,16 @@ public class ColorManager : MonoBehaviour {
 				return;
 			}
 
-			float f_factor;
+			float blend;
 			
-			// Counts the stops below the input. With 4 colors, 0.5 gives i_factor 1 and f_factor
+			// Counts the stops below the input. With 4 colors, 0.5 gives lowerIndex 1 and blend
 			// 0.5/(1/3) - 1 = 0.5, so the result is halfway from color[1] to color[2].
 			for (int i = 0; i < color.Length; i++){
 				
 				if (inputValue > valueList[i]){
 					
 					
-					i_factor++;
+					lowerIndex++;
 					
 				}else{
 					
@@ -139,20 +139,20 @@ public class ColorManager : MonoBehaviour {
 			}
 			
 
-			i_factor = Mathf.Clamp (i_factor, 0, color.Length);
+			lowerIndex = Mathf.Clamp (lowerIndex, 0, color.Length);
 
 
-			if (i_factor == 0){
+			if (lowerIndex == 0){
 				
-				f_factor = inputValue / valueList[i_factor];
+				blend = inputValue / valueList[lowerIndex];
 				
 			}else{
 				
-				f_factor = (inputValue / (valueList[i_factor] - valueList[i_factor - 1])) - i_factor;
+				blend = (inputValue / (valueList[lowerIndex] - valueList[lowerIndex - 1])) - lowerIndex;
 				
 			}
 
-			lerpColor(color[i_factor], color[i_factor + 1], f_factor);
+			lerpColor(color[lowerIndex], color[lowerIndex + 1], blend);
 		
 		
 		}
