@@ -16,7 +16,7 @@ public class CameraObjectRotator : MonoBehaviour {
 	float xaxis,yaxis;
 	Vector3 touchBuffer = new Vector3();
 	Vector3 eRotation = new Vector3();
-	Vector3 bForce = new Vector3();
+	Vector3 limitPull = new Vector3();
 	public Vector3 limitMax;
 	public Vector3 limitMin;
 	public float backForce;
@@ -63,11 +63,11 @@ public class CameraObjectRotator : MonoBehaviour {
 
 				touchDeltaPos = Input.touches[0].deltaPosition ;
 				touchPos = Input.touches[0].position;
-				iTouch = Input.touches[0];
+				firstTouch = Input.touches[0];
 			}
 		}
 	}
-	Touch iTouch = new Touch();
+	Touch firstTouch = new Touch();
 	void rotateAround(){
 		if(cGlobals.isPlatformEditor()){//Mouse Behavior for editor
 			if(touch){			
@@ -80,7 +80,7 @@ public class CameraObjectRotator : MonoBehaviour {
 				}
 			}
 		}else{
-			if (Input.touchCount > 0 && iTouch.phase == TouchPhase.Moved) {
+			if (Input.touchCount > 0 && firstTouch.phase == TouchPhase.Moved) {
 				if(stickyTouch){
 					touchBuffer = new Vector3(-touchDeltaPos.y,touchDeltaPos.x,0)* rotSpeed;
 				}else{
@@ -93,26 +93,26 @@ public class CameraObjectRotator : MonoBehaviour {
 		// about 3.3 percent.
 		touchBuffer -= friction*touchBuffer*Time.deltaTime;
 
-		// bForce was computed last frame, so a limit overshoot is pulled back with a one-frame
+		// limitPull was computed last frame, so a limit overshoot is pulled back with a one-frame
 		// lag.
-		eRotation += bForce*Time.deltaTime* backForce;
+		eRotation += limitPull*Time.deltaTime* backForce;
 		eRotation += touchBuffer*Time.deltaTime;
 
-		bForce = Vector3.zero;		
+		limitPull = Vector3.zero;		
 		
 		if(eRotation.x > limitMax.x){
-			bForce.x = limitMax.x -eRotation.x;
+			limitPull.x = limitMax.x -eRotation.x;
 		}
 		if(eRotation.x < limitMin.x){
-			bForce.x = limitMin.x -eRotation.x;
+			limitPull.x = limitMin.x -eRotation.x;
 		}	
 		
 		// A y limit of exactly 0 turns that bound off.
 		if(limitMax.y != 0 && eRotation.y  > limitMax.y){
-			bForce.y = limitMax.y -eRotation.y;
+			limitPull.y = limitMax.y -eRotation.y;
 		}
 		if(limitMin.y != 0 && eRotation.y < limitMin.y){
-			bForce.y = limitMin.y -eRotation.y;
+			limitPull.y = limitMin.y -eRotation.y;
 		}
 		
 		transform.eulerAngles = eRotation;

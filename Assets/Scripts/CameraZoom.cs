@@ -11,7 +11,7 @@ public class CameraZoom : MonoBehaviour {
 	public float limitMax = 0;
 	public float limitMin = 0;
 	
-	float bForce =0f;
+	float limitPull =0f;
 	public float backForce;
 	float touchBuffer = 0f;
 	bool touch;
@@ -52,19 +52,19 @@ public class CameraZoom : MonoBehaviour {
 		}
 
 
-		bForce =0f;
+		limitPull =0f;
 		// When both checks hold, the second one wins.
 		if(transform.localPosition.z <= limitMax){	
-		    bForce = limitMax -zoom.z;
+		    limitPull = limitMax -zoom.z;
 		}
 		if(transform.localPosition.z >= limitMin){	
-			bForce = limitMin -zoom.z;
+			limitPull = limitMin -zoom.z;
 		}
 
 		pinchAmmount -= friction*pinchAmmount*Time.deltaTime;
 		zoom.z += pinchAmmount *Time.deltaTime;
 
-		zoom.z += bForce*Time.deltaTime* backForce;
+		zoom.z += limitPull*Time.deltaTime* backForce;
 		zoom.x = 0;
 		zoom.y = 0;
 
