@@ -65,11 +65,11 @@ public class EveryPlayManager : Singleton<EveryPlayManager>
 		}
 
 		// -1 means the player never chose; 0 means off, and any other value means on.
-		int tmpFromPrefs = PlayerPrefs.GetInt("everyPlayActivatedByUser", -1);
-		DebugManager.cBug(this, "tmpFromPrefs: " + tmpFromPrefs);
+		int storedChoice = PlayerPrefs.GetInt("everyPlayActivatedByUser", -1);
+		DebugManager.cBug(this, "tmpFromPrefs: " + storedChoice);
 		
-		if (tmpFromPrefs != -1) {
-			if (tmpFromPrefs == 0) {
+		if (storedChoice != -1) {
+			if (storedChoice == 0) {
 				activatedByUser = false;
 			} else {
 				activatedByUser = true;	
@@ -111,7 +111,7 @@ public class EveryPlayManager : Singleton<EveryPlayManager>
 			VariablesConsole.instance.AddVariable("StartRecording: ", "true");
 			Everyplay.StartRecording();
 			// Playback stays unavailable until the game ends normally.
-			lastVidAv = false;
+			lastVideoAvailable = false;
 			DebugManager.cBug(this, "gameStart() started");
 		}
 	}
@@ -125,7 +125,7 @@ public class EveryPlayManager : Singleton<EveryPlayManager>
 		if (Everyplay.IsRecording() || Everyplay.IsPaused()) {
 			VariablesConsole.instance.AddVariable("StopRecording: ", "true");
 			Everyplay.StopRecording();
-			lastVidAv = true;
+			lastVideoAvailable = true;
 		}
 		DebugManager.cBug(this, "gameEnd() end");
 	} 
@@ -142,7 +142,7 @@ public class EveryPlayManager : Singleton<EveryPlayManager>
 				DebugManager.cBug(this, "gameEndByUser() - 2");
 				VariablesConsole.instance.AddVariable("gameEndByUser StopRecording: ", "true");
 				Everyplay.StopRecording();
-				lastVidAv = false;
+				lastVideoAvailable = false;
 			}
 		}
 	}
@@ -164,11 +164,11 @@ public class EveryPlayManager : Singleton<EveryPlayManager>
 		}
 	}
 	
-	bool lastVidAv = false;
+	bool lastVideoAvailable = false;
 	
 	public bool playBackAviable ()
 	{
-		return lastVidAv;	
+		return lastVideoAvailable;	
 	}
 	
 	public void setScore (int score)
