@@ -50,9 +50,9 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
         DontDestroyOnLoad(this);
         initialized = true;
 
-        foreach(DailyGiftAwards tempData in InsertDailyGiftAwards){
+        foreach(DailyGiftAwards entry in InsertDailyGiftAwards){
             // Dictionary.Add throws if InsertDailyGiftAwards holds the same key twice.
-            awardKeys.Add(tempData.key, tempData.awardId);
+            awardKeys.Add(entry.key, entry.awardId);
         }
         LoadPlayerPrefsData();
 
@@ -78,17 +78,17 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
     void LoadPlayerPrefsData(){
         DebugManager.cBug(this, "LoadPlayerPrefsData");
 
-        System.Collections.Hashtable tempHashTable = gCodec.load("dailyGiftVal");
-        if (tempHashTable != null) {
-            foreach (string key in tempHashTable.Keys){
+        System.Collections.Hashtable savedGifts = gCodec.load("dailyGiftVal");
+        if (savedGifts != null) {
+            foreach (string key in savedGifts.Keys){
                 if(!GivenDailyGifts.ContainsKey(key)){
                     DebugManager.cBug(this, "loading saved Gift: " + key);
 
-                    givenDailyGift tempDailyGift = new givenDailyGift();
-                    tempDailyGift.identifier = key;
+                    givenDailyGift gift = new givenDailyGift();
+                    gift.identifier = key;
                     // Saved stamps must parse as int, or loading throws.
-                    tempDailyGift.lastTimeGiven = int.Parse(tempHashTable[key].ToString());
-                    GivenDailyGifts.Add(key, tempDailyGift);
+                    gift.lastTimeGiven = int.Parse(savedGifts[key].ToString());
+                    GivenDailyGifts.Add(key, gift);
                 }
             }
         }
@@ -100,8 +100,8 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
         // The table is rebuilt from scratch, so keys pruned by CheckGifts also disappear from the
         // save.
         gCodec.createNewTable();
-        foreach (givenDailyGift tempDailyGift in GivenDailyGifts.Values){
-            gCodec.addValue(tempDailyGift.identifier, tempDailyGift.lastTimeGiven);
+        foreach (givenDailyGift gift in GivenDailyGifts.Values){
+            gCodec.addValue(gift.identifier, gift.lastTimeGiven);
         }
         gCodec.save("dailyGiftVal");
     }
@@ -116,10 +116,10 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
             DebugManager.cBug(this, "give Gift! awardKey exist!");
             if(!GivenDailyGifts.ContainsKey(_identifier)){
                 DebugManager.cBug(this, "give Gift! done...");
-                givenDailyGift tempDailyGift = new givenDailyGift();
-                tempDailyGift.identifier = _identifier;
-                tempDailyGift.lastTimeGiven = MakeTime(System.DateTime.Now.AddTicks(serverTimeOffset));
-                GivenDailyGifts.Add(tempDailyGift.identifier, tempDailyGift);
+                givenDailyGift gift = new givenDailyGift();
+                gift.identifier = _identifier;
+                gift.lastTimeGiven = MakeDayStamp(System.DateTime.Now.AddTicks(serverTimeOffset));
+                GivenDailyGifts.Add(gift.identifier, gift);
                 GiveGift(_identifier);
             }
         }
@@ -144,29 +144,28 @@ public class DailyGiftManager : Singleton<DailyGiftManager> {
     /// The day stamp joins Day and Month as two digits each, and Year. For example, 5 March 2024
     /// gives "05032024", which becomes 5032024. Stamps are only ever compared for equality.
     /// </summary>
-    int MakeTime(System.DateTime time){
-        string tempString = time.Day.ToString("00") + time.Month.ToString("00") + time.Year.ToString();
-        return int.Parse(tempString); 
+    int MakeDayStamp(System.DateTime time){
+        return int.Parse(time.Day.ToString("00") + time.Month.ToString("00") + time.Year.ToString());
     }
 
     void OnServerTimeReceived (long timeTicks) {
         if (!useServerTime)
             return;
-        DebugManager.cBug(this, "OnServerTimeReceived: " + MakeTime(new System.DateTime(timeTicks)));
+        DebugManager.cBug(this, "OnServerTimeReceived: " + MakeDayStamp(new System.DateTime(timeTicks)));
         serverTimeOffset = timeTicks - System.DateTime.Now.Ticks;
         CheckGifts(new System.DateTime(timeTicks));
     }
 
     void CheckGifts(System.DateTime time){
-        int todayTime = MakeTime(time);
+        int todayStamp = MakeDayStamp(time);
 
         // Keys are collected first because removing from the dictionary while enumerating its
         // Values would throw.
         List<string> removeKeys = new List<string>();
-        foreach (givenDailyGift tempDailyGift in GivenDailyGifts.Values){
-            if(tempDailyGift.lastTimeGiven != todayTime){
-                if(!removeKeys.Contains(tempDailyGift.identifier)){
-                   removeKeys.Add(tempDailyGift.identifier);
+        foreach (givenDailyGift gift in GivenDailyGifts.Values){
+            if(gift.lastTimeGiven != todayStamp){
+                if(!removeKeys.Contains(gift.identifier)){
+                   removeKeys.Add(gift.identifier);
                 }
             }
         }
