@@ -90,8 +90,8 @@ public class CreateFormattedPage : MonoBehaviour {
 		// Only the parts that createPage instantiated are destroyed; the parent and its other
 		// children stay.
 		if(gameObjectList != null){
-			foreach(GameObject c in gameObjectList){
-				if(c != null) Destroy(c);
+			foreach(GameObject part in gameObjectList){
+				if(part != null) Destroy(part);
 			}
 		}
 	}
@@ -169,10 +169,10 @@ public class CreateFormattedPage : MonoBehaviour {
 					if(Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString()) != "null"){
 						
 						//-- load from resource
-						GameObject o = Resources.Load(formattedParts[i].ressourcePath) as GameObject;
+						GameObject prefab = Resources.Load(formattedParts[i].ressourcePath) as GameObject;
 						
 						//-- instantiate
-						GameObject tmpObj = Instantiate(o) as GameObject;
+						GameObject tmpObj = Instantiate(prefab) as GameObject;
 						gameObjectList.Add(tmpObj);
 						
 						
@@ -240,10 +240,10 @@ public class CreateFormattedPage : MonoBehaviour {
 					if(getText(formattedParts[i].langManagerName, j.ToString()) != "null"){
 						
 						//-- load from resource
-						GameObject o = Resources.Load(formattedParts[i].ressourcePath) as GameObject;
+						GameObject prefab = Resources.Load(formattedParts[i].ressourcePath) as GameObject;
 						
 						//-- instantiate
-						GameObject tmpObj = Instantiate(o) as GameObject;
+						GameObject tmpObj = Instantiate(prefab) as GameObject;
 						gameObjectList.Add(tmpObj);
 						
 						
