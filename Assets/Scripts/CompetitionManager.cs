@@ -137,8 +137,6 @@ public class CompetitionManager : Singleton<CompetitionManager> {
 				}
 		    	competitionAvailable = true;
 				
-				Dictionary<string, string> data = new Dictionary<string, string>();
-				data.Add("data", www.text);
 				// A download fires both events; the cache path fires only
 				// competitionAvailableEvent.
 				if(competitionAvailableEvent != null){
@@ -157,8 +155,6 @@ public class CompetitionManager : Singleton<CompetitionManager> {
 				competitionAvailable = false;
 			}
 		}else{
-			Dictionary<string, string> errorData = new Dictionary<string, string>();
-			errorData.Add("error", www.error);
 			competitionAvailable = false;
 	        Debug.Log("ERROR: "+ www.error);
 	    }	
@@ -172,12 +168,12 @@ public class CompetitionManager : Singleton<CompetitionManager> {
 			// is added once per parse.
 			serverAnswer["serverMonth"] = "month" +serverAnswer["serverMonth"];
 		}
-		foreach(KeyValuePair<string,string> iValue in serverAnswer) {
+		foreach(KeyValuePair<string,string> entry in serverAnswer) {
 			if(debugResult){
-				Debug.Log("CompetitionManager_Answer: '"+iValue.Key+"' : '"+iValue.Value+"'");
+				Debug.Log("CompetitionManager_Answer: '"+entry.Key+"' : '"+entry.Value+"'");
 			}
 			if(intoGlobalValues){
-				GlobalValueManager.addStringValue(iValue.Key,iValue.Value);
+				GlobalValueManager.addStringValue(entry.Key,entry.Value);
 			}
 
 		}
@@ -186,9 +182,9 @@ public class CompetitionManager : Singleton<CompetitionManager> {
 	
 	
 
-    void cacheData(string val){
+    void cacheData(string text){
 
-		PlayerPrefs.SetString("compData", val);
+		PlayerPrefs.SetString("compData", text);
 
 
 	}
@@ -201,13 +197,11 @@ public class CompetitionManager : Singleton<CompetitionManager> {
 	}
 
 	void getCachedData(){
-		string val = PlayerPrefs.GetString("compData",string.Empty);
-		if(StringExtension.notNullOrEmpty(val)){
+		string cachedText = PlayerPrefs.GetString("compData",string.Empty);
+		if(StringExtension.notNullOrEmpty(cachedText)){
 			Debug.Log("getCachedData");
-        	serverAnswer = hlpManager.list.createDictionaryFromString(val);		
+        	serverAnswer = hlpManager.list.createDictionaryFromString(cachedText);		
    			setCopetitionData();
-			Dictionary<string, string> data = new Dictionary<string, string>();
-			data.Add("data", val);
 			competitionAvailable = true;
 			if(competitionAvailableEvent != null){
 				competitionAvailableEvent();
