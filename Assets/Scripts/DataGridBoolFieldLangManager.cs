@@ -15,9 +15,8 @@ public class DataGridBoolFieldLangManager : MonoBehaviour {
 	/// <summary>
 	/// dbField must hold a bool; the cast throws on DBNull or any other type.
 	/// </summary>
-	public void setData(DataRowView r) {
-		bool val=(bool)r[dbField];
-		if(val) {
+	public void setData(DataRowView row) {
+		if((bool)row[dbField]) {
 			label.text=langManager.instance.getText(lanCat,trueLangKey);
 		} else {
 			label.text=langManager.instance.getText(lanCat,falseLangKey);
