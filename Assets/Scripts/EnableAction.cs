@@ -5,9 +5,9 @@ public class EnableAction : MonoBehaviour {
 	public MonoBehaviour[] behaviours;
 
 	public void EnableAll() {
-		foreach(MonoBehaviour c in behaviours) {
-			if(c != null) {
-				c.enabled = true;
+		foreach(MonoBehaviour behaviour in behaviours) {
+			if(behaviour != null) {
+				behaviour.enabled = true;
 			}
 		}
 	}
@@ -15,9 +15,9 @@ public class EnableAction : MonoBehaviour {
 
 
 	public void DisableAll() {
-		foreach(MonoBehaviour c in behaviours) {
-			if(c != null) {
-				c.enabled = false;
+		foreach(MonoBehaviour behaviour in behaviours) {
+			if(behaviour != null) {
+				behaviour.enabled = false;
 			}
 		}
 	}
