@@ -172,56 +172,56 @@ public class CreateFormattedPage : MonoBehaviour {
 						GameObject prefab = Resources.Load(formattedParts[i].ressourcePath) as GameObject;
 						
 						//-- instantiate
-						GameObject tmpObj = Instantiate(prefab) as GameObject;
-						gameObjectList.Add(tmpObj);
+						GameObject part = Instantiate(prefab) as GameObject;
+						gameObjectList.Add(part);
 						
 						
 						//-- set pos, scale etc
-						tmpObj.transform.parent = parent.transform;
-						tmpObj.layer = parent.layer;
+						part.transform.parent = parent.transform;
+						part.layer = parent.layer;
 						// scaleMult multiplies the prefab's own scale rather than replacing it.
-						tmpObj.transform.localScale = tmpObj.transform.localScale * formattedParts[i].scaleMult;
+						part.transform.localScale = part.transform.localScale * formattedParts[i].scaleMult;
 						
-						tmpObj.transform.localPosition = lastPos;
+						part.transform.localPosition = lastPos;
 						// paddingTop is the gap above a part, applied before the part's own
 						// height. Example: lastPos.y -40, paddingTop 10 and label height 30 put
 						// the part at -50, and the next part starts at -80.
-						tmpObj.transform.localPosition = new Vector3(tmpObj.transform.localPosition.x, tmpObj.transform.localPosition.y - formattedParts[i].paddingTop, tmpObj.transform.localPosition.z);
-						lastPos = tmpObj.transform.localPosition;
+						part.transform.localPosition = new Vector3(part.transform.localPosition.x, part.transform.localPosition.y - formattedParts[i].paddingTop, part.transform.localPosition.z);
+						lastPos = part.transform.localPosition;
 						
 						//--- update content, ...
 						
 						//--- text
 						if(formattedParts[i].type == PartTypes.Text){
-							tmpObj.GetComponent<UILabel>().text = Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString());
+							part.GetComponent<UILabel>().text = Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString());
 							// A label's height in local units is relativeSize.y times the label's
 							// scale.
-							lastPos.y = lastPos.y - tmpObj.GetComponent<UILabel>().relativeSize.y * tmpObj.GetComponent<UILabel>().transform.localScale.y;
+							lastPos.y = lastPos.y - part.GetComponent<UILabel>().relativeSize.y * part.GetComponent<UILabel>().transform.localScale.y;
 						}
 						
 						//--- image
 						if(formattedParts[i].type == PartTypes.Image){
-							tmpObj.GetComponent<LoadHttpPicToTex>().setPath(Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString()));
+							part.GetComponent<LoadHttpPicToTex>().setPath(Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString()));
 							// An image's height is taken from its scale alone, so the prefab's y
 							// scale must equal its shown height.
-							lastPos.y = lastPos.y - tmpObj.transform.localScale.y;
+							lastPos.y = lastPos.y - part.transform.localScale.y;
 						}
 						
 						//--- link
 						if(formattedParts[i].type == PartTypes.Link){
 							// NGUI colour tags: the link shows in colour 244f84, and "[-]"
 							// restores the previous colour.
-							tmpObj.GetComponent<UILabel>().text = "[244f84]" + Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString()) + "[-]";
+							part.GetComponent<UILabel>().text = "[244f84]" + Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString()) + "[-]";
 							
 							// The link collider has a fixed box that does not depend on the text
 							// length.
-							tmpObj.GetComponent<BoxCollider>().center = new Vector3(8.0f, -0.5f, 0.0f);
-							tmpObj.GetComponent<BoxCollider>().size = new Vector3(22.0f, 2.0f, 1.0f);
+							part.GetComponent<BoxCollider>().center = new Vector3(8.0f, -0.5f, 0.0f);
+							part.GetComponent<BoxCollider>().size = new Vector3(22.0f, 2.0f, 1.0f);
 							
-							lastPos.y = lastPos.y - tmpObj.GetComponent<UILabel>().relativeSize.y * tmpObj.GetComponent<UILabel>().transform.localScale.y;
+							lastPos.y = lastPos.y - part.GetComponent<UILabel>().relativeSize.y * part.GetComponent<UILabel>().transform.localScale.y;
 							
 							// The same text is both shown and used as the page the button opens.
-							tmpObj.GetComponent<cButton>().loadWebPage = Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString());
+							part.GetComponent<cButton>().loadWebPage = Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[i].langManagerName, j.ToString());
 						}
 						
 					}
@@ -243,43 +243,43 @@ public class CreateFormattedPage : MonoBehaviour {
 						GameObject prefab = Resources.Load(formattedParts[i].ressourcePath) as GameObject;
 						
 						//-- instantiate
-						GameObject tmpObj = Instantiate(prefab) as GameObject;
-						gameObjectList.Add(tmpObj);
+						GameObject part = Instantiate(prefab) as GameObject;
+						gameObjectList.Add(part);
 						
 						
 						//-- set pos, scale etc
-						tmpObj.transform.parent = parent.transform;
-						tmpObj.layer = parent.layer;
-						tmpObj.transform.localScale = tmpObj.transform.localScale * formattedParts[i].scaleMult;
+						part.transform.parent = parent.transform;
+						part.layer = parent.layer;
+						part.transform.localScale = part.transform.localScale * formattedParts[i].scaleMult;
 						
-						tmpObj.transform.localPosition = lastPos;
-						tmpObj.transform.localPosition = new Vector3(tmpObj.transform.localPosition.x, tmpObj.transform.localPosition.y - formattedParts[i].paddingTop, tmpObj.transform.localPosition.z);
-						lastPos = tmpObj.transform.localPosition;
+						part.transform.localPosition = lastPos;
+						part.transform.localPosition = new Vector3(part.transform.localPosition.x, part.transform.localPosition.y - formattedParts[i].paddingTop, part.transform.localPosition.z);
+						lastPos = part.transform.localPosition;
 						
 						//--- update content, ...
 						
 						//--- text
 						if(formattedParts[i].type == PartTypes.Text){
-							tmpObj.GetComponent<UILabel>().text = getText(formattedParts[i].langManagerName, j.ToString());
-							lastPos.y = lastPos.y - tmpObj.GetComponent<UILabel>().relativeSize.y * tmpObj.GetComponent<UILabel>().transform.localScale.y;
+							part.GetComponent<UILabel>().text = getText(formattedParts[i].langManagerName, j.ToString());
+							lastPos.y = lastPos.y - part.GetComponent<UILabel>().relativeSize.y * part.GetComponent<UILabel>().transform.localScale.y;
 						}
 						
 						//--- image
 						if(formattedParts[i].type == PartTypes.Image){
-							tmpObj.GetComponent<LoadHttpPicToTex>().setPath(getText(formattedParts[i].langManagerName, j.ToString()));
-							lastPos.y = lastPos.y - tmpObj.transform.localScale.y;
+							part.GetComponent<LoadHttpPicToTex>().setPath(getText(formattedParts[i].langManagerName, j.ToString()));
+							lastPos.y = lastPos.y - part.transform.localScale.y;
 						}
 						
 						//--- link
 						if(formattedParts[i].type == PartTypes.Link){
-							tmpObj.GetComponent<UILabel>().text = "[244f84]" + getText(formattedParts[i].langManagerName, j.ToString()) + "[-]";
+							part.GetComponent<UILabel>().text = "[244f84]" + getText(formattedParts[i].langManagerName, j.ToString()) + "[-]";
 							
-							tmpObj.GetComponent<BoxCollider>().center = new Vector3(8.0f, -0.5f, 0.0f);
-							tmpObj.GetComponent<BoxCollider>().size = new Vector3(22.0f, 2.0f, 1.0f);
+							part.GetComponent<BoxCollider>().center = new Vector3(8.0f, -0.5f, 0.0f);
+							part.GetComponent<BoxCollider>().size = new Vector3(22.0f, 2.0f, 1.0f);
 							
-							lastPos.y = lastPos.y - tmpObj.GetComponent<UILabel>().relativeSize.y * tmpObj.GetComponent<UILabel>().transform.localScale.y;
+							lastPos.y = lastPos.y - part.GetComponent<UILabel>().relativeSize.y * part.GetComponent<UILabel>().transform.localScale.y;
 							
-							tmpObj.GetComponent<cButton>().loadWebPage = getText(formattedParts[i].langManagerName, j.ToString());
+							part.GetComponent<cButton>().loadWebPage = getText(formattedParts[i].langManagerName, j.ToString());
 						}
 						
 					}
