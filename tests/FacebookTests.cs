@@ -125,6 +125,22 @@ public class FacebookTests
 		Assert.Equal(4300, FacebookFriends.instance.fbFriends["100001"].fbScore);
 	}
 
+	// A challenge sent from the friends board registers its object, titled with the friend's name, and posts its story.
+	[Fact]
+	public void AChallengeIsPostedToTheGraph()
+	{
+		StartGame(Save());
+		LogIn();
+		Player.Command("click optionsBack");
+		Player.Command("wait 4");
+		Player.Command("click buttonFriends");
+		Player.Command("wait 2");
+		Player.Command("click 3/uid");
+		Player.Command("wait 2");
+		Assert.Contains(Facebook.posted, p => p.StartsWith("POST me/objects/induction:challenge ") && p.Contains("Carl Novak"));
+		Assert.Contains(Facebook.posted, p => p.StartsWith("POST me/induction:send "));
+	}
+
 	// The Graph's /scores answer gives the score as a numeric string: the friends' scores are read as numbers.
 	[Fact]
 	public void ScoresGivenAsStringsAreRead()

@@ -106,7 +106,7 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 				dataString	+= ",";
 			}
 			dataString	+=	"\"" + entry.Key + "\":";
-			dataString	+=	JsonMapper.ToJson(entry.Value);
+			dataString	+=	toJson(entry.Value);
 		}
 
 		if(dataEntrys.Count	!= 0){
@@ -114,11 +114,20 @@ public class OpenGraphManager : Singleton<OpenGraphManager>
 		}
 		
 		Dictionary<string,object> dict = new Dictionary<string, object>();
-		dict.Add("object","{\"title\":" + JsonMapper.ToJson(title) + ",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
+		dict.Add("object","{\"title\":" + toJson(title) + ",\"image\":\"" + imgUrl + "\",\"url\":\"" + url + "\"" + dataString + "}");
 		postParameters = dict;
 		// The path uses the entry's own object type, e.g. "me/objects/<fbGameName>:<fbObject>".
 		Facebook.instance.graphRequest("me/objects/" + fbGameName + ":" + fbObject, HTTPVerb.POST, postParameters, handler);
 	} 
+	
+	// LitJson's own writer takes a value only inside an object or an array; one without that check writes it alone.
+	private static string toJson(object value)
+	{
+		JsonWriter writer	= new JsonWriter();
+		writer.Validate		= false;
+		JsonMapper.ToJson(value, writer);
+		return writer.ToString();
+	}
 	
 	public void postStory(string actionName, string objectName, string objectId, Action<string, object> handler){
 		Facebook.instance.graphRequest("me/" + fbGameName + ":" + actionName + "?" + objectName + "=" + objectId, HTTPVerb.POST, handler);
